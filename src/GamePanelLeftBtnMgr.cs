@@ -1,0 +1,222 @@
+using DG.Tweening;
+using SydaTia.Game;
+using Ixberex;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Left-side buttons: the sea monster button with its countdown, the limited-time shop button with
+/// its countdown, and the lucky draw button.
+/// </summary>
+public class GamePanelLeftBtnMgr : MonoBehaviour
+{
+    [SerializeField]
+    private Button m_GuaiWuBtn;
+
+    [SerializeField]
+    private Text m_TxtGuaiWu;
+    [SerializeField]
+    private Button m_MysteryShopBtn;
+    [SerializeField]
+    private Text m_MysteryLabel;
+
+    [SerializeField]
+    private Button m_LuckyButton;
+
+
+    #region sea monster
+
+    private Transform m_MonsterTransform;
+    #endregion
+
+    #region timer
+    private int ItemTimeId = -1;
+    private int m_CountDown;
+
+    private int MysteryItemTimeId = -1;
+    private int m_MysteryCountDown;
+    #endregion
+
+
+    #region rewards info
+    private List<RewardItem> m_rewardItems = new List<RewardItem>();
+
+    #endregion
+
+
+    #region builtin methods
+
+    /// <summary>
+    /// Listeners are added here and all of them are removed in OnDisable, so each enable/disable
+    /// cycle leaves exactly one listener per button.
+    /// </summary>
+    void OnEnable()
+    {
+        m_GuaiWuBtn.onClick.AddListener(OnClickGuaiWuBtn);
+        m_MysteryShopBtn.onClick.AddListener(OnClickMysteryShopBtn);
+        m_LuckyButton.onClick.AddListener(OnLuckyBtnClick);
+    }
+
+    private void OnLuckyBtnClick()
+    {
+        AudioMgr.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
+        UIMgr.S.OpenDependPanel<UIID>(UIID.LuckyPanel,UIID.GashaponPanelIndex);
+    }
+
+    private void OnClickMysteryShopBtn()
+    {
+        UIMgr.S.OpenPanel(UIID.MysteryShopPanel);
+        // The shop button is hidden as soon as it is clicked, but the mystery countdown timer
+        // keeps running.
+        SetMysteryBtnActive(false);
+    }
+    private void Start()
+    {
+        // Events are registered in Start and unregistered in OnDestroy, so the monster and shop
+        // events are still handled while the object is disabled.
+        EventSystem.S.Register(EventID.OnMonsterSpawned, HandleEvent);
+        EventSystem.S.Register(EventID.OnMonsterKilled, HandleEvent);
+        EventSystem.S.Register(EventID.OnMonsterLeave, HandleEvent);
+        EventSystem.S.Register(EventID.OnOpenAtkSeaMonsterPanel, HandleEvent);
+        EventSystem.S.Register(EventID.OnNewWorldUnlocked, HandleEvent);
+        EventSystem.S.Register(EventID.OnTimeToShowMysteryShop, HandleEvent);
+    }
+
+    void OnDestroy()
+    {
+        EventSystem.S.UnRegister(EventID.OnMonsterSpawned, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnMonsterKilled, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnMonsterLeave, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnOpenAtkSeaMonsterPanel, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnNewWorldUnlocked, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnTimeToShowMysteryShop, HandleEvent);
+    }
+
+    void OnDisable()
+    {
+        // A timer id of -1 means no timer was posted, and then Cancel is skipped.
+        if ((null != Timer.S) && (ItemTimeId != -1))
+        {
+            Timer.S.Cancel(ItemTimeId);
+        }
+        if ((null != Timer.S) && (MysteryItemTimeId != -1))
+        {
+            Timer.S.Cancel(MysteryItemTimeId);
+        }
+
+        m_GuaiWuBtn.onClick.RemoveAllListeners();
+        m_MysteryShopBtn.onClick.RemoveAllListeners();
+        m_LuckyButton.onClick.RemoveAllListeners();
+    }
+
+    public void SetGuaiWuBtnActive(bool isActive)
+    {
+        // Moving the button to the last sibling puts it at the end of its parent's layout order,
+        // even when its active state does not change.
+        m_GuaiWuBtn.transform.SetAsLastSibling();
+        if (m_GuaiWuBtn.gameObject.activeSelf != isActive)
+        {               
+            m_GuaiWuBtn.gameObject.SetActive(isActive);
+        }
+    }
+
+    public void SetMysteryBtnActive(bool isActive)
+    {
+        m_MysteryShopBtn.transform.SetAsLastSibling();
+        if (m_MysteryShopBtn.gameObject.activeSelf != isActive)
+        {               
+            m_MysteryShopBtn.gameObject.SetActive(isActive);
+        }
+    }
+
+    #endregion
+
+    private void OnClickGuaiWuBtn()
+    {
+        AudioMgr.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
+        EventSystem.S.Send(EventID.OnRotateToTargetPos, m_MonsterTransform.position);
+        EventSystem.S.Send(EventID.OnStartAtkMonster);
+    }
+
+    #region religter event
+
+    private void HandleEvent(int eventId, params object[] param)
+    {
+        switch ((EventID)eventId)
+        {
+            case EventID.OnMonsterSpawned:
+                // The event payload must be a Transform at index 0 and an int duration in seconds
+                // at index 1, or these casts throw.
+                m_MonsterTransform = (Transform)param[0];
+                SetGuaiWuBtnActive(true);
+                SetShowTime((int)param[1]);
+                EventSystem.S.Send(EventID.OnMonsterIconShowed);
+                break;
+            case EventID.OnMonsterKilled:
+            case EventID.OnMonsterLeave:
+                // This cancels without the -1 check used in OnDisable and does not reset
+                // ItemTimeId.
+                Timer.S.Cancel(ItemTimeId);
+                SetGuaiWuBtnActive(false);
+                break;
+            case EventID.OnOpenAtkSeaMonsterPanel:
+                SetGuaiWuBtnActive(false);
+                break;
+            case EventID.OnNewWorldUnlocked:
+                SetGuaiWuBtnActive(false);
+                break;
+            case EventID.OnTimeToShowMysteryShop:
+                SetMysteryBtnActive(true);
+                // The shop offer always lasts 90 seconds here.
+                SetMysteryShowTime(90);
+                break;
+
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Each call posts a new timer without cancelling the previous one, so a second spawn leaves
+    /// the old timer writing the same label.
+    /// </summary>
+    public void SetShowTime(int times)
+    {
+        m_CountDown = times;
+        SetGuaiWuTxtShow(times);
+        ItemTimeId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, times);
+    }
+
+    /// <summary>
+    /// The sum argument is seconds elapsed, so the label shows what is left: with 30 and sum 12, it
+    /// shows 18.
+    /// </summary>
+    private void SetGuaiWuTxtShow(int sum)
+    {
+        m_TxtGuaiWu.text = DigitMgr.S.GetCountDownBySum(m_CountDown - sum);
+    }
+
+    #region show mystery shop
+    public void SetMysteryShowTime(int times)
+    {
+        m_MysteryCountDown = times;
+        SetMysteryTxtShow(times);
+        MysteryItemTimeId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, times);
+    }
+
+    private void SetMysteryTxtShow(int sum)
+    {
+        m_MysteryLabel.text = DigitMgr.S.GetCountDownBySum(m_MysteryCountDown - sum);
+        // The button hides once the remaining time reaches zero, and every tick above zero sets it
+        // active again.
+        if (m_MysteryCountDown - sum <= 0)
+        {
+            SetMysteryBtnActive(false);
+        }else
+        {
+            SetMysteryBtnActive(true);
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,5 @@
+using System.Collections.Concurrent;
+
+namespace Java.Util.Concurrent
+{
+}

@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Ixberex;
+using Ixberex.Util;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// 稀有商城配置表
+    /// </summary>
+    public class TDRareSelling
+    {
+        /// <summary>
+        /// 编号
+        /// </summary>
+        private EInt m_Id = (EInt)0;
+
+        /// <summary>
+        /// 项目
+        /// </summary>
+        private string m_ItemTab;
+
+        /// <summary>
+        /// 类别
+        /// </summary>
+        private EInt m_ItemType = (EInt)0;
+
+        /// <summary>
+        /// 数值
+        /// </summary>
+        private string m_Value;
+
+        /// <summary>
+        /// 概率
+        /// </summary>
+        private EInt m_Rate = (EInt)0;
+
+        public TDRareSelling ()
+        {
+        }
+
+        public void Reset()
+        {
+        }
+
+        public int id
+        {
+            get { return (int)m_Id; }
+        }
+
+        public string itemTab
+        {
+            get { return m_ItemTab; }
+        }
+
+        public int itemType
+        {
+            get { return (int)m_ItemType; }
+        }
+
+        public string value
+        {
+            get { return m_Value; }
+        }
+
+        public int rate
+        {
+            get { return (int)m_Rate; }
+        }
+
+        /// <summary>
+        /// Same field-by-field reading as the other tables. Columns not listed in GetFieldHeadIndex
+        /// are skipped, and missing ones keep 0 or null.
+        /// </summary>
+        public void ReadRow(DataStreamReader dataR, int[] filedIndex)
+        {
+            int index = 0;
+
+            while (true)
+            {
+                index = dataR.MoreFieldOnRow();
+
+                if (index == -1)
+                    break;
+
+                switch (filedIndex[index])
+                {
+                    case 0:
+                        m_Id = dataR.ReadInt();
+                        break;
+                    case 1:
+                        m_ItemTab = dataR.ReadString();
+                        break;
+                    case 2:
+                        m_ItemType = dataR.ReadInt();
+                        break;
+                    case 3:
+                        m_Value = dataR.ReadString();
+                        break;
+                    case 4:
+                        m_Rate = dataR.ReadInt();
+                        break;
+
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// The keys must match the column headers, and the numbers must match the cases in ReadRow.
+        /// </summary>
+        public static Dictionary<string, int> GetFieldHeadIndex()
+        {
+            Dictionary<string, int> index = new Dictionary<string, int>(5);
+
+            index.Add ("Id", 0);
+            index.Add ("ItemTab", 1);
+            index.Add ("ItemType", 2);
+            index.Add ("Value", 3);
+            index.Add ("Rate", 4);
+            return index;
+        }
+    }
+}
