@@ -1,0 +1,375 @@
+// Stand-in only: blank placeholder prefabs and Instantiate. Prefabs and scenes are not written,
+// so a prefab is a blank object carrying the class of its name; instantiating clones the
+// hierarchy with its serialized fields (references inside the clone point into the clone), then
+// fills each serialized reference field that is still empty with a blank child named after the
+// field, or with the component of that type that the object or a parent holds.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Prefabs
+    {
+        private static Dictionary<string, Type> s_TypesByName;
+
+        internal static Type FindBehaviourType(string name)
+        {
+            if (s_TypesByName == null)
+            {
+                s_TypesByName = new Dictionary<string, Type>();
+                foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = asm.GetTypes();
+                    }
+                    catch (ReflectionTypeLoadException e)
+                    {
+                        types = Array.FindAll(e.Types, t => t != null);
+                    }
+                    foreach (Type t in types)
+                    {
+                        if (typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.ContainsGenericParameters && !s_TypesByName.ContainsKey(t.Name))
+                        {
+                            s_TypesByName[t.Name] = t;
+                        }
+                    }
+                }
+            }
+            Type found;
+            return s_TypesByName.TryGetValue(name, out found) ? found : null;
+        }
+
+        /// <summary>Forgets the type index (an assembly loaded late).</summary>
+        internal static void ForgetTypes()
+        {
+            s_TypesByName = null;
+        }
+
+        internal static GameObject BlankPrefab(string name)
+        {
+            GameObject go = new GameObject(name, true, typeof(RectTransform));
+            go.m_IsBlank = true;
+            Type type = FindBehaviourType(name);
+            if (type != null)
+            {
+                go.AddComponent(type);
+            }
+            return go;
+        }
+
+        internal static Transform TransformOf(Object o)
+        {
+            GameObject go = o as GameObject;
+            if (go != null)
+            {
+                return go.transform;
+            }
+            Component c = o as Component;
+            return c == null ? null : c.transform;
+        }
+
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        {
+            if (original == null)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            GameObject sourceGo = original as GameObject;
+            Component sourceComponent = original as Component;
+            if (sourceComponent != null)
+            {
+                sourceGo = sourceComponent.gameObject;
+            }
+            if (sourceGo == null)
+            {
+                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject clone = CloneTree(sourceGo.transform, map);
+            clone.name = sourceGo.name + "(Clone)";
+            foreach (KeyValuePair<Object, Object> pair in map)
+            {
+                Component from = pair.Key as Component;
+                if (from != null && !(from is Transform))
+                {
+                    CopySerialized(from, (Component)pair.Value, map);
+                }
+            }
+            foreach (KeyValuePair<Object, Object> pair in map)
+            {
+                Component to = pair.Value as Component;
+                if (to != null && !(to is Transform))
+                {
+                    FillFields(to, 1);
+                }
+            }
+
+            clone.m_IsAsset = false;
+            Transform t = clone.m_Transform;
+            if (parent != null)
+            {
+                t.m_Parent = parent;
+                parent.m_Children.Add(t);
+                if (worldPositionStays)
+                {
+                    t.position = sourceGo.transform.position;
+                }
+            }
+            else
+            {
+                EngineLoop.AddRoot(clone);
+            }
+            EngineLoop.WakeNew(t);
+            if (sourceComponent != null)
+            {
+                return map[sourceComponent];
+            }
+            return clone;
+        }
+
+        private static GameObject CloneTree(Transform source, Dictionary<Object, Object> map)
+        {
+            GameObject from = source.m_GameObject;
+            Type[] rect = source is RectTransform ? new[] { typeof(RectTransform) } : new Type[0];
+            GameObject to = new GameObject(from.name, true, rect);
+            to.m_ActiveSelf = from.m_ActiveSelf;
+            to.m_IsBlank = from.m_IsBlank;
+            to.tag = from.tag;
+            to.layer = from.layer;
+            Transform t = to.m_Transform;
+            t.localPosition = source.localPosition;
+            t.localRotation = source.localRotation;
+            t.localScale = source.localScale;
+            if (source is RectTransform)
+            {
+                RectTransform rs = (RectTransform)source;
+                RectTransform rt = (RectTransform)t;
+                rt.sizeDelta = rs.sizeDelta;
+                rt.pivot = rs.pivot;
+            }
+            map[from] = to;
+            map[source] = t;
+            foreach (Component c in from.m_Components)
+            {
+                if (c is Transform || c.m_Destroyed)
+                {
+                    continue;
+                }
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.m_GameObject = to;
+                to.m_Components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (Transform child in source.m_Children)
+            {
+                GameObject childCopy = CloneTree(child, map);
+                childCopy.m_Transform.m_Parent = t;
+                t.m_Children.Add(childCopy.m_Transform);
+                childCopy.m_IsAsset = false;
+            }
+            return to;
+        }
+
+        /// <summary>The fields Unity serializes: public or [SerializeField], not static, const or [NonSerialized].</summary>
+        private static IEnumerable<FieldInfo> SerializedFields(Type type, Type stopAt)
+        {
+            for (Type t = type; t != null && t != stopAt && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector), true))
+                    {
+                        continue;
+                    }
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                    {
+                        yield return f;
+                    }
+                }
+            }
+        }
+
+        private static bool IsSerializableClass(Type type)
+        {
+            return type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsSerializable
+                && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type) && !type.IsArray
+                && !type.IsGenericType;
+        }
+
+        private static void CopySerialized(object from, object to, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in SerializedFields(from.GetType(), typeof(Component)))
+            {
+                f.SetValue(to, CopyValue(f.GetValue(from), map));
+            }
+        }
+
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            Object o = value as Object;
+            if (o != null)
+            {
+                Object mapped;
+                return map.TryGetValue(o, out mapped) ? mapped : o;
+            }
+            Type type = value.GetType();
+            if (type.IsArray)
+            {
+                Array source = (Array)value;
+                Array copy = Array.CreateInstance(type.GetElementType(), source.Length);
+                for (int i = 0; i < source.Length; i++)
+                {
+                    copy.SetValue(CopyValue(source.GetValue(i), map), i);
+                }
+                return copy;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList copy = (IList)Activator.CreateInstance(type);
+                foreach (object item in (IList)value)
+                {
+                    copy.Add(CopyValue(item, map));
+                }
+                return copy;
+            }
+            if (IsSerializableClass(type))
+            {
+                object copy = Activator.CreateInstance(type, true);
+                CopySerialized(value, copy, map);
+                return copy;
+            }
+            return value;
+        }
+
+        /// <summary>Adds a component to a placeholder, fills its fields, then wakes it.</summary>
+        internal static Component AddBlank(GameObject go, Type type, int depth)
+        {
+            bool wasAsset = go.m_IsAsset;
+            go.m_IsAsset = true;
+            Component c = go.AddComponent(type);
+            FillFields(c, depth);
+            go.m_IsAsset = wasAsset;
+            EngineLoop.WakeNew(go.m_Transform);
+            return c;
+        }
+
+        /// <summary>Fills the empty serialized reference fields of a component on a placeholder.</summary>
+        internal static void FillFields(Component target, int depth)
+        {
+            FillObject(target, target.gameObject, depth);
+        }
+
+        private static void FillObject(object target, GameObject owner, int depth)
+        {
+            if (depth > 4)
+            {
+                return;
+            }
+            foreach (FieldInfo f in SerializedFields(target.GetType(), typeof(Component)))
+            {
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly)
+                {
+                    continue;
+                }
+                Type type = f.FieldType;
+                object value = f.GetValue(target);
+                if (type.IsArray)
+                {
+                    if (value == null)
+                    {
+                        f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                    }
+                    continue;
+                }
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    if (value == null)
+                    {
+                        f.SetValue(target, Activator.CreateInstance(type));
+                    }
+                    continue;
+                }
+                if (typeof(Object).IsAssignableFrom(type))
+                {
+                    if (!(value is Object) || !((Object)value))
+                    {
+                        Object blank = BlankFor(type, f.Name, owner, depth);
+                        if (blank != null)
+                        {
+                            f.SetValue(target, blank);
+                        }
+                    }
+                    continue;
+                }
+                if (IsSerializableClass(type))
+                {
+                    if (value == null && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        value = Activator.CreateInstance(type, true);
+                        f.SetValue(target, value);
+                    }
+                    if (value != null)
+                    {
+                        FillObject(value, owner, depth + 1);
+                    }
+                }
+            }
+        }
+
+        private static Object BlankFor(Type type, string fieldName, GameObject owner, int depth)
+        {
+            if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && type != typeof(RectTransform))
+            {
+                for (Transform t = owner.m_Transform; t != null; t = t.m_Parent)
+                {
+                    foreach (Component c in t.m_GameObject.m_Components)
+                    {
+                        if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                        {
+                            return c;
+                        }
+                    }
+                }
+                if (!GameObject.CanAddBlank(type))
+                {
+                    return null;
+                }
+            }
+            if (typeof(Component).IsAssignableFrom(type) || type == typeof(GameObject))
+            {
+                GameObject child = new GameObject(fieldName, true, typeof(RectTransform));
+                child.m_IsBlank = true;
+                child.m_Transform.m_Parent = owner.m_Transform;
+                owner.m_Transform.m_Children.Add(child.m_Transform);
+                child.m_IsAsset = false;
+                if (type == typeof(GameObject))
+                {
+                    return child;
+                }
+                if (type == typeof(Transform) || type == typeof(RectTransform))
+                {
+                    return child.m_Transform;
+                }
+                return AddBlank(child, type, depth + 1);
+            }
+            if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+            {
+                Object asset = (Object)Activator.CreateInstance(type);
+                asset.name = fieldName;
+                return asset;
+            }
+            return null;
+        }
+    }
+}
