@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using UnityEngine;
 
 namespace Ixberex
 {
@@ -24,6 +26,27 @@ namespace Ixberex
                 result[i] = int.Parse(parts[i].Trim());
             }
             return result;
+        }
+
+        /// <summary>
+        /// "RRGGBBAA" (or "RRGGBB", opaque) to a colour.
+        /// </summary>
+        public static Color String2ColorHex(string hex)
+        {
+            hex = hex.TrimStart('#');
+            float r = int.Parse(hex.Substring(0, 2), NumberStyles.HexNumber) / 255f;
+            float g = int.Parse(hex.Substring(2, 2), NumberStyles.HexNumber) / 255f;
+            float b = int.Parse(hex.Substring(4, 2), NumberStyles.HexNumber) / 255f;
+            float a = hex.Length >= 8 ? int.Parse(hex.Substring(6, 2), NumberStyles.HexNumber) / 255f : 1f;
+            return new Color(r, g, b, a);
+        }
+
+        /// <summary>
+        /// The UTC time in seconds since 1970.
+        /// </summary>
+        public static long GetCurrentTimeSecond()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
     }
 }

@@ -77,17 +77,28 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>
+        /// The file's extension gives the asset: an image is a Texture2D (or a Sprite when one is
+        /// asked for), a sound an AudioClip, anything else a TextAsset. Null when that is not
+        /// the type asked for.
+        /// </summary>
         private static Object MakeAsset(string file, Type type)
         {
-            if (type == typeof(TextAsset) || type == typeof(Object))
+            string ext = Path.GetExtension(file).ToLowerInvariant();
+            Object asset;
+            if (ext == ".png" || ext == ".jpg")
             {
-                return new TextAsset(File.ReadAllBytes(file));
+                asset = type == typeof(Sprite) ? (Object)new Sprite() : new Texture2D();
             }
-            if (type == typeof(Sprite) || type == typeof(Texture) || type == typeof(Texture2D) || type == typeof(AudioClip) || type == typeof(Material))
+            else if (ext == ".wav" || ext == ".ogg" || ext == ".mp3")
             {
-                return (Object)Activator.CreateInstance(type);
+                asset = new AudioClip();
             }
-            return null;
+            else
+            {
+                asset = new TextAsset(File.ReadAllBytes(file));
+            }
+            return type.IsInstanceOfType(asset) ? asset : null;
         }
 
         internal static void UnloadAll()

@@ -1,0 +1,12 @@
+namespace Ixberex
+{
+    /// <summary>
+    /// 广告管理
+    /// </summary>
+    public class AdsMgr : TSingleton<AdsMgr>
+    {
+        public void InitAllAdData()
+        {
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+using System.Globalization;
+
+namespace Ixberex
+{
+    /// <summary>
+    /// 数字显示：大数按位数缩写为 K、M、B、T（1234 显示为 1.23K），以及倒计时和时长的显示
+    /// </summary>
+    public class DigitMgr : TSingleton<DigitMgr>
+    {
+        private static readonly string[] s_Signs = { "", "K", "M", "B", "T" };
+
+        /// <summary>
+        /// The unit for a number of that many digits: up to 3 none, 4 to 6 K, 7 to 9 M, 10 to 12
+        /// B, beyond T.
+        /// </summary>
+        public string GetShowDigitSignByLength(int length)
+        {
+            return s_Signs[GetUnitIndex(length)];
+        }
+
+        public string GetShowDigitSign(long sum)
+        {
+            return GetShowDigitSignByLength(Math.Abs(sum).ToString().Length);
+        }
+
+        /// <summary>
+        /// The number in its unit, with at most two decimals cut (not rounded) off: 1234 gives
+        /// "1.23", 999 gives "999".
+        /// </summary>
+        public string GetShowDigitSum(long sum)
+        {
+            int unit = GetUnitIndex(Math.Abs(sum).ToString().Length);
+            decimal scaled = sum / (decimal)Math.Pow(1000, unit);
+            scaled = Math.Truncate(scaled * 100) / 100;
+            return scaled.ToString("0.##", CultureInfo.InvariantCulture);
+        }
+
+        public string GetShowDigitSumSign(long sum)
+        {
+            return GetShowDigitSum(sum) + GetShowDigitSign(sum);
+        }
+
+        public string GetShowFormatDigitSumSign(long sum)
+        {
+            return GetShowDigitSumSign(sum);
+        }
+
+        /// <summary>
+        /// A countdown: "mm:ss", or "hh:mm:ss" from an hour up; below 0 reads as 0.
+        /// </summary>
+        public string GetCountDownBySum(long seconds)
+        {
+            TimeSpan span = TimeSpan.FromSeconds(Math.Max(seconds, 0));
+            if (span.TotalHours >= 1)
+            {
+                return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)span.TotalHours, span.Minutes, span.Seconds);
+            }
+            return string.Format("{0:D2}:{1:D2}", span.Minutes, span.Seconds);
+        }
+
+        /// <summary>
+        /// A play time: "3h 25m 10s".
+        /// </summary>
+        public string GetGameTimeByS(long seconds)
+        {
+            TimeSpan span = TimeSpan.FromSeconds(Math.Max(seconds, 0));
+            return string.Format("{0}h {1}m {2}s", (long)span.TotalHours, span.Minutes, span.Seconds);
+        }
+
+        private static int GetUnitIndex(int length)
+        {
+            return Math.Min((Math.Max(length, 1) - 1) / 3, s_Signs.Length - 1);
+        }
+    }
+}

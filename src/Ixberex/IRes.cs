@@ -1,0 +1,12 @@
+namespace Ixberex
+{
+    /// <summary>
+    /// 一个已加载的资源
+    /// </summary>
+    public interface IRes
+    {
+        string name { get; }
+
+        UnityEngine.Object asset { get; }
+    }
+}
