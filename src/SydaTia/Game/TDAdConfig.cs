@@ -1,0 +1,212 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Ixberex;
+using Ixberex.Util;
+using System;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// 广告配置表：每个广告接口的类型和冷却时间
+    /// </summary>
+    public class TDAdConfig
+    {
+        /// <summary>
+        /// 编号
+        /// </summary>
+        private EInt m_Id = (EInt)0;
+
+        /// <summary>
+        /// 广告接口名
+        /// </summary>
+        private string m_Name;
+
+        /// <summary>
+        /// 广告类型：reward 激励视频，interstitial 插屏
+        /// </summary>
+        private string m_AdType;
+
+        /// <summary>
+        /// 两次展示之间的冷却秒数
+        /// </summary>
+        private EInt m_CoolingTime = (EInt)0;
+
+        /// <summary>
+        /// 1 开启，0 关闭
+        /// </summary>
+        private EInt m_IsEnable = (EInt)0;
+
+
+        public TDAdConfig ()
+        {
+        }
+
+        public void Reset()
+        {
+        }
+
+        public int id
+        {
+            get { return (int)m_Id; }
+        }
+
+        public string name
+        {
+            get { return m_Name; }
+        }
+
+        public string adType
+        {
+            get { return m_AdType; }
+        }
+
+        public int coolingTime
+        {
+            get { return (int)m_CoolingTime; }
+        }
+
+        public int isEnable
+        {
+            get { return (int)m_IsEnable; }
+        }
+
+        public void ReadRow(DataStreamReader dataR, int[] filedIndex)
+        {
+            int index = 0;
+
+            while (true)
+            {
+                index = dataR.MoreFieldOnRow();
+
+                if (index == -1)
+                    break;
+
+                switch (filedIndex[index])
+                {
+                    case 0:
+                        m_Id = dataR.ReadInt();
+                        break;
+                    case 1:
+                        m_Name = dataR.ReadString();
+                        break;
+                    case 2:
+                        m_AdType = dataR.ReadString();
+                        break;
+                    case 3:
+                        m_CoolingTime = dataR.ReadInt();
+                        break;
+                    case 4:
+                        m_IsEnable = dataR.ReadInt();
+                        break;
+
+                }
+            }
+
+        }
+
+        public static Dictionary<string, int> GetFieldHeadIndex()
+        {
+            Dictionary<string, int> index = new Dictionary<string, int>(5);
+
+            index.Add ("Id", 0);
+            index.Add ("Name", 1);
+            index.Add ("AdType", 2);
+            index.Add ("CoolingTime", 3);
+            index.Add ("IsEnable", 4);
+            return index;
+        }
+    }
+
+public static class TDAdConfigTable
+{
+
+    private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AdConfig");            //不配置表结构了，结构typo太多
+    private static Dictionary<int, TDAdConfig> m_DataCache = new Dictionary<int, TDAdConfig>();
+    private static List<TDAdConfig> m_DataList = new List<TDAdConfig>();
+
+    static private void CompleteRowAdd (TDAdConfig tdData)
+    {
+    }
+
+    public static TDTableMetaData metaData
+    {
+        get
+        {
+            return m_MetaData;
+        }
+    }
+
+    public static void Parse(byte[] fileData)
+    {
+        
+        m_DataCache.Clear();
+        m_DataList.Clear();
+
+        DataStreamReader dataR = new DataStreamReader(fileData);
+        int rowCount = dataR.GetRowCount();
+        int[] fieldIndex =
+            dataR.GetFieldIndex(TDAdConfig.GetFieldHeadIndex());
+        for (int i = 0; i < rowCount; ++i)
+        {
+			TDAdConfig memberInstance = new TDAdConfig();
+            memberInstance.ReadRow(dataR, fieldIndex);
+            OnAddRow(memberInstance);
+            memberInstance.Reset();
+            CompleteRowAdd(memberInstance);
+        }
+
+        Log.i(string.Format("Parse Success TDAdConfig"));
+    }
+
+    private static void OnAddRow(TDAdConfig memberInstance)
+    {
+		int key = memberInstance.id;
+        if(m_DataCache.ContainsKey(key))
+        {
+            Log.e(string.Format("Invaild,  TDAdConfigTable Id already exists {0}", key));
+            return;
+        }
+        m_DataCache.Add(key, memberInstance);
+        m_DataList.Add(memberInstance);
+    }
+
+    public static void Reload(byte[] fileData)
+    {
+        Parse(fileData);
+    }
+
+    /// <summary>
+    /// 表的总数据量
+    /// </summary>
+    /// <value>The count.</value>
+    public static int count
+    {
+        get{ return m_DataCache.Count; }
+    }
+
+    /// <summary>
+    /// 获取列表
+    /// </summary>
+    /// <value>列表</value>
+    public static List<TDAdConfig> dataList
+    {
+        get{ return m_DataList; }
+    }
+
+    /// <summary>
+    /// 查找数据
+    /// </summary>
+    /// <returns>The data.</returns>
+    /// <param name="key">键值.</param>
+    public static TDAdConfig GetData (int key)
+    {
+        if(m_DataCache.ContainsKey(key))
+        {
+            return m_DataCache[key];
+        }
+
+        Log.w(string.Format("Can't find key {0} in TDAdConfig", key));        
+        return null;
+    }
+}
+}

@@ -1,0 +1,184 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Ixberex;
+using Ixberex.Util;
+using System;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// 引导基础表
+    /// </summary>
+    public class TDGuide
+    {
+        /// <summary>
+        /// 引导编号
+        /// </summary>
+        private EInt m_Id = (EInt)0;
+
+        /// <summary>
+        /// 引导名称
+        /// </summary>
+        private string m_Name;
+
+        /// <summary>
+        /// 开始这个引导的触发器类名
+        /// </summary>
+        private string m_Trigger;
+
+
+        public TDGuide ()
+        {
+        }
+
+        public void Reset()
+        {
+        }
+
+        public int id
+        {
+            get { return (int)m_Id; }
+        }
+
+        public string name
+        {
+            get { return m_Name; }
+        }
+
+        public string trigger
+        {
+            get { return m_Trigger; }
+        }
+
+        public void ReadRow(DataStreamReader dataR, int[] filedIndex)
+        {
+            int index = 0;
+
+            while (true)
+            {
+                index = dataR.MoreFieldOnRow();
+
+                if (index == -1)
+                    break;
+
+                switch (filedIndex[index])
+                {
+                    case 0:
+                        m_Id = dataR.ReadInt();
+                        break;
+                    case 1:
+                        m_Name = dataR.ReadString();
+                        break;
+                    case 2:
+                        m_Trigger = dataR.ReadString();
+                        break;
+
+                }
+            }
+
+        }
+
+        public static Dictionary<string, int> GetFieldHeadIndex()
+        {
+            Dictionary<string, int> index = new Dictionary<string, int>(3);
+
+            index.Add ("Id", 0);
+            index.Add ("Name", 1);
+            index.Add ("Trigger", 2);
+            return index;
+        }
+    }
+
+public static class TDGuideTable
+{
+
+    private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Guide");            //不配置表结构了，结构typo太多
+    private static Dictionary<int, TDGuide> m_DataCache = new Dictionary<int, TDGuide>();
+    private static List<TDGuide> m_DataList = new List<TDGuide>();
+
+    static private void CompleteRowAdd (TDGuide tdData)
+    {
+    }
+
+    public static TDTableMetaData metaData
+    {
+        get
+        {
+            return m_MetaData;
+        }
+    }
+
+    public static void Parse(byte[] fileData)
+    {
+        
+        m_DataCache.Clear();
+        m_DataList.Clear();
+
+        DataStreamReader dataR = new DataStreamReader(fileData);
+        int rowCount = dataR.GetRowCount();
+        int[] fieldIndex =
+            dataR.GetFieldIndex(TDGuide.GetFieldHeadIndex());
+        for (int i = 0; i < rowCount; ++i)
+        {
+			TDGuide memberInstance = new TDGuide();
+            memberInstance.ReadRow(dataR, fieldIndex);
+            OnAddRow(memberInstance);
+            memberInstance.Reset();
+            CompleteRowAdd(memberInstance);
+        }
+
+        Log.i(string.Format("Parse Success TDGuide"));
+    }
+
+    private static void OnAddRow(TDGuide memberInstance)
+    {
+		int key = memberInstance.id;
+        if(m_DataCache.ContainsKey(key))
+        {
+            Log.e(string.Format("Invaild,  TDGuideTable Id already exists {0}", key));
+            return;
+        }
+        m_DataCache.Add(key, memberInstance);
+        m_DataList.Add(memberInstance);
+    }
+
+    public static void Reload(byte[] fileData)
+    {
+        Parse(fileData);
+    }
+
+    /// <summary>
+    /// 表的总数据量
+    /// </summary>
+    /// <value>The count.</value>
+    public static int count
+    {
+        get{ return m_DataCache.Count; }
+    }
+
+    /// <summary>
+    /// 获取列表
+    /// </summary>
+    /// <value>列表</value>
+    public static List<TDGuide> dataList
+    {
+        get{ return m_DataList; }
+    }
+
+    /// <summary>
+    /// 查找数据
+    /// </summary>
+    /// <returns>The data.</returns>
+    /// <param name="key">键值.</param>
+    public static TDGuide GetData (int key)
+    {
+        if(m_DataCache.ContainsKey(key))
+        {
+            return m_DataCache[key];
+        }
+
+        Log.w(string.Format("Can't find key {0} in TDGuide", key));        
+        return null;
+    }
+}
+}

@@ -1,0 +1,198 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Ixberex;
+using Ixberex.Util;
+using System;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// 引导步骤表
+    /// </summary>
+    public class TDGuideStep
+    {
+        /// <summary>
+        /// 步骤编号
+        /// </summary>
+        private EInt m_Id = (EInt)0;
+
+        /// <summary>
+        /// 所属引导编号
+        /// </summary>
+        private EInt m_GuideID = (EInt)0;
+
+        /// <summary>
+        /// 步骤类型，GuideStepType 的成员名
+        /// </summary>
+        private string m_StepType;
+
+        /// <summary>
+        /// 开始这一步的触发器类名
+        /// </summary>
+        private string m_Trigger;
+
+
+        public TDGuideStep ()
+        {
+        }
+
+        public void Reset()
+        {
+        }
+
+        public int id
+        {
+            get { return (int)m_Id; }
+        }
+
+        public int guideID
+        {
+            get { return (int)m_GuideID; }
+        }
+
+        public string stepType
+        {
+            get { return m_StepType; }
+        }
+
+        public string trigger
+        {
+            get { return m_Trigger; }
+        }
+
+        public void ReadRow(DataStreamReader dataR, int[] filedIndex)
+        {
+            int index = 0;
+
+            while (true)
+            {
+                index = dataR.MoreFieldOnRow();
+
+                if (index == -1)
+                    break;
+
+                switch (filedIndex[index])
+                {
+                    case 0:
+                        m_Id = dataR.ReadInt();
+                        break;
+                    case 1:
+                        m_GuideID = dataR.ReadInt();
+                        break;
+                    case 2:
+                        m_StepType = dataR.ReadString();
+                        break;
+                    case 3:
+                        m_Trigger = dataR.ReadString();
+                        break;
+
+                }
+            }
+
+        }
+
+        public static Dictionary<string, int> GetFieldHeadIndex()
+        {
+            Dictionary<string, int> index = new Dictionary<string, int>(4);
+
+            index.Add ("Id", 0);
+            index.Add ("GuideID", 1);
+            index.Add ("StepType", 2);
+            index.Add ("Trigger", 3);
+            return index;
+        }
+    }
+
+public static class TDGuideStepTable
+{
+
+    private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "GuideStep");            //不配置表结构了，结构typo太多
+    private static Dictionary<int, TDGuideStep> m_DataCache = new Dictionary<int, TDGuideStep>();
+    private static List<TDGuideStep> m_DataList = new List<TDGuideStep>();
+
+    static private void CompleteRowAdd (TDGuideStep tdData)
+    {
+    }
+
+    public static TDTableMetaData metaData
+    {
+        get
+        {
+            return m_MetaData;
+        }
+    }
+
+    public static void Parse(byte[] fileData)
+    {
+        
+        m_DataCache.Clear();
+        m_DataList.Clear();
+
+        DataStreamReader dataR = new DataStreamReader(fileData);
+        int rowCount = dataR.GetRowCount();
+        int[] fieldIndex =
+            dataR.GetFieldIndex(TDGuideStep.GetFieldHeadIndex());
+        for (int i = 0; i < rowCount; ++i)
+        {
+			TDGuideStep memberInstance = new TDGuideStep();
+            memberInstance.ReadRow(dataR, fieldIndex);
+            OnAddRow(memberInstance);
+            memberInstance.Reset();
+            CompleteRowAdd(memberInstance);
+        }
+
+        Log.i(string.Format("Parse Success TDGuideStep"));
+    }
+
+    private static void OnAddRow(TDGuideStep memberInstance)
+    {
+		int key = memberInstance.id;
+        if(m_DataCache.ContainsKey(key))
+        {
+            Log.e(string.Format("Invaild,  TDGuideStepTable Id already exists {0}", key));
+            return;
+        }
+        m_DataCache.Add(key, memberInstance);
+        m_DataList.Add(memberInstance);
+    }
+
+    public static void Reload(byte[] fileData)
+    {
+        Parse(fileData);
+    }
+
+    /// <summary>
+    /// 表的总数据量
+    /// </summary>
+    /// <value>The count.</value>
+    public static int count
+    {
+        get{ return m_DataCache.Count; }
+    }
+
+    /// <summary>
+    /// 获取列表
+    /// </summary>
+    /// <value>列表</value>
+    public static List<TDGuideStep> dataList
+    {
+        get{ return m_DataList; }
+    }
+
+    /// <summary>
+    /// 查找数据
+    /// </summary>
+    /// <returns>The data.</returns>
+    /// <param name="key">键值.</param>
+    public static TDGuideStep GetData (int key)
+    {
+        if(m_DataCache.ContainsKey(key))
+        {
+            return m_DataCache[key];
+        }
+
+        Log.w(string.Format("Can't find key {0} in TDGuideStep", key));        
+        return null;
+    }
+}
+}
