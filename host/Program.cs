@@ -22,7 +22,7 @@ public static class Program
                 continue;
             }
             Console.Out.WriteLine("> " + line);
-            if (!Run(line))
+            if (!Run(line) || EngineLoop.quitRequested)
             {
                 break;
             }
@@ -36,6 +36,7 @@ public static class Program
         new GameObject("Test").AddComponent<Test>();
         new GameObject("TestDes").AddComponent<TestDes>();
         new GameObject("TpCountTest").AddComponent<TpCountTest>();
+        new GameObject("GameMgr").AddComponent<SydaTia.Game.GameMgr>();
     }
 
     /// <summary>Runs one command; false on quit.</summary>

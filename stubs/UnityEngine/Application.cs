@@ -88,6 +88,12 @@ namespace UnityEngine
             get { return "1.0.0"; }
         }
 
+        /// <summary>The bundle identifier that the project's player settings give the app.</summary>
+        public static string identifier
+        {
+            get { return "com.example.shipmerge"; }
+        }
+
         public static int targetFrameRate = 30;
 
         public static void OpenURL(string url)
@@ -96,9 +102,11 @@ namespace UnityEngine
             Debug.Log("Application.OpenURL: " + url);
         }
 
+        /// <summary>Asks the host to quit once the current frame is over.</summary>
         public static void Quit()
         {
             Debug.Log("Application.Quit");
+            EngineLoop.quitRequested = true;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

@@ -17,6 +17,9 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly List<Action> s_FrameHooks = new List<Action>();
 
+        /// <summary>Set by Application.Quit: the host stops running frames and quits.</summary>
+        public static bool quitRequested;
+
         /// <summary>Runs one frame.</summary>
         public static void Frame()
         {
@@ -77,7 +80,7 @@ namespace UnityEngine
         public static void Run(float seconds)
         {
             int frames = Math.Max(1, (int)Math.Round(seconds / FrameStep));
-            for (int i = 0; i < frames; i++)
+            for (int i = 0; i < frames && !quitRequested; i++)
             {
                 Frame();
             }
@@ -112,6 +115,7 @@ namespace UnityEngine
         public static void Reset()
         {
             DestroyAll();
+            quitRequested = false;
             s_FrameHooks.Clear();
             Time.Reset();
             Input.EndFrame();

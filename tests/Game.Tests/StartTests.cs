@@ -1,0 +1,55 @@
+using System.Linq;
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests : GameTest
+    {
+        [Fact]
+        public void TheStartRunsEveryNodeAndLoadsEveryTable()
+        {
+            new GameObject("GameMgr").AddComponent<GameMgr>();
+            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
+            {
+                EngineLoop.Frame();
+            }
+
+            Assert.Equal(new[] { "ExecuteNode:InitEnvironmentNode", "ExecuteNode:LoadTableNode", "ExecuteNode:InitModuleNode", "ExecuteNode:LoginNode", "Game start complete" },
+                m_Logs.Where(l => l.StartsWith("ExecuteNode:") || l == "Game start complete"));
+            Assert.Equal(TableConfig.preLoadTableArray.Length, m_Logs.Where(l => l.StartsWith("Parse Success")).Distinct().Count());
+            Assert.DoesNotContain(m_Logs, l => l.StartsWith("Error") || l.StartsWith("Exception"));
+
+            Assert.Equal(1001, TDShipTable.GetFirstShipIdInWorld(1));
+            Assert.Equal(1, TDLevelTable.GetData(1).levelID);
+            Assert.NotEqual("", TDConstTable.QueryString(ConstType.SOUND_HIT));
+            Assert.NotEqual("ShopPanel_GemTab", TDLanguageTable.Get("ShopPanel_GemTab"));
+        }
+
+        private class MissingTableModule : AbstractTableModule
+        {
+            protected override void InitPreLoadTableMetaData()
+            {
+                TableConfig.preLoadTableArray = new[] { TDLevelTable.metaData, new TDTableMetaData(data => { }, "NoSuchTable") };
+            }
+
+            protected override void OnTableLoadFinish()
+            {
+                Log.i("finished");
+            }
+        }
+
+        [Fact]
+        public void AMissingTableFileStopsTheLoadNamingIt()
+        {
+            MissingTableModule module = new GameObject("Tables").AddComponent<MissingTableModule>();
+            EngineLoop.Frame();
+
+            Assert.False(module.isTableLoadFinish);
+            Assert.Contains("Error: Table file not found: NoSuchTable", m_Logs);
+            Assert.DoesNotContain("finished", m_Logs);
+        }
+    }
+}
