@@ -3,7 +3,15 @@
 // kill by target; the eases are computed for real.
 using System;
 using System.Collections.Generic;
+using DG.Tweening.Core;
 using UnityEngine;
+
+namespace DG.Tweening.Core
+{
+    public delegate T DOGetter<out T>();
+
+    public delegate void DOSetter<in T>(T pNewValue);
+}
 
 namespace DG.Tweening
 {
@@ -317,7 +325,7 @@ namespace DG.Tweening
             }
         }
 
-        internal static Tweener To(object target, Func<Vector3> getter, Action<Vector3> setter, Vector3 endValue, float duration)
+        internal static Tweener To(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             Tweener t = new Tweener();
             t.m_Target = target;
@@ -333,7 +341,7 @@ namespace DG.Tweening
             return Add(t);
         }
 
-        internal static Tweener To(object target, Func<float> getter, Action<float> setter, float endValue, float duration)
+        internal static Tweener To(object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             Tweener t = new Tweener();
             t.m_Target = target;

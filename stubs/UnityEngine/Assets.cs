@@ -37,14 +37,18 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect = new Rect(0f, 0f, 100f, 100f);
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            Sprite sprite = new Sprite();
+            sprite.name = texture == null ? "Sprite" : texture.name;
+            sprite.rect = rect;
+            return sprite;
+        }
     }
 
     public class AudioClip : Object
     {
         public float length = 1f;
-    }
-
-    public class Material : Object
-    {
     }
 }

@@ -166,7 +166,7 @@ namespace UnityEngine
                     return c;
                 }
             }
-            if (m_IsBlank && CanAddBlank(type))
+            if (m_IsBlank && CanAddBlank(type) && !Prefabs.IsPrefabType(type))
             {
                 return Prefabs.AddBlank(this, type, 1);
             }
@@ -191,9 +191,22 @@ namespace UnityEngine
             return GetComponentInChildren<T>(false);
         }
 
+        /// <summary>
+        /// On a blank object that holds none in its tree, a blank child carrying a blank T is
+        /// added (named after the type).
+        /// </summary>
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
+            if (all.Length == 0 && m_IsBlank && CanAddBlank(typeof(T)) && !Prefabs.IsPrefabType(typeof(T)))
+            {
+                GameObject child = new GameObject(typeof(T).Name, true, typeof(RectTransform));
+                child.m_IsBlank = true;
+                child.m_IsAsset = false;
+                child.m_Transform.m_Parent = m_Transform;
+                m_Transform.m_Children.Add(child.m_Transform);
+                return (T)(object)Prefabs.AddBlank(child, typeof(T), 1);
+            }
             return all.Length > 0 ? all[0] : default(T);
         }
 

@@ -13,6 +13,16 @@ namespace UnityEngine
     internal static class Prefabs
     {
         private static Dictionary<string, Type> s_TypesByName;
+        private static readonly HashSet<Type> s_PrefabTypes = new HashSet<Type>();
+
+        /// <summary>
+        /// A class that a placeholder prefab carries as its own is that prefab's script, so other
+        /// placeholders never get it added.
+        /// </summary>
+        internal static bool IsPrefabType(Type type)
+        {
+            return s_PrefabTypes.Contains(type);
+        }
 
         internal static Type FindBehaviourType(string name)
         {
@@ -56,6 +66,7 @@ namespace UnityEngine
             Type type = FindBehaviourType(name);
             if (type != null)
             {
+                s_PrefabTypes.Add(type);
                 go.AddComponent(type);
             }
             return go;

@@ -16,5 +16,7 @@ namespace SydaTia.Game
         SOUND_RECYCLESHIP,          //回收船只
         SOUND_UNLOCKNSHIP,          //解锁新船
         MUSIC_MONSTERBATTLE,        //海怪战斗音乐
+        MUSIC_BG,                   //背景音乐
+        SOUND_WAVE,                 //海浪声
     }
 }

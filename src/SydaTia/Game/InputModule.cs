@@ -1,3 +1,4 @@
+using Ixberex;
 using UnityEngine;
 
 namespace SydaTia.Game
@@ -7,5 +8,9 @@ namespace SydaTia.Game
     /// </summary>
     public class InputModule : MonoBehaviour
     {
+        private void Awake()
+        {
+            TMonoSingleton<InputMgr>.S.IsDragEnabled = true;
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace SydaTia.Game
     /// opens and the attack countdown starts. Later taps deal damage. It is registered as a touch
     /// observer in Init.
     /// </summary>
-    public class MonsterController : EntityController, Ixberex.IInputObserver
+    public class MonsterController : EntityController, SydaTia.Game.IInputObserver
     {
         public enum MonsterType
         {

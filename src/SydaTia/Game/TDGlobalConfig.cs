@@ -117,6 +117,14 @@ public static class TDGlobalConfigTable
     }
 
     /// <summary>
+    /// 合并面板的格子数
+    /// </summary>
+    public static int GetMergeSlotCount()
+    {
+        return GetIntValue(1020);
+    }
+
+    /// <summary>
     /// 望远镜道具：找宝藏加快的百分比
     /// </summary>
     public static int GetToolTelescope()

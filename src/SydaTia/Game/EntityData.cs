@@ -1,0 +1,15 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// 实体数据，属于一个实体控制器
+    /// </summary>
+    public class EntityData
+    {
+        protected EntityController m_Controller;
+
+        public EntityData(EntityController controller)
+        {
+            m_Controller = controller;
+        }
+    }
+}
