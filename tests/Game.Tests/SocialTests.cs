@@ -1,0 +1,29 @@
+using GetSocialSdk.Ui;
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SocialTests : GameTest
+    {
+        [Fact]
+        public void TheShareButtonShowsTheInvitesView()
+        {
+            new GameObject("GameMgr").AddComponent<GameMgr>();
+            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
+            {
+                EngineLoop.Frame();
+            }
+            GetSocialUi.shownViews.Clear();
+
+            AbstractPanel panel = TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SharePanel);
+            panel.transform.Find("m_ShareButton").GetComponent<Button>().Press();
+
+            Assert.Equal(new[] { "InvitesView" }, GetSocialUi.shownViews);
+            Assert.Contains("GetSocialUi: InvitesView shown", m_Logs);
+        }
+    }
+}
