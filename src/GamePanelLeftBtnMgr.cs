@@ -61,7 +61,7 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     private void OnLuckyBtnClick()
     {
         AudioMgr.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
-        UIMgr.S.OpenDependPanel<UIID>(UIID.LuckyPanel,UIID.GashaponPanelIndex);
+        UIMgr.S.OpenPanel(UIID.LuckyWheelPanel);
     }
 
     private void OnClickMysteryShopBtn()

@@ -109,7 +109,7 @@ public class ShopPropTab : TabBase
             var rewardList = new List<RewardItem>();
             rewardList.Add(new RewardItem(PlayerCoinRewardTrail.RewardType.Diamond, m_FreeAdDiamondCount, 0, 0));
 
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.UI_REWARD_PANEL, rewardList);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopRewardPanel, rewardList);
             m_FreeAdDiamondCount = Random.Range(SydaTia.Game.TDShopItemTable.GetFreeAdAddDiamond()[0], SydaTia.Game.TDShopItemTable.GetFreeAdAddDiamond()[1]);
             m_GetAdGemText.text = "+" + m_FreeAdDiamondCount.ToString();
         }
@@ -257,7 +257,7 @@ public class ShopPropTab : TabBase
         void OnAddGoldCount()
         {
             // Diamonds are cast to int before comparing with the cost.
-            int currentDiamond = (int)TSingleton<GameDataMgr>.S.GetPlayerInfoData().m_DiamondCount;
+            int currentDiamond = (int)GameDataMgr.S.GetPlayerInfoData().m_DiamondCount;
             if (currentDiamond >= m_CostDiamondCount)
             {
                 TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));

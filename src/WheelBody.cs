@@ -430,7 +430,7 @@ public class WheelBody : MonoBehaviour
           
             RewardItem rewardItem = new RewardItem((PlayerCoinRewardTrail.RewardType)data.type, data.GetRewardValue(), data.GetRewardProperty());
             rewardList.Add(rewardItem);
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RewardPanel, rewardList, (int)ResourceType.WheelReward, "Spin Award");
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopRewardPanel, rewardList, (int)ResourceType.WheelReward, "Spin Award");
             // Records each boost type won at most once; OnClose applies them.
             if (!m_GetRewardIdDic.ContainsKey(m_LastRewardId))
             {

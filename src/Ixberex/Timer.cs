@@ -21,6 +21,14 @@ namespace Ixberex
         }
 
         private readonly List<TimerItem> m_Items = new List<TimerItem>();
+
+        /// <summary>
+        /// The scaled game time, as Post2Scale counts it.
+        /// </summary>
+        public float currentScaleTime
+        {
+            get { return Time.time; }
+        }
         private int m_NextId = 1;
 
         /// <summary>

@@ -21,13 +21,5 @@ namespace Ixberex
             }
             return sequence;
         }
-
-        /// <summary>
-        /// The transform's RectTransform (UI objects have one).
-        /// </summary>
-        public static RectTransform rectTransform(this Transform transform)
-        {
-            return (RectTransform)transform;
-        }
     }
 }

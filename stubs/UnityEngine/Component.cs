@@ -120,10 +120,23 @@ namespace UnityEngine
             return Coroutines.Start(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName)
+        /// <summary>Starts the method of that name (with its one argument, if given).</summary>
+        public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            IEnumerator routine = Messages.Invoke(this, methodName, null) as IEnumerator;
-            return routine == null ? null : Coroutines.Start(this, routine);
+            IEnumerator routine = Messages.Invoke(this, methodName, value) as IEnumerator;
+            if (routine == null)
+            {
+                return null;
+            }
+            Coroutine c = Coroutines.Start(this, routine);
+            c.m_MethodName = methodName;
+            return c;
+        }
+
+        /// <summary>Stops the coroutines started by that method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Coroutines.Stop(this, methodName);
         }
 
         public void StopCoroutine(Coroutine routine)

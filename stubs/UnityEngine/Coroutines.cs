@@ -14,6 +14,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Root;
+        internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal float m_ResumeAt;
@@ -229,6 +230,17 @@ namespace UnityEngine
             foreach (Coroutine c in owner.m_Coroutines.ToArray())
             {
                 if (c.m_Root == routine)
+                {
+                    Finish(c);
+                }
+            }
+        }
+
+        internal static void Stop(MonoBehaviour owner, string methodName)
+        {
+            foreach (Coroutine c in owner.m_Coroutines.ToArray())
+            {
+                if (c.m_MethodName == methodName)
                 {
                     Finish(c);
                 }

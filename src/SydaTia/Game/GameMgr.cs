@@ -13,6 +13,7 @@ namespace SydaTia.Game
         private void Awake()
         {
             S = this;
+            AddCom<GameDataMgr>();
         }
 
         private void Start()
@@ -29,9 +30,26 @@ namespace SydaTia.Game
         {
         }
 
+        /// <summary>
+        /// Hands over to the gameplay, then checks the offline time as a resume does, which also
+        /// starts the play-time record.
+        /// </summary>
         private void OnStartProcessFinish()
         {
             Log.i("Game start complete");
+            GameplayMgr gameplay = TMonoSingleton<GameplayMgr>.S;
+            gameplay.InitGameplay();
+            gameplay.CalcOffLineTime();
+            gameplay.CheckTimeReward();
+        }
+
+        /// <summary>
+        /// Tells the game that the app went to the background (true) or came back (false).
+        /// </summary>
+        private void OnApplicationPause(bool paused)
+        {
+            TSingleton<EventSystem>.S.Send(EngineEventID.OnApplicationPauseChange, paused);
+            TSingleton<EventSystem>.S.Send(EngineEventID.OnAfterApplicationPauseChange, paused);
         }
     }
 }

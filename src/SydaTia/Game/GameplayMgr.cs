@@ -145,7 +145,7 @@ namespace SydaTia.Game
 
 			GameMgr.S.StartGuide();
 			TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.TopPanal);
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.MysteryShopBtn);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.MainGamePanel);
 		}
 
 		private void RegisterEvent()
@@ -183,14 +183,14 @@ namespace SydaTia.Game
 			
                 // 当离线时间到达足够长，且至少有一只被放置在世界里的船，则显示离线奖励界面
                 if ( TSingleton<AdsMgrExtend>.S.CheckAdsIsReady()) {
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CompensatePanel, adds); //主UI打开离线奖励
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, adds); //主UI打开离线奖励
                 }
                 else {
                     // Retries on the timer until an ad is ready. The callback cancels the timer
                     // itself so the panel opens only once.
                     m_AdTimerId = TMonoSingleton<Timer>.S.Post2Really(index => {
                         if (TSingleton<AdsMgrExtend>.S.CheckAdsIsReady()) {
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.CompensatePanel, adds);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, adds);
                             TMonoSingleton<Timer>.S.Cancel(m_AdTimerId);
                         }
                     }, 1, 5);

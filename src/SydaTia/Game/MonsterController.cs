@@ -164,13 +164,13 @@ namespace SydaTia.Game
             
             // OnMonsterAttacked carries no damage. HandleEvent passes generateDamage false, which
             // still cancels the stay countdown and focuses the monster.
-            m_InteresetEvents = new int[] { (int) EventID.OnMonsterAttacked };
+            m_InteresetEvents = new int[] { (int) EventID.OnStartAtkMonster };
         }
 
         public override void HandleEvent(int eventId, params object[] param)
         {
             base.HandleEvent(eventId, param);
-            if (eventId == (int)EventID.OnMonsterAttacked)
+            if (eventId == (int)EventID.OnStartAtkMonster)
             {
                 Attacked(transform.position,false);
                 if (!m_IsFocusingMonster)
@@ -440,7 +440,7 @@ namespace SydaTia.Game
 
             HideMonsterVSPanel();
             SendEvent((int) EventID.OnMonsterKilled, (int) m_MonsterType);
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SeaMonsterKilledPanel, false, this);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.OctopusPanel, false, this);
             Debug.Log("Monster killed ");
             DestroySelf();
         }

@@ -116,7 +116,7 @@ namespace SydaTia.Game
 			// can play first.
 			Timer.S.Post2Scale((v)=>
 				{
-					UIMgr.S.OpenPanel(UIID.GetTreasure,itemList);
+					UIMgr.S.OpenPanel(UIID.PopRewardPanel,itemList);
 					m_SkeleGraphic.AnimationState.SetAnimation(0, "bx_goon", true);
 				},0.8f);
 
@@ -168,10 +168,10 @@ namespace SydaTia.Game
 
 						switch(m_Item.itemType)
 						{
-						case RewardItemType.Ship:
+						case PlayerCoinRewardTrail.RewardType.ShipBoost:
 							m_Panel.m_ShipBoost = true;
 							break;
-						case RewardItemType.Island:
+						case PlayerCoinRewardTrail.RewardType.HarborBoost:
 							m_Panel.m_IslandBoost = true;
 							break;
 						}

@@ -104,7 +104,7 @@ namespace SydaTia.Game
 
 			Timer.S.Post2Scale((v)=>
 				{
-					UIMgr.S.OpenPanel(UIID.GetTreasure,m_ItemList);
+					UIMgr.S.OpenPanel(UIID.PopRewardPanel,m_ItemList);
 				},0.8f);
 			m_IsAcquired = true;
 		}
@@ -155,10 +155,10 @@ namespace SydaTia.Game
 			{
 				switch(m_ItemList[i].itemType)
 				{
-				case RewardItemType.Ship:
+				case PlayerCoinRewardTrail.RewardType.ShipBoost:
 					m_ShipBoost = true;
 					break;
-				case RewardItemType.Island:
+				case PlayerCoinRewardTrail.RewardType.HarborBoost:
 					m_IslandBoost = true;
 					break;
 				}
@@ -167,15 +167,15 @@ namespace SydaTia.Game
 
 		protected override void OnClose()
 		{
-			// Opens DailyBoost for ships, islands or both, depending on which boosts were earned;
+			// Opens the booster panel for ships, islands or both, depending on which boosts were earned;
 			// with neither, nothing opens.
 			if(m_ShipBoost && !m_IslandBoost)
 			{
-				UIMgr.S.OpenPanel(UIID.DailyBoost,(int)PropType.Ships);
+				UIMgr.S.OpenPanel(UIID.ShowBoosterPanel,(int)BoostType.ShipBoost);
 			}else if(m_IslandBoost && !m_ShipBoost){
-				UIMgr.S.OpenPanel(UIID.DailyBoost,(int)PropType.Islands);
+				UIMgr.S.OpenPanel(UIID.ShowBoosterPanel,(int)BoostType.HarborBoost);
 			}else if(m_IslandBoost && m_ShipBoost){
-				UIMgr.S.OpenPanel(UIID.DailyBoost,(int)PropType.Both);
+				UIMgr.S.OpenPanel(UIID.ShowBoosterPanel,(int)BoostType.BothBoost);
 			}
 		}
 	}

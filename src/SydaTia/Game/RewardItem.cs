@@ -85,7 +85,7 @@ namespace SydaTia.Game
                     GameDataMgr.S.GetPlayerInfoData().AddNewShipPack(m_Level, (int)m_Count);   //传递的是船的等级，数量                   
                     break;
                 case PlayerCoinRewardTrail.RewardType.ToolBuiltBoat:
-                    GameDataMgr.S.GetPlayerInfoData().TreasureToolTime += TDGlobalConfigTable.GetToolBuildShip() * (int)m_Count;                    
+                    GameDataMgr.S.GetPlayerInfoData().BuyShipDicountTime += TDGlobalConfigTable.GetBuildShipTime() * (int)m_Count;                    
                     break;
                 case PlayerCoinRewardTrail.RewardType.ToolTelescope:
                     GameDataMgr.S.GetPlayerInfoData().TreasureToolTime += TDGlobalConfigTable.GetToolTelescopeTime() * (int)m_Count;
@@ -130,7 +130,7 @@ namespace SydaTia.Game
         {
             Ixberex.Log.w("=======get ship income reward=======");
             // The amount comes from lucky wheel row 1003, not from m_Count.
-            TDLuckyWheelData turnTable = TDLuckyWheelTable.GetData(1003);
+            TDLuckyWheel turnTable = TDLuckyWheelTable.GetData(1003);
             GameDataMgr.S.GetPlayerInfoData().ReachHarborRateTime += turnTable.GetRewardProperty();        
         }
     }

@@ -239,7 +239,7 @@ namespace SydaTia.Game
             s_MergeCount = 0;
             s_LastMergeTime = Time.time;
             int mergedShipId = GetBonusMergedShipId( shipId );
-            UIMgr.S.OpenPanel( UIID.BonusMergePanel , shipId , mergedShipId , this , targetContainer , shipMergeBtn );
+            UIMgr.S.OpenPanel( UIID.RandomBonusMergePanel , shipId , mergedShipId , this , targetContainer , shipMergeBtn );
         }
 
         /// <summary>

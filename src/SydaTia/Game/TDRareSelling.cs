@@ -131,7 +131,45 @@ namespace SydaTia.Game
         private static Dictionary<int, TDRareSelling> m_DataCache = new Dictionary<int, TDRareSelling>();
         private static List<TDRareSelling> m_DataList = new List<TDRareSelling>();
 
-        public static TDTableMetaData metaData
+        /// <summary>
+    /// One row for each item tab (one tab a box, in tab order), picked at random weighted by rate
+    /// among the rows of that tab.
+    /// </summary>
+    public static List<TDRareSelling> GetPrepareItemList()
+    {
+        SortedDictionary<string, List<TDRareSelling>> tabs = new SortedDictionary<string, List<TDRareSelling>>();
+        foreach (TDRareSelling row in m_DataList)
+        {
+            if (!tabs.ContainsKey(row.itemTab))
+            {
+                tabs.Add(row.itemTab, new List<TDRareSelling>());
+            }
+            tabs[row.itemTab].Add(row);
+        }
+
+        List<TDRareSelling> result = new List<TDRareSelling>();
+        foreach (List<TDRareSelling> rows in tabs.Values)
+        {
+            int total = 0;
+            foreach (TDRareSelling row in rows)
+            {
+                total += row.rate;
+            }
+            int roll = RandomHelper.Range(0, total);
+            foreach (TDRareSelling row in rows)
+            {
+                roll -= row.rate;
+                if (roll < 0)
+                {
+                    result.Add(row);
+                    break;
+                }
+            }
+        }
+        return result;
+    }
+
+    public static TDTableMetaData metaData
         {
             get { return m_MetaData; }
         }

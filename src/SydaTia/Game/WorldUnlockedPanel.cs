@@ -19,10 +19,10 @@ namespace SydaTia.Game
             base.Awake();
             // Each unlock animation value needs its own clip; a length mismatch is only logged,
             // and the slots may still be read out of range later.
-            if (UnloakAnimcAnim.Length != (int)HarborDefUnlockAnim.UnlockMaxValue)
+            if (UnloakAnimcAnim.Length != (int)UnloakAnim.UnlockMaxValue)
             {
                 Log.e("UnloakAnimcAnim.Length  = " + UnloakAnimcAnim.Length +
-                                                          "   (int)UnloakAnim.UnlockMaxValue= " + (int)HarborDefUnlockAnim.UnlockMaxValue);
+                                                          "   (int)UnloakAnim.UnlockMaxValue= " + (int)UnloakAnim.UnlockMaxValue);
 
             }
         }
@@ -32,13 +32,13 @@ namespace SydaTia.Game
         /// </summary>
         public override void PlayAnimByByte(byte byteAnimType, bool isLoop)
         {
-            if (byteAnimType >= 0 && byteAnimType < (int)HarborDefUnlockAnim.UnlockMaxValue)
+            if (byteAnimType >= 0 && byteAnimType < (int)UnloakAnim.UnlockMaxValue)
             {
                 PlayAnimByName(UnloakAnimcAnim[byteAnimType], isLoop);
             }
             else
             {
-                PlayAnimByName(UnloakAnimcAnim[(int)HarborDefUnlockAnim.DefUnlock], isLoop);
+                PlayAnimByName(UnloakAnimcAnim[(int)UnloakAnim.UnloakAnimLong], isLoop);
             }
         }
 

@@ -9,6 +9,11 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public bool raycastTarget = true;
         public Material material;
+
+        public RectTransform rectTransform
+        {
+            get { return transform as RectTransform; }
+        }
     }
 
     public class MaskableGraphic : Graphic

@@ -1,7 +1,8 @@
 using System;
 using System.Globalization;
+using Ixberex;
 
-namespace Ixberex
+namespace SydaTia.Game
 {
     /// <summary>
     /// 数字显示：大数按位数缩写为 K、M、B、T（1234 显示为 1.23K），以及倒计时和时长的显示
@@ -25,15 +26,11 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// The number in its unit, with at most two decimals cut (not rounded) off: 1234 gives
-        /// "1.23", 999 gives "999".
+        /// The whole number in its unit: 1234 gives 1, 98765 gives 98, 999 gives 999.
         /// </summary>
-        public string GetShowDigitSum(long sum)
+        public int GetShowDigitSum(long sum)
         {
-            int unit = GetUnitIndex(Math.Abs(sum).ToString().Length);
-            decimal scaled = sum / (decimal)Math.Pow(1000, unit);
-            scaled = Math.Truncate(scaled * 100) / 100;
-            return scaled.ToString("0.##", CultureInfo.InvariantCulture);
+            return (int)(sum / (long)Math.Pow(1000, GetUnitIndex(Math.Abs(sum).ToString().Length)));
         }
 
         public string GetShowDigitSumSign(long sum)
@@ -41,9 +38,15 @@ namespace Ixberex
             return GetShowDigitSum(sum) + GetShowDigitSign(sum);
         }
 
+        /// <summary>
+        /// The number in its unit with at most two decimals cut (not rounded) off, and the unit:
+        /// 1234 gives "1.23K", 999 gives "999".
+        /// </summary>
         public string GetShowFormatDigitSumSign(long sum)
         {
-            return GetShowDigitSumSign(sum);
+            decimal scaled = sum / (decimal)Math.Pow(1000, GetUnitIndex(Math.Abs(sum).ToString().Length));
+            scaled = Math.Truncate(scaled * 100) / 100;
+            return scaled.ToString("0.##", CultureInfo.InvariantCulture) + GetShowDigitSign(sum);
         }
 
         /// <summary>
