@@ -1,13 +1,19 @@
 // The host: does Unity's part. It creates the start scene's root objects, runs frames, and reads
-// commands from standard input, one a line, until end of input (see README.md).
+// commands from standard input, one a line, until end of input (see README.md). It holds no game
+// logic: taps and drags go in as a finger's would (the pointer and EasyTouch's touch events).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
+using HedgehogTeam.EasyTouch;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
 {
+    private const int DRAG_STEPS = 5;
+
     public static int Main(string[] args)
     {
         CreateStartScene();
@@ -22,7 +28,18 @@ public static class Program
                 continue;
             }
             Console.Out.WriteLine("> " + line);
-            if (!Run(line) || EngineLoop.quitRequested)
+            bool goOn;
+            try
+            {
+                goOn = Run(line);
+            }
+            catch (Exception e)
+            {
+                // As in Unity, an exception in game code is logged and the app goes on.
+                Debug.LogException(e);
+                goOn = true;
+            }
+            if (!goOn || EngineLoop.quitRequested)
             {
                 break;
             }
@@ -42,13 +59,13 @@ public static class Program
     /// <summary>Runs one command; false on quit.</summary>
     private static bool Run(string line)
     {
-        string[] parts = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-        string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        string arg = parts.Length > 1 ? parts[1] : "";
         switch (parts[0])
         {
             case "wait":
                 float seconds;
-                if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
                 {
                     Console.Out.WriteLine("usage: wait <seconds>");
                     return true;
@@ -65,6 +82,28 @@ public static class Program
                 Input.PressKey(key);
                 EngineLoop.Frame();
                 return true;
+            case "click":
+                Click(arg);
+                return true;
+            case "touch":
+                Touch(arg);
+                return true;
+            case "drag":
+                if (parts.Length < 3)
+                {
+                    Console.Out.WriteLine("usage: drag <from> <to>");
+                    return true;
+                }
+                Drag(parts[1], parts[2]);
+                return true;
+            case "pause":
+                EngineLoop.Pause(true);
+                EngineLoop.Frame();
+                return true;
+            case "resume":
+                EngineLoop.Pause(false);
+                EngineLoop.Frame();
+                return true;
             case "screen":
                 PrintScreen();
                 return true;
@@ -76,17 +115,126 @@ public static class Program
         }
     }
 
-    private static void PrintScreen()
+    /// <summary>The active object of that name that lies on top (the last in the hierarchy).</summary>
+    private static GameObject Find(string name)
     {
+        GameObject found = null;
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.parent == null)
+            if (t.name == name)
             {
-                Print(t, 0);
+                found = t.gameObject;
+            }
+        }
+        if (found == null)
+        {
+            Console.Out.WriteLine("no active object named " + name);
+        }
+        return found;
+    }
+
+    /// <summary>Where the object shows on the screen: UI lies in screen space, the world through the camera.</summary>
+    private static Vector2 ScreenPoint(GameObject go)
+    {
+        if (go.GetComponentInParent<Canvas>() != null || Camera.main == null)
+        {
+            return go.transform.position;
+        }
+        return Camera.main.WorldToScreenPoint(go.transform.position);
+    }
+
+    private static void Click(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null)
+        {
+            return;
+        }
+        Selectable[] controls = go.GetComponents<Selectable>();
+        if (controls.Length == 0)
+        {
+            Console.Out.WriteLine(name + " is not a button");
+            return;
+        }
+        controls[0].Press();
+        EngineLoop.Frame();
+    }
+
+    /// <summary>The pointer goes down on the topmost UI handler at the point, as a finger's would.</summary>
+    private static void PointerDown(Vector2 point)
+    {
+        Input.mousePosition = point;
+        List<RaycastResult> hits = new List<RaycastResult>();
+        PointerEventData data = new PointerEventData(EventSystem.current);
+        data.position = point;
+        EventSystem.current.RaycastAll(data, hits);
+        foreach (RaycastResult hit in hits)
+        {
+            IPointerDownHandler[] handlers = hit.gameObject.GetComponents<IPointerDownHandler>();
+            if (handlers.Length > 0)
+            {
+                handlers[0].OnPointerDown(data);
+                return;
             }
         }
     }
 
+    private static void Touch(string name)
+    {
+        GameObject go = Find(name);
+        if (go == null)
+        {
+            return;
+        }
+        Vector2 point = ScreenPoint(go);
+        PointerDown(point);
+        EasyTouch.TouchStart(point);
+        EngineLoop.Frame();
+        EasyTouch.TouchEnd(point);
+        EngineLoop.Frame();
+    }
+
+    private static void Drag(string fromName, string toName)
+    {
+        GameObject from = Find(fromName);
+        GameObject to = Find(toName);
+        if (from == null || to == null)
+        {
+            return;
+        }
+        Vector2 start = ScreenPoint(from);
+        Vector2 end = ScreenPoint(to);
+        PointerDown(start);
+        EasyTouch.TouchStart(start);
+        EngineLoop.Frame();
+        for (int i = 1; i <= DRAG_STEPS; i++)
+        {
+            EasyTouch.TouchMove(Vector2.Lerp(start, end, (float)i / DRAG_STEPS));
+            EngineLoop.Frame();
+        }
+        EasyTouch.TouchEnd(end);
+        EngineLoop.Frame();
+    }
+
+    /// <summary>Prints each open panel (the UI root's children, bottom to top) with its active objects.</summary>
+    private static void PrintScreen()
+    {
+        GameObject root = GameObject.Find("UIRoot");
+        if (root == null)
+        {
+            Console.Out.WriteLine("(no panel open)");
+            return;
+        }
+        for (int i = 0; i < root.transform.childCount; i++)
+        {
+            Print(root.transform.GetChild(i), 0);
+        }
+    }
+
+    /// <summary>
+    /// Prints an active object with its texts and controls, then its children; an object with
+    /// neither, and nothing printed below it, is left out.
+    /// </summary>
     private static void Print(Transform t, int depth)
     {
         if (!t.gameObject.activeInHierarchy)
@@ -95,21 +243,35 @@ public static class Program
         }
         StringBuilder sb = new StringBuilder();
         sb.Append(' ', depth * 2).Append(t.name);
+        bool shown = depth == 0;
         foreach (Text text in t.GetComponents<Text>())
         {
             if (text.enabled && text.text.Length > 0)
             {
                 sb.Append(": \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+                shown = true;
             }
         }
-        if (t.GetComponents<Button>().Length > 0)
+        foreach (Selectable control in t.GetComponents<Selectable>())
         {
-            sb.Append(" [button]");
+            sb.Append(control is Toggle ? (((Toggle)control).isOn ? " [toggle on]" : " [toggle off]") : " [button]");
+            shown = true;
         }
-        Console.Out.WriteLine(sb.ToString());
+        int mark = Output.Length;
         for (int i = 0; i < t.childCount; i++)
         {
             Print(t.GetChild(i), depth + 1);
         }
+        if (shown || Output.Length > mark)
+        {
+            Output.Insert(mark, sb.ToString() + "\n");
+        }
+        if (depth == 0)
+        {
+            Console.Out.Write(Output.ToString());
+            Output.Clear();
+        }
     }
+
+    private static readonly StringBuilder Output = new StringBuilder();
 }

@@ -2,7 +2,12 @@
 // so a prefab is a blank object carrying the class of its name; instantiating clones the
 // hierarchy with its serialized fields (references inside the clone point into the clone), then
 // fills each serialized reference field that is still empty with a blank child named after the
-// field, or with the component of that type that the object or a parent holds.
+// field, or with the component of that type that the object or a parent holds. The values a
+// prefab would have set that blanks cannot give (how many elements an array holds, an array of
+// names, how many elements a list holds, how many children an object has) come from
+// Resources/PrefabData.txt: one line a value,
+// "Class<TAB>field<TAB>value", the value a count or '|'-separated names; the field "children"
+// gives an object of that class as many blank children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -275,10 +280,89 @@ namespace UnityEngine
             return c;
         }
 
+        private static Dictionary<string, string> s_PrefabData;
+
+        private static string PrefabData(Type type, string field)
+        {
+            if (s_PrefabData == null)
+            {
+                s_PrefabData = new Dictionary<string, string>();
+                TextAsset file = Resources.Load<TextAsset>("PrefabData");
+                foreach (string line in file == null ? new string[0] : file.text.Split('\n'))
+                {
+                    string[] cells = line.Trim().Split('\t');
+                    if (cells.Length == 3)
+                    {
+                        s_PrefabData[cells[0] + "." + cells[1]] = cells[2];
+                    }
+                }
+            }
+            for (Type t = type; t != null; t = t.BaseType)
+            {
+                string value;
+                if (s_PrefabData.TryGetValue(t.Name + "." + field, out value))
+                {
+                    return value;
+                }
+            }
+            return null;
+        }
+
         /// <summary>Fills the empty serialized reference fields of a component on a placeholder.</summary>
         internal static void FillFields(Component target, int depth)
         {
+            string children = PrefabData(target.GetType(), "children");
+            Transform t = target.transform;
+            for (int i = t.childCount; children != null && i < int.Parse(children); i++)
+            {
+                GameObject child = new GameObject("child" + i, true, typeof(RectTransform));
+                child.m_IsBlank = true;
+                child.m_IsAsset = false;
+                child.m_Transform.m_Parent = t;
+                t.m_Children.Add(child.m_Transform);
+            }
             FillObject(target, target.gameObject, depth);
+        }
+
+        /// <summary>
+        /// The elements of an array or list from the prefab data: names, blank children, or
+        /// serializable objects with their own fields filled.
+        /// </summary>
+        private static IList PrefabElements(Type declaring, FieldInfo f, GameObject owner, int depth)
+        {
+            string value = PrefabData(declaring, f.Name);
+            Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+            List<object> items = new List<object>();
+            if (value != null && element == typeof(string))
+            {
+                items.AddRange(value.Split('|'));
+            }
+            for (int i = 0; value != null && element != typeof(string) && i < int.Parse(value); i++)
+            {
+                if (typeof(Object).IsAssignableFrom(element))
+                {
+                    items.Add(BlankFor(element, f.Name + i, owner, depth, true));
+                }
+                else
+                {
+                    object item = Activator.CreateInstance(element, true);
+                    FillObject(item, owner, depth + 1);
+                    items.Add(item);
+                }
+            }
+            IList result = f.FieldType.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(f.FieldType);
+            for (int i = 0; i < items.Count; i++)
+            {
+                if (f.FieldType.IsArray)
+                {
+                    result[i] = items[i];
+                }
+                else
+                {
+                    result.Add(items[i]);
+                }
+            }
+            return result;
         }
 
         private static void FillObject(object target, GameObject owner, int depth)
@@ -295,19 +379,11 @@ namespace UnityEngine
                 }
                 Type type = f.FieldType;
                 object value = f.GetValue(target);
-                if (type.IsArray)
+                if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
                 {
-                    if (value == null)
+                    if (value == null || ((IList)value).Count == 0)
                     {
-                        f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
-                    }
-                    continue;
-                }
-                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-                {
-                    if (value == null)
-                    {
-                        f.SetValue(target, Activator.CreateInstance(type));
+                        f.SetValue(target, PrefabElements(target.GetType(), f, owner, depth));
                     }
                     continue;
                 }
@@ -338,9 +414,9 @@ namespace UnityEngine
             }
         }
 
-        private static Object BlankFor(Type type, string fieldName, GameObject owner, int depth)
+        private static Object BlankFor(Type type, string fieldName, GameObject owner, int depth, bool newChild = false)
         {
-            if (typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && type != typeof(RectTransform))
+            if (!newChild && typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && type != typeof(RectTransform))
             {
                 for (Transform t = owner.m_Transform; t != null; t = t.m_Parent)
                 {

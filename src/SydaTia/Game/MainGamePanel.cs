@@ -1,5 +1,6 @@
 using Ixberex;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SydaTia.Game
 {
@@ -18,11 +19,31 @@ namespace SydaTia.Game
         private static readonly Vector2 BOARD_TOP_LEFT = new Vector2(180f, 430f);
         private static readonly Vector2 BIN_POSITION = new Vector2(660f, 560f);
         private static readonly Vector2 TOOL_BUFF_POSITION = new Vector2(690f, 900f);
+        private static readonly Vector2 LEFT_BUTTONS_POSITION = new Vector2(60f, 900f);
+        private static readonly Vector2 UNLOCK_WORLD_POSITION = new Vector2(375f, 1000f);
+
+        /// <summary>
+        /// The buttons that open panels lie in a row along the bottom, this far apart.
+        /// </summary>
+        private static readonly Vector2 BUTTON_ROW_START = new Vector2(100f, 100f);
+        private const float BUTTON_SPACING = 150f;
 
         [SerializeField]
         private GarbageSkeletonAnim m_GarbageSkeleton;
         [SerializeField]
         private GamePanelRightToolBuffCtrl m_RightToolBuffCtrl;
+        [SerializeField]
+        private GamePanelLeftBtnMgr m_LeftBtnMgr;
+        [SerializeField]
+        private Button m_BuyShipBtn;
+        [SerializeField]
+        private Button m_ShopBtn;
+        [SerializeField]
+        private Button m_PlayerInfoBtn;
+        [SerializeField]
+        private Button m_ShareBtn;
+        [SerializeField]
+        private Button m_UnlockWorldBtn;
 
         protected override void OnUIInit()
         {
@@ -31,6 +52,35 @@ namespace SydaTia.Game
             m_GarbageSkeleton.name = "GarbageSkeleton";
             m_GarbageSkeleton.transform.position = BIN_POSITION;
             m_RightToolBuffCtrl.transform.position = TOOL_BUFF_POSITION;
+            m_LeftBtnMgr.transform.position = LEFT_BUTTONS_POSITION;
+            m_UnlockWorldBtn.transform.position = UNLOCK_WORLD_POSITION;
+            m_UnlockWorldBtn.gameObject.SetActive(false);
+            m_UnlockWorldBtn.onClick.AddListener(() =>
+            {
+                m_UnlockWorldBtn.gameObject.SetActive(false);
+                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.WorldUnlockPanel);
+            });
+            Button[] row = { m_BuyShipBtn, m_ShopBtn, m_PlayerInfoBtn, m_ShareBtn };
+            UIID[] opens = { UIID.BuyShipPanel, UIID.ShopPanel, UIID.PlayerInfoPanel, UIID.SharePanel };
+            for (int i = 0; i < row.Length; i++)
+            {
+                UIID panel = opens[i];
+                row[i].transform.position = BUTTON_ROW_START + Vector2.right * BUTTON_SPACING * i;
+                row[i].onClick.AddListener(() =>
+                {
+                    TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
+                    TMonoSingleton<UIMgr>.S.OpenPanel(panel);
+                });
+            }
+            RegisterEvent(EventID.OnUnlockWorldBtnPop, OnUnlockWorldBtnPop);
+        }
+
+        /// <summary>
+        /// The world unlock panel was closed without unlocking: a button offers it again.
+        /// </summary>
+        private void OnUnlockWorldBtnPop(int key, params object[] param)
+        {
+            m_UnlockWorldBtn.gameObject.SetActive((bool)param[0]);
         }
 
         /// <summary>
