@@ -115,13 +115,24 @@ public static class Program
         }
     }
 
-    /// <summary>The active object of that name that lies on top (the last in the hierarchy).</summary>
+    /// <summary>
+    /// The active object of that name that lies on top (the last in the hierarchy); a name may
+    /// be a path of names from a parent down ("item0/m_BuyButton").
+    /// </summary>
     private static GameObject Find(string name)
     {
         GameObject found = null;
+        string[] path = name.Split('/');
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.name == name)
+            Transform at = t;
+            int i = path.Length - 1;
+            while (i >= 0 && at != null && at.name == path[i])
+            {
+                at = at.parent;
+                i--;
+            }
+            if (i < 0)
             {
                 found = t.gameObject;
             }

@@ -4,6 +4,7 @@ using System.IO;
 using Ixberex;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -36,6 +37,43 @@ namespace Game.Tests
             {
                 Directory.Delete(m_DataPath, true);
             }
+        }
+
+        /// <summary>Starts the game from its start object and runs until the gameplay has begun.</summary>
+        protected void StartGame()
+        {
+            new GameObject("GameMgr").AddComponent<SydaTia.Game.GameMgr>();
+            for (int i = 0; i < 40 && !m_Logs.Contains("Game start complete"); i++)
+            {
+                EngineLoop.Frame();
+            }
+            EngineLoop.Frame();
+        }
+
+        /// <summary>Quits the app and starts it again on the same save.</summary>
+        protected void Restart()
+        {
+            EngineLoop.Quit();
+            EngineLoop.Reset();
+            ResetSingletons();
+            m_Logs.Clear();
+            StartGame();
+        }
+
+        /// <summary>Presses the active button or toggle of that name that lies on top.</summary>
+        protected static void Press(string name)
+        {
+            UnityEngine.UI.Selectable found = null;
+            foreach (UnityEngine.UI.Selectable s in Object.FindObjectsOfType<UnityEngine.UI.Selectable>())
+            {
+                if (s.name == name)
+                {
+                    found = s;
+                }
+            }
+            Assert.NotNull(found);
+            found.Press();
+            EngineLoop.Frame();
         }
 
         private void OnLog(string condition, string stackTrace, LogType type)

@@ -180,12 +180,25 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Records the purchase and shows the new token, which the spawn left hidden.
+        /// Records the purchase and shows the new token, which the spawn left hidden; a ship that
+        /// a free upgrade can raise is offered one, which replaces the token when taken.
         /// </summary>
         private void OnShipBought(int shipId, int containerIndex, bool isBoughtByGold)
         {
             TSingleton<EventSystem>.S.Send(EventID.OnNewShipBought, CurrentWorldIndex, shipId, 1, containerIndex, isBoughtByGold);
-            TMonoSingleton<ShipMergeBtnContainerMgr>.S.GetContainerByIndex(containerIndex).ShipMergeBtn.gameObject.SetActive(true);
+            ShipMergeBtnContainer container = TMonoSingleton<ShipMergeBtnContainerMgr>.S.GetContainerByIndex(containerIndex);
+            container.ShipMergeBtn.gameObject.SetActive(true);
+            if (shipId + 1 <= CanFreeUpMaxShipId)
+            {
+                RandomUpPanel panel = (RandomUpPanel)TMonoSingleton<UIMgr>.S.OpenPanel(UIID.RandomUpPanel, shipId);
+                panel.AddListener((scale, noUp) =>
+                {
+                    if (!noUp)
+                    {
+                        container.CreatShip(shipId + scale);
+                    }
+                });
+            }
         }
     }
 }

@@ -1,0 +1,100 @@
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DataTests : GameTest
+    {
+        private static PlayerInfoData Player
+        {
+            get { return GameDataMgr.S.GetPlayerInfoData(); }
+        }
+
+        [Fact]
+        public void TheSaveDataFollowsTheGamesEvents()
+        {
+            StartGame();
+            int upgrades = 0;
+            EventSystem.S.Register(EventID.PlayerUpgrade, (key, param) => upgrades++);
+
+            EventSystem.S.Send(EventID.OnAddGoldCount, 500L);
+            EventSystem.S.Send(EventID.OnAddDiamondCount, -5);
+            EventSystem.S.Send(EventID.OnAddExp, Player.GetUpgradeExp(1) + 7);
+            EventSystem.S.Send(EventID.OnAddTPCount, 4);
+            EventSystem.S.Send(EventID.OnNewShipBought, 1, 1003, 2, 0, true);
+            EventSystem.S.Send(EventID.OnHarborUnlocked, 1003);
+
+            Assert.Equal(TDGlobalConfigTable.GetInitGold() + 500, Player.GetGoldCount());
+            Assert.Equal(TDGlobalConfigTable.GetInitDiamond() - 5, (int)Player.m_DiamondCount);
+            Assert.Equal(2, (int)Player.Level);
+            Assert.Equal(7, (int)Player.m_CurExp);
+            Assert.Equal(1, upgrades);
+            Assert.Equal(4, GameDataMgr.S.GetTalentData().m_TPCount);
+            Assert.Equal(2, (int)GameDataMgr.S.GetShipBoughtData().GetShipBoughtByGoldData(1, 1003).shipBoughtCount);
+            Assert.True(GameDataMgr.S.GetAreaUnlockedData().IsHarborUnlocked(1003));
+        }
+
+        [Fact]
+        public void AnEventWithTheWrongParameterCountOnlyWarns()
+        {
+            StartGame();
+            EventSystem.S.Send(EventID.OnAddGoldCount);
+            EventSystem.S.Send(EventID.OnNewShipBought, 1, 1003);
+
+            Assert.Contains("Warning: Handle msg OnAddGoldCount, but param pattern wrong!", m_Logs);
+            Assert.Contains("Warning: Handle msg OnNewShipBought, but param pattern wrong!", m_Logs);
+            Assert.Equal(TDGlobalConfigTable.GetInitGold(), Player.GetGoldCount());
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void GoldStopsAtZeroAndALevelComesAtTheTablesExp()
+        {
+            StartGame();
+            Player.AddGoldCount(-1000000);
+            Assert.Equal(0, Player.GetGoldCount());
+
+            int need = TDLevelTable.GetData(1).upgradeExp;
+            Player.AddExp(need - 1);
+            Assert.Equal(1, (int)Player.Level);
+            Player.AddExp(1);
+            Assert.Equal(2, (int)Player.Level);
+            Assert.Equal(0, (int)Player.m_CurExp);
+        }
+
+        [Fact]
+        public void TheDataSurvivesARestart()
+        {
+            StartGame();
+            new GameObject("TpCountTest").AddComponent<TpCountTest>();
+            EngineLoop.Frame();
+            Input.PressKey(KeyCode.T);
+            EngineLoop.Frame();
+            EventSystem.S.Send(EventID.OnAddGoldCount, 3000000000L);
+            EventSystem.S.Send(EventID.OnAddExp, Player.GetUpgradeExp(1));
+
+            Restart();
+
+            Assert.Equal(10, GameDataMgr.S.GetTalentData().m_TPCount);
+            Assert.Equal(TDGlobalConfigTable.GetInitGold() + 3000000000L, Player.GetGoldCount());
+            Assert.Equal(2, (int)Player.Level);
+        }
+
+        [Fact]
+        public void OnlineTPAndTheToolTimersRunOnTheTimer()
+        {
+            StartGame();
+            EventSystem.S.Send(EventID.OnAddTalentLevel, (int)TalentData.TalentType.OnlineTP, 1);
+            Player.TreasureToolTime = 3;
+
+            EngineLoop.Run(4f);
+            Assert.Equal(0, Player.TreasureToolTime);
+            Assert.Equal(0, GameDataMgr.S.GetTalentData().m_TPCount);
+
+            EngineLoop.Run(57f);
+            Assert.Equal((int)TDTalentTable.GetTalentData(TalentData.TalentType.OnlineTP).talentEffect[0], GameDataMgr.S.GetTalentData().m_TPCount);
+        }
+    }
+}
