@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal(0, GameDataMgr.S.GetTalentData().m_TPCount);
 
             EngineLoop.Run(57f);
-            Assert.Equal((int)TDTalentTable.GetTalentData(TalentData.TalentType.OnlineTP).talentEffect[0], GameDataMgr.S.GetTalentData().m_TPCount);
+            Assert.Equal(1, GameDataMgr.S.GetTalentData().m_TPCount);
         }
     }
 }

@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using Ixberex;
+using SydaTia.Game;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    public class GameplayTests : GameTest
+    {
+        private static PlayerInfoData Player
+        {
+            get { return GameDataMgr.S.GetPlayerInfoData(); }
+        }
+
+        private static void SailShip(int shipId)
+        {
+            EventSystem.S.Send(EventID.OnSpawnShipInWorld, shipId, ShipsMgr.GetShipUid(), Vector3.zero);
+        }
+
+        private static void SetOffline(double seconds)
+        {
+            GameData.LastPlayTimeString = DateTimeOffset.UtcNow.AddSeconds(-seconds).ToUnixTimeMilliseconds().ToString();
+        }
+
+        [Fact]
+        public void TheStartHandsOverToTheGameplay()
+        {
+            StartGame();
+
+            Assert.NotNull(Object.FindObjectOfType<MainGamePanel>());
+            Assert.NotNull(Object.FindObjectOfType<TopPanel>());
+            Assert.Equal(6, HarborMgr.S.GetAllHarborCount());
+            Assert.Contains("OnGameTimeRecord : 0", m_Logs);
+            Assert.Empty(Exceptions);
+        }
+
+        [Fact]
+        public void AShipAtSeaEarnsItsIncomeAtEachHarbor()
+        {
+            StartGame();
+            SailShip(1001);
+            long before = Player.GetGoldCount();
+
+            EngineLoop.Run(30f);
+
+            long earned = Player.GetGoldCount() - before;
+            Assert.True(earned > 0);
+            Assert.Equal(0, earned % ShipsMgr.S.ShipList[0].GetIncomePerHarbor());
+            Assert.Single(GameDataMgr.S.GetShipInUseData().GetShipListInWorld());
+        }
+
+        [Fact]
+        public void OfflineEarningsComeOnResumeOnlyPastTheirGates()
+        {
+            StartGame();
+            SetOffline(3600);
+            EngineLoop.Pause(true);
+            EngineLoop.Pause(false);
+            Assert.Null(Object.FindObjectOfType<PopEarnPanel>());
+
+            SailShip(1001);
+            GuideMgr.S.FinishGuide(3);
+            SetOffline(TDGlobalConfigTable.GetOfflineLeastTime() - 10);
+            EngineLoop.Pause(true);
+            EngineLoop.Pause(false);
+            Assert.Null(Object.FindObjectOfType<PopEarnPanel>());
+
+            SetOffline(3600);
+            EngineLoop.Pause(true);
+            EngineLoop.Pause(false);
+            Assert.NotNull(Object.FindObjectOfType<PopEarnPanel>());
+
+            long before = Player.GetGoldCount();
+            Press("m_BtnClose");
+            EngineLoop.Run(3f);
+            long income = TDShipTable.GetShipData(1001).incomeArray[0];
+            Assert.InRange(Player.GetGoldCount() - before, (long)(income * 0.16 * 3600) - 20, (long)(income * 0.16 * 3600) + 20);
+            Assert.Null(Object.FindObjectOfType<PopEarnPanel>());
+        }
+
+        [Fact]
+        public void OfflineTimeIsCappedByTheLevelsLimit()
+        {
+            StartGame();
+            SetOffline(10 * 24 * 3600);
+            GameplayMgr.S.CalcOffLineTime();
+            Assert.Equal(TDLevelTable.GetData(1).offlineTimeLimit, GameplayMgr.S.OffLineTime);
+        }
+
+        [Fact]
+        public void ThePopupPaysEachItemType()
+        {
+            StartGame();
+            long gold = Player.GetGoldCount();
+            int diamonds = Player.m_DiamondCount;
+            List<object> shipsSent = new List<object>();
+            EventSystem.S.Register(EventID.SendMysteryShip, (key, param) => shipsSent.Add(param[0]));
+            Claim(new RewardItem(PlayerCoinRewardTrail.RewardType.Gold, 800), new RewardItem(PlayerCoinRewardTrail.RewardType.Diamond, 5), new RewardItem(PlayerCoinRewardTrail.RewardType.TP, 3));
+            Claim(new RewardItem(PlayerCoinRewardTrail.RewardType.ShipBoost, 1), new RewardItem(PlayerCoinRewardTrail.RewardType.HarborBoost, 2), new RewardItem(PlayerCoinRewardTrail.RewardType.ShipReachHaborRate, 2));
+            Claim(new RewardItem(PlayerCoinRewardTrail.RewardType.ToolTelescope, 1), new RewardItem(PlayerCoinRewardTrail.RewardType.ToolBuiltBoat, 1), new RewardItem(PlayerCoinRewardTrail.RewardType.ToolIncomeBoost, 1));
+            Claim(new RewardItem(PlayerCoinRewardTrail.RewardType.ShipPackage, 4, 0, 1002));
+
+            Assert.Equal(gold + 800, Player.GetGoldCount());
+            Assert.Equal(diamonds + 5, (int)Player.m_DiamondCount);
+            Assert.Equal(3, GameDataMgr.S.GetTalentData().m_TPCount);
+            Assert.True(Player.BoostSeconds > TDGlobalConfigTable.GetShipBoostTime() - 20);
+            Assert.True(Player.HarborBoostSeconds > 2 * TDGlobalConfigTable.GetHarborBoostTime() - 20);
+            Assert.True(Player.IsReachHarborRating());
+            Assert.True(Player.TreasureToolTime > 0 && Player.BuyShipDicountTime > 0 && Player.ShipIncomeTime > 0);
+            Assert.True(Player.BuyShipDicountTime > TDGlobalConfigTable.GetBuildShipTime() - 20);
+            Assert.Equal(new object[] { 1002, 1002, 1002, 1002 }, shipsSent);
+            Assert.Empty(Exceptions);
+        }
+
+        private static void Claim(params RewardItem[] items)
+        {
+            UIMgr.S.OpenPanel(UIID.PopRewardPanel, new List<RewardItem>(items));
+            EngineLoop.Frame();
+            Press("m_ConfirmButton");
+            EngineLoop.Run(3f);
+            Assert.Null(Object.FindObjectOfType<PopRewardPanel>());
+        }
+
+        [Fact]
+        public void TheShipsIncomeTakesEveryBonus()
+        {
+            StartGame();
+            EventSystem.S.Send(EventID.OnHarborUnlocked, 1003);
+            EventSystem.S.Send(EventID.OnHarborUnlocked, 1004);
+            Assert.Equal(1.1f, ShipsMgr.S.GetIncomeScale(), 3);
+
+            Player.ShipIncomeTime = 100;
+            Player.HarborBoostSeconds = 100;
+            float tool = 1f + TDGlobalConfigTable.GetToolCargoValue() / 100f;
+            Assert.Equal(1.1f * tool * 2f, ShipsMgr.S.GetIncomeScale(), 3);
+        }
+    }
+}
