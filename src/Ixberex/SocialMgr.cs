@@ -4,12 +4,13 @@ using UnityEngine;
 namespace Ixberex
 {
     /// <summary>
-    /// 社交管理：评价面板的打开记录，打开商店评价页
+    /// 社交管理：评价面板的打开记录，打开商店评价页（记为已评价），向未评价的玩家求评价
     /// </summary>
     public class SocialMgr : TSingleton<SocialMgr>
     {
         private const string KEY_OPEN_RATE_PANEL_COUNT = "OpenRatePanelCount";
         private const string MARKET_URL_KEY = "MarketURL";
+        private const string KEY_HAS_RATE = "HasRate";
 
         /// <summary>
         /// 评价面板每打开一次记一次
@@ -20,7 +21,7 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// 商店地址是应用配置表的 MarketURL
+        /// 商店地址是应用配置表的 MarketURL；打开即记为已评价
         /// </summary>
         public void OpenMarketRatePage()
         {
@@ -31,6 +32,19 @@ namespace Ixberex
                 return;
             }
             Application.OpenURL(config.value);
+            PlayerPrefs.SetInt(KEY_HAS_RATE, 1);
+        }
+
+        /// <summary>
+        /// A player who has rated is not asked again; otherwise the rate panel asks the first
+        /// time, the star rate panel after that.
+        /// </summary>
+        public void AskForRate()
+        {
+            if (PlayerPrefs.GetInt(KEY_HAS_RATE, 0) == 0)
+            {
+                TMonoSingleton<UIMgr>.S.OpenPanel(PlayerPrefs.GetInt(KEY_OPEN_RATE_PANEL_COUNT, 0) == 0 ? (int)EngineUI.RatePanel : (int)UIID.StarRatePanel);
+            }
         }
     }
 }

@@ -7,7 +7,8 @@
 // names, how many elements a list holds, how many children an object has) come from
 // Resources/PrefabData.txt: one line a value,
 // "Class<TAB>field<TAB>value", the value a count or '|'-separated names; the field "children"
-// gives an object of that class as many blank children.
+// gives an object of that class as many blank children; for an enum field of a class that a list
+// or array holds, '|'-separated names give the i-th element the i-th.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -347,6 +348,7 @@ namespace UnityEngine
                 {
                     object item = Activator.CreateInstance(element, true);
                     FillObject(item, owner, depth + 1);
+                    SetElementEnums(item, i);
                     items.Add(item);
                 }
             }
@@ -363,6 +365,19 @@ namespace UnityEngine
                 }
             }
             return result;
+        }
+
+        /// <summary>The enum fields that the prefab data sets element by element.</summary>
+        private static void SetElementEnums(object item, int index)
+        {
+            foreach (FieldInfo f in SerializedFields(item.GetType(), typeof(Component)))
+            {
+                string value = PrefabData(item.GetType(), f.Name);
+                if (value != null && f.FieldType.IsEnum)
+                {
+                    f.SetValue(item, Enum.Parse(f.FieldType, value.Split('|')[index]));
+                }
+            }
         }
 
         private static void FillObject(object target, GameObject owner, int depth)

@@ -49,7 +49,7 @@ namespace Game.Tests
             get { return m_Logs.FindAll(l => l.StartsWith("Exception")); }
         }
 
-        private static void ResetSingletons()
+        protected static void ResetSingletons()
         {
             MonoSingleton.isApplicationQuit = false;
             foreach (Type t in typeof(Log).Assembly.GetTypes())

@@ -19,8 +19,8 @@ namespace Game.Tests
             }
             GetSocialUi.shownViews.Clear();
 
-            AbstractPanel panel = TMonoSingleton<UIMgr>.S.OpenPanel(UIID.SharePanel);
-            panel.transform.Find("m_ShareButton").GetComponent<Button>().Press();
+            TMonoSingleton<UIMgr>.S.uiRoot.Find("MainGamePanel/m_ShareBtn").GetComponent<Button>().Press();
+            TMonoSingleton<UIMgr>.S.uiRoot.Find("SharePanel/m_ShareButton").GetComponent<Button>().Press();
 
             Assert.Equal(new[] { "InvitesView" }, GetSocialUi.shownViews);
             Assert.Contains("GetSocialUi: InvitesView shown", m_Logs);

@@ -325,6 +325,7 @@ namespace SydaTia.Game
             // A diamond reward that does not parse as an integer throws here, after gold was
             // already sent, and the panel stays open.
             TSingleton<EventSystem>.S.Send(EventID.OnAddDiamondCount, int.Parse(m_TDLevel.diamondReward));    
+            TSingleton<EventSystem>.S.Send(EventID.OnOpenRatePanel);
             try
             {
                 var adBuilder = TSingleton<AdsHelper>.S.GetInterDisplayBuilder();

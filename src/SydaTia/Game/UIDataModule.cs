@@ -6,7 +6,8 @@ using Ixberex;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// UI 数据模块：启动时向 UIMgr 登记每个有面板类的 UIID 和 EngineUI，预制体与面板类同名
+    /// UI 数据模块：启动时向 UIMgr 登记每个有面板类的 UIID 和 EngineUI，预制体与面板类同名；
+    /// 升级和求评价的事件打开对应面板
     /// </summary>
     public class UIDataModule : MonoBehaviour
     {
@@ -59,6 +60,10 @@ namespace SydaTia.Game
                     TMonoSingleton<UIMgr>.S.RegisterPanel((int)id, id.ToString(), false, false);
                 }
             }
+
+            // The game's events that open panels: a level gained, and a rating asked for.
+            EventSystem.S.Register(EventID.PlayerUpgrade, (key, args) => TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PlayerUpLvPanel, (int)GameDataMgr.S.GetPlayerInfoData().Level));
+            EventSystem.S.Register(EventID.OnOpenRatePanel, (key, args) => SocialMgr.S.AskForRate());
         }
     }
 }
