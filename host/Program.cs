@@ -115,13 +115,22 @@ public static class Program
         }
     }
 
-    /// <summary>The active object of that name that lies on top (the last in the hierarchy).</summary>
+    /// <summary>
+    /// The active object of that name that lies on top (the last in the hierarchy); a name
+    /// "a/b" is an object b whose parent is named a.
+    /// </summary>
     private static GameObject Find(string name)
     {
         GameObject found = null;
+        string[] path = name.Split('/');
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
         {
-            if (t.name == name)
+            int i = path.Length - 1;
+            for (Transform p = t; i >= 0 && p != null && p.name == path[i]; p = p.parent)
+            {
+                i--;
+            }
+            if (i < 0)
             {
                 found = t.gameObject;
             }

@@ -153,6 +153,12 @@ public class ShopPropTab : TabBase
             return;
         }
 
+        // Each open hooks the countdowns that OnTabClose unhooks.
+        foreach (PropToolItem item in m_ToolItems)
+        {
+            TMonoSingleton<AppLoopMgr>.S.onUpdate += item.UpdateUI;
+        }
+
         PlayShowAnim();
     }
 
@@ -379,10 +385,6 @@ public class ShopPropTab : TabBase
             });
 
             ReadData(index);
-
-            // UpdateUI subscribes to the per-frame loop here and unsubscribes in OnClose, so every
-            // Init needs a matching OnClose.
-            TMonoSingleton<AppLoopMgr>.S.onUpdate += UpdateUI;
 
         }
 

@@ -45,22 +45,14 @@ public class ShopVipTab : TabBase
 
     bool m_IsOpen; 
 
-    /// <summary>
-    /// Event handlers registered here are unregistered in OnTabClose, so reopening after a close
-    /// does not register them again.
-    /// </summary>
     public override void Init()
     {
         base.Init();
         InitWidget();
-        Ixberex.TSingleton<Ixberex.EventSystem>.S.Register(Ixberex.EngineEventID.OnAfterApplicationPauseChange, HandleEvent);
-        Ixberex.TSingleton<Ixberex.EventSystem>.S.Register(EventID.DoSubscripte, HandleEvent);
     }
 
     private void InitWidget()
     {
-        m_SubscripteBtn.onClick.AddListener(OnSubscripteBtnClick);
-
         m_AddTpText.GetComponent<AutoTranslation>().SetKeyValue("MemberPanel_TPText", TDGlobalConfigTable.GetMemberTp());
 
         m_ShipPlaceText.GetComponent<AutoTranslation>().SetKeyValue("MemberPanel_ShipCapacityText", TDGlobalConfigTable.GetMemberShipPosCount());
@@ -134,11 +126,13 @@ public class ShopVipTab : TabBase
         {
             return;
         }
+        m_SubscripteBtn.onClick.AddListener(OnSubscripteBtnClick);
+        Ixberex.TSingleton<Ixberex.EventSystem>.S.Register(Ixberex.EngineEventID.OnAfterApplicationPauseChange, HandleEvent);
+        Ixberex.TSingleton<Ixberex.EventSystem>.S.Register(EventID.DoSubscripte, HandleEvent);
     }
 
     /// <summary>
-    /// The subscribe button listener is removed here but only added in Init, so after a tab close
-    /// the button stops responding.
+    /// Removes what OnTabOpen added, which the next open adds again.
     /// </summary>
     public override void OnTabClose()
     {

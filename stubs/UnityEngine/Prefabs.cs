@@ -326,7 +326,8 @@ namespace UnityEngine
 
         /// <summary>
         /// The elements of an array or list from the prefab data: names, blank children, or
-        /// serializable objects with their own fields filled.
+        /// serializable objects with their own fields filled (under a child named after the field
+        /// and the index).
         /// </summary>
         private static IList PrefabElements(Type declaring, FieldInfo f, GameObject owner, int depth)
         {
@@ -345,8 +346,9 @@ namespace UnityEngine
                 }
                 else
                 {
+                    // As in a prefab, each element's objects lie under its own child.
                     object item = Activator.CreateInstance(element, true);
-                    FillObject(item, owner, depth + 1);
+                    FillObject(item, (GameObject)BlankFor(typeof(GameObject), f.Name + i, owner, depth, true), depth + 1);
                     items.Add(item);
                 }
             }

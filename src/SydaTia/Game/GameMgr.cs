@@ -32,7 +32,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Hands over to the gameplay, then checks the offline time as a resume does, which also
-        /// starts the play-time record.
+        /// starts the play-time record, and the subscriber's daily bonus.
         /// </summary>
         private void OnStartProcessFinish()
         {
@@ -41,6 +41,7 @@ namespace SydaTia.Game
             gameplay.InitGameplay();
             gameplay.CalcOffLineTime();
             gameplay.CheckTimeReward();
+            TMonoSingleton<SubscripteMgr>.S.GetReward();
         }
 
         /// <summary>
