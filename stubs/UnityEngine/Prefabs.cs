@@ -354,6 +354,14 @@ namespace UnityEngine
                     items.Add(item);
                 }
             }
+            if (element == typeof(UI.Toggle) && PrefabData(declaring, f.Name + ".group") == "1")
+            {
+                UI.ToggleGroup group = owner.AddComponent<UI.ToggleGroup>();
+                foreach (object toggle in items)
+                {
+                    ((UI.Toggle)toggle).group = group;
+                }
+            }
             IList result = f.FieldType.IsArray ? (IList)Array.CreateInstance(element, items.Count) : (IList)Activator.CreateInstance(f.FieldType);
             for (int i = 0; i < items.Count; i++)
             {

@@ -32,7 +32,7 @@ namespace Game.Tests
 
         private static string[] Texts(Transform panel, string name)
         {
-            return Enumerable.Range(0, panel.childCount).Select(panel.GetChild).Where(t => t.name == name).Select(t => t.GetComponent<Text>().text).ToArray();
+            return panel.GetComponentsInChildren<Transform>().Where(t => t.name == name).Select(t => t.GetComponent<Text>().text).ToArray();
         }
 
         private Transform OpenPlayerInfo()

@@ -60,6 +60,8 @@ namespace UnityEngine.UI
         [SerializeField]
         private bool m_IsOn;
 
+        public ToggleGroup group;
+
         public ToggleEvent onValueChanged
         {
             get { return m_OnValueChanged; }
@@ -76,6 +78,10 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
+                if (value && group != null)
+                {
+                    group.TurnOffOthers(this);
+                }
                 m_OnValueChanged.Invoke(value);
             }
         }
@@ -84,7 +90,22 @@ namespace UnityEngine.UI
         {
             if (IsInteractable())
             {
-                isOn = !m_IsOn;
+                isOn = group == null || !m_IsOn ? !m_IsOn : true;
+            }
+        }
+    }
+
+    /// <summary>Toggles of one group: turning one on turns the others off.</summary>
+    public class ToggleGroup : Behaviour
+    {
+        internal void TurnOffOthers(Toggle on)
+        {
+            foreach (Toggle t in transform.GetComponentsInChildren<Toggle>(true))
+            {
+                if (t != on && t.group == this)
+                {
+                    t.isOn = false;
+                }
             }
         }
     }
