@@ -194,6 +194,7 @@ namespace Ixberex
         private void OnPanelChanged()
         {
             EventSystem.S.Send(EngineEventID.OnPanelUpdate);
+            EventSystem.S.Send(SydaTia.Game.EventID.OnNoPanelAboveMainPanel, IsOnlyExistMainUI());
         }
 
         /// <summary>

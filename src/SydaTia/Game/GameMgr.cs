@@ -28,6 +28,7 @@ namespace SydaTia.Game
 
         public void StartGuide()
         {
+            TMonoSingleton<GuideMgr>.S.StartGuide();
         }
 
         /// <summary>

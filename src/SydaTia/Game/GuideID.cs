@@ -5,6 +5,10 @@ namespace SydaTia.Game
     /// </summary>
     public enum GuideID
     {
+        /// <summary>
+        /// The TP guide: once shown, it records TPGuideShowed.
+        /// </summary>
+        TalentTP = 4,
         MonsterCheck = 6,
     }
 }

@@ -1,3 +1,4 @@
+using Ixberex;
 using UnityEngine;
 
 namespace SydaTia.Game
@@ -7,5 +8,16 @@ namespace SydaTia.Game
     /// </summary>
     public class GuideModule : MonoBehaviour
     {
+        private void Awake()
+        {
+            GuideMgr guide = TMonoSingleton<GuideMgr>.S;
+            guide.RegisterTrigger<UIOnlyMainTrigger>();
+            guide.RegisterTrigger<UINoPanelAboveMainTrigger>();
+            guide.RegisterTrigger<ToUnlockIslandTrigger>();
+            guide.RegisterTrigger<TpEnoughTrigger>();
+            guide.RegisterTrigger<IslandHasBeenUnlockedTrigger>();
+            guide.RegisterTrigger<MonsterGuideShowedTrigger>();
+            guide.RegisterTrigger<TPGuideShowedTrigger>();
+        }
     }
 }

@@ -4,11 +4,12 @@ using UnityEngine;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// 码头：挂在主航点上，解锁后船只到达时产生收益
+    /// 码头：挂在主航点上，解锁后船只到达时产生收益，并按秒积攒可领取的金币
     /// </summary>
     public class Harbor : MonoBehaviour
     {
         private int m_HarborId;
+        private float m_CollectTime;
 
         public int HarborId
         {
@@ -26,6 +27,18 @@ namespace SydaTia.Game
         public void Init(int harborId)
         {
             m_HarborId = harborId;
+            m_CollectTime = Time.time;
+        }
+
+        /// <summary>
+        /// The gold the harbor made (its gold a second) since it was built or last collected;
+        /// counting starts again.
+        /// </summary>
+        public long Collect()
+        {
+            long gold = (long)(Time.time - m_CollectTime) * TDHarborTable.GetHarborGoldReward(m_HarborId);
+            m_CollectTime = Time.time;
+            return gold;
         }
     }
 }

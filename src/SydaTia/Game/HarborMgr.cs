@@ -1,15 +1,25 @@
 using System.Collections.Generic;
+using HedgehogTeam.EasyTouch;
 using Ixberex;
 using UnityEngine;
 
 namespace SydaTia.Game
 {
     /// <summary>
-    /// 码头管理：按码头表建立当前世界的码头（世界序号×1000+n），以及连接相邻码头的航线
+    /// 码头管理：按码头表建立当前世界的码头（世界序号×1000+n），以及连接相邻码头的航线；
+    /// 点击码头打开它的面板，码头解锁和领取时付给奖励
     /// </summary>
-    public class HarborMgr : TMonoSingleton<HarborMgr>
+    public class HarborMgr : TMonoSingleton<HarborMgr>, IInputObserver
     {
-        private const string UNLOCK_TIP_PREFAB = "HarborUnlockTip";
+        private const string UNLOCK_TIP_NAME = "HarborUnlockTip";
+
+        /// <summary>
+        /// A tap this near a harbor (world units), or this near the unlock tip on the screen
+        /// (pixels), is on it; the tip floats this high above its harbor.
+        /// </summary>
+        private const float HARBOR_TAP_RADIUS = 1f;
+        private const float TIP_TAP_PIXELS = 30f;
+        private const float TIP_HEIGHT = 2f;
 
         private readonly List<Harbor> m_HarborList = new List<Harbor>();
         private HarborUnlockTip m_UnlockTip;
@@ -17,24 +27,99 @@ namespace SydaTia.Game
         private void Awake()
         {
             TSingleton<EventSystem>.S.Register(EventID.OnHarborUnlocked, OnHarborUnlocked);
+            TSingleton<EventSystem>.S.Register(EventID.OnCollectHarborReward, OnCollectHarborReward);
+            TSingleton<EventSystem>.S.Register(EventID.OnAllHarborInThisWorldUnlocked, OnAllHarborUnlocked);
+            TMonoSingleton<InputMgr>.S.AddTouchObserver(this);
         }
 
         private void OnDestroy()
         {
             TSingleton<EventSystem>.S.UnRegister(EventID.OnHarborUnlocked, OnHarborUnlocked);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnCollectHarborReward, OnCollectHarborReward);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnAllHarborInThisWorldUnlocked, OnAllHarborUnlocked);
+            if (TMonoSingleton<InputMgr>.S != null)
+            {
+                TMonoSingleton<InputMgr>.S.RemoveTouchObserver(this);
+            }
         }
 
         /// <summary>
-        /// Paths between two unlocked harbors open to the ships.
+        /// Paths between two unlocked harbors open to the ships; the harbor gives its exp and TP
+        /// (with the island TP talent) and starts making gold to collect.
         /// </summary>
         private void OnHarborUnlocked(int key, params object[] param)
         {
+            int harborId = (int)param[0];
             TMonoSingleton<PathMgr>.S.RefreshUnlocked();
             RefreshUnlockTip();
+            GetHarbor(harborId).Collect();
+            float tpScale = 1f + GameDataMgr.S.GetTalentData().GetIslandTPScale();
+            TSingleton<EventSystem>.S.Send(EventID.OnAddExp, TDHarborTable.GetHarborUnlockExpEarning(harborId));
+            TSingleton<EventSystem>.S.Send(EventID.OnAddTPCount, (int)(TDHarborTable.GetHarborUnlockTPEarning(harborId) * tpScale));
         }
 
         /// <summary>
-        /// Puts the unlock tip over the first harbor still locked, outward from the world.
+        /// Pays the gold that the harbor made since it was last collected.
+        /// </summary>
+        private void OnCollectHarborReward(int key, params object[] param)
+        {
+            TSingleton<EventSystem>.S.Send(EventID.OnAddGoldCount, GetHarbor((int)param[0]).Collect());
+        }
+
+        /// <summary>
+        /// Every harbor of the world is open: the world-progress tip offers the next world.
+        /// </summary>
+        private void OnAllHarborUnlocked(int key, params object[] param)
+        {
+            TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.UnlockWorldTipPanel);
+        }
+
+        /// <summary>
+        /// With only the main UI open, a tap on the unlock tip offers the ad unlock of its harbor,
+        /// and a tap on a harbor opens that harbor's panel.
+        /// </summary>
+        public void On_TouchStart(Gesture gesture)
+        {
+            if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject() || !TMonoSingleton<UIMgr>.S.IsOnlyExistMainUI())
+            {
+                return;
+            }
+            Camera cam = TMonoSingleton<MainCamera>.S.Camera;
+            if (m_UnlockTip != null && Vector2.Distance(gesture.position, cam.WorldToScreenPoint(m_UnlockTip.transform.position)) <= TIP_TAP_PIXELS)
+            {
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.WatchAdToUnlockIslandPanel, m_UnlockTip.HarborId);
+                return;
+            }
+            RaycastHit hit;
+            if (Physics.Raycast(cam.ScreenPointToRay(gesture.position), out hit))
+            {
+                Harbor harbor = m_HarborList.Find(h => h.transform == hit.transform);
+                if (harbor != null)
+                {
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.UnlockHarborPanel, harbor.HarborId, harbor.IsUnlocked);
+                }
+            }
+        }
+
+        public void On_TouchDown(Gesture gesture)
+        {
+        }
+
+        public void On_TouchUp(Gesture gesture)
+        {
+        }
+
+        public void On_Drag(Gesture gesture, bool isTouchStartFromUI)
+        {
+        }
+
+        public void On_LongTap(Gesture gesture)
+        {
+        }
+
+        /// <summary>
+        /// Puts the unlock tip over the first harbor still locked. It is built in code and is no
+        /// ray target, so it never hides the sea from a ship dropped there.
         /// </summary>
         private void RefreshUnlockTip()
         {
@@ -47,10 +132,9 @@ namespace SydaTia.Game
             {
                 return;
             }
-            GameObject go = Instantiate(Resources.Load<GameObject>(UNLOCK_TIP_PREFAB), next.transform);
-            Vector3 center = WorldController.S.transform.position;
-            go.transform.position = next.transform.position + (next.transform.position - center).normalized;
-            m_UnlockTip = go.GetComponent<HarborUnlockTip>();
+            m_UnlockTip = new GameObject(UNLOCK_TIP_NAME).AddComponent<HarborUnlockTip>();
+            m_UnlockTip.transform.SetParent(next.transform);
+            m_UnlockTip.transform.position = next.transform.position + Vector3.up * TIP_HEIGHT;
             m_UnlockTip.Init(next.HarborId);
         }
 
@@ -60,8 +144,9 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Puts the world's harbors evenly on a ring round the world at half its radius, and a
-        /// path between each harbor and the next, through a point halfway on the sphere.
+        /// Puts the world's harbors evenly on a ring round the world at half its radius, a little
+        /// up and down by turns so that none lies behind another as the camera first sees them,
+        /// and a path between each harbor and the next, through a point halfway on the sphere.
         /// </summary>
         public void BuildHarbors(WorldController world)
         {
@@ -71,9 +156,10 @@ namespace SydaTia.Game
             float height = world.GetWorldRadius() * 0.5f;
             for (int i = 0; i < rows.Count; i++)
             {
-                float angle = 30f + 360f * i / rows.Count;
+                float angle = 360f * i / rows.Count;
                 Vector3 dir = Quaternion.Euler(i % 2 == 0 ? 15f : -15f, angle, 0f) * Vector3.back;
                 WayPoint point = CreateWayPoint(world, "Harbor" + rows[i].harborID, world.transform.position + dir * height, WayPoint.Type.MainPoint);
+                point.gameObject.AddComponent<Collider>().radius = HARBOR_TAP_RADIUS;
                 Harbor harbor = point.gameObject.AddComponent<Harbor>();
                 harbor.Init(rows[i].harborID);
                 m_HarborList.Add(harbor);

@@ -22,9 +22,14 @@ namespace SydaTia.Game
         private string m_Name;
 
         /// <summary>
-        /// 开始这个引导的触发器类名
+        /// 开始这个引导的触发器：类名，以 ; 分隔，参数以 : 接在类名后
         /// </summary>
         private string m_Trigger;
+
+        /// <summary>
+        /// 跳过这个引导的触发器（已就绪时直接记为完成），写法同上
+        /// </summary>
+        private string m_Skip;
 
 
         public TDGuide ()
@@ -50,6 +55,11 @@ namespace SydaTia.Game
             get { return m_Trigger; }
         }
 
+        public string skip
+        {
+            get { return m_Skip; }
+        }
+
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
         {
             int index = 0;
@@ -72,6 +82,9 @@ namespace SydaTia.Game
                     case 2:
                         m_Trigger = dataR.ReadString();
                         break;
+                    case 3:
+                        m_Skip = dataR.ReadString();
+                        break;
 
                 }
             }
@@ -80,11 +93,12 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(3);
+            Dictionary<string, int> index = new Dictionary<string, int>(4);
 
             index.Add ("Id", 0);
             index.Add ("Name", 1);
             index.Add ("Trigger", 2);
+            index.Add ("Skip", 3);
             return index;
         }
     }

@@ -22,14 +22,19 @@ namespace SydaTia.Game
         private EInt m_GuideID = (EInt)0;
 
         /// <summary>
-        /// 步骤类型，GuideStepType 的成员名
-        /// </summary>
-        private string m_StepType;
-
-        /// <summary>
-        /// 开始这一步的触发器类名
+        /// 显示这一步的触发器，写法同引导表
         /// </summary>
         private string m_Trigger;
+
+        /// <summary>
+        /// 引导文字的语言键
+        /// </summary>
+        private string m_Words;
+
+        /// <summary>
+        /// 点击后打开的面板（UIID 名），参数为解锁提示所在的码头；可为空
+        /// </summary>
+        private string m_Panel;
 
 
         public TDGuideStep ()
@@ -50,14 +55,19 @@ namespace SydaTia.Game
             get { return (int)m_GuideID; }
         }
 
-        public string stepType
-        {
-            get { return m_StepType; }
-        }
-
         public string trigger
         {
             get { return m_Trigger; }
+        }
+
+        public string words
+        {
+            get { return m_Words; }
+        }
+
+        public string panel
+        {
+            get { return m_Panel; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
@@ -80,10 +90,13 @@ namespace SydaTia.Game
                         m_GuideID = dataR.ReadInt();
                         break;
                     case 2:
-                        m_StepType = dataR.ReadString();
+                        m_Trigger = dataR.ReadString();
                         break;
                     case 3:
-                        m_Trigger = dataR.ReadString();
+                        m_Words = dataR.ReadString();
+                        break;
+                    case 4:
+                        m_Panel = dataR.ReadString();
                         break;
 
                 }
@@ -93,12 +106,13 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(4);
+            Dictionary<string, int> index = new Dictionary<string, int>(5);
 
             index.Add ("Id", 0);
             index.Add ("GuideID", 1);
-            index.Add ("StepType", 2);
-            index.Add ("Trigger", 3);
+            index.Add ("Trigger", 2);
+            index.Add ("Words", 3);
+            index.Add ("Panel", 4);
             return index;
         }
     }

@@ -29,10 +29,11 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The next world, once the old one is cleared.
+        /// The next world, once the old one is cleared; the old world's ships leave the board too.
         /// </summary>
         public void ChangeWorld()
         {
+            TMonoSingleton<ShipMergeBtnContainerMgr>.S.ClearShipMergeBtnInContainr();
             LoadWorld(m_Root);
             WorldBgController.S.Init();
         }
