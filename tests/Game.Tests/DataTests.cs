@@ -29,9 +29,9 @@ namespace Game.Tests
             Assert.Equal(TDGlobalConfigTable.GetInitGold() + 500, Player.GetGoldCount());
             Assert.Equal(TDGlobalConfigTable.GetInitDiamond() - 5, (int)Player.m_DiamondCount);
             Assert.Equal(2, (int)Player.Level);
-            Assert.Equal(7, (int)Player.m_CurExp);
+            Assert.Equal(7 + TDHarborTable.GetHarborUnlockExpEarning(1003), (int)Player.m_CurExp);
             Assert.Equal(1, upgrades);
-            Assert.Equal(4, GameDataMgr.S.GetTalentData().m_TPCount);
+            Assert.Equal(4 + TDHarborTable.GetHarborUnlockTPEarning(1003), GameDataMgr.S.GetTalentData().m_TPCount);
             Assert.Equal(2, (int)GameDataMgr.S.GetShipBoughtData().GetShipBoughtByGoldData(1, 1003).shipBoughtCount);
             Assert.True(GameDataMgr.S.GetAreaUnlockedData().IsHarborUnlocked(1003));
         }

@@ -76,6 +76,19 @@ namespace Game.Tests
             EngineLoop.Frame();
         }
 
+        /// <summary>Claims a level-up that opened, and turns down the rating it asks for.</summary>
+        protected static void ClaimLevelUp()
+        {
+            if (Object.FindObjectOfType<SydaTia.Game.PlayerUpLvPanel>() != null)
+            {
+                Press("m_BtnFx");
+                EngineLoop.Run(0.2f);
+                UIMgr.S.ClosePanelAsUIID(EngineUI.RatePanel);
+                UIMgr.S.ClosePanelAsUIID(SydaTia.Game.UIID.StarRatePanel);
+                EngineLoop.Frame();
+            }
+        }
+
         private void OnLog(string condition, string stackTrace, LogType type)
         {
             m_Logs.Add((type == LogType.Log ? "" : type + ": ") + condition);

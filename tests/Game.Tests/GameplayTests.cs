@@ -62,7 +62,7 @@ namespace Game.Tests
             Assert.Null(Object.FindObjectOfType<PopEarnPanel>());
 
             SailShip(1001);
-            GuideMgr.S.FinishGuide(3);
+            PlayerPrefs.SetInt("GuideFinish_3", 1);
             SetOffline(TDGlobalConfigTable.GetOfflineLeastTime() - 10);
             EngineLoop.Pause(true);
             EngineLoop.Pause(false);

@@ -69,6 +69,7 @@ namespace Game.Tests
             GoOn();
             HarborTests.Press("m_AdButton");
             EngineLoop.Run(0.2f);
+            ClaimLevelUp();
             Assert.Equal(TDLanguageTable.Get("Guide_502"), Words);
             GoOn();
             Assert.True(IsFinish(5));
@@ -76,7 +77,7 @@ namespace Game.Tests
             GoOn();
 
             Assert.True(IsFinish((int)GuideID.MonsterCheck));
-            Assert.Equal(3500, GameDataMgr.S.GetPlayerInfoData().GetGoldCount());
+            Assert.Equal(3500 + TDLevelTable.GetData(2).goldReward, GameDataMgr.S.GetPlayerInfoData().GetGoldCount());
         }
 
         [Fact]

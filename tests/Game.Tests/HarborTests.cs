@@ -116,6 +116,7 @@ namespace Game.Tests
                 Press("m_BtnUpgrade");
                 EngineLoop.Run(1.5f);
                 Press("m_CloseBtn");
+                ClaimLevelUp();
             }
             Assert.Equal("6/6", GameObject.Find("m_IslandCountText").GetComponent<Text>().text);
             Press("m_OkBtn");

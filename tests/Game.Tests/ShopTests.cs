@@ -212,7 +212,7 @@ namespace Game.Tests
         public void TheRunningGameGivesTheSubscriberBonusOnlyWhenBillingReportsASubscription(bool subscribed)
         {
             BillingClient.testSubscribed = subscribed;
-            GuideMgr.S.FinishGuide(1);
+            PlayerPrefs.SetInt("GuideFinish_1", 1);
             OpenShop(1);
             Press(m_Shop, "m_SubscripteBtn");
             SubsRewardPanel bonus = Object.FindObjectOfType<SubsRewardPanel>();
