@@ -352,7 +352,7 @@ public class WheelBody : MonoBehaviour
                     UpdateUI();
                 }
             },
-            1f
+            1f, -1
         );
     }
 

@@ -6,8 +6,9 @@
 // prefab would have set that blanks cannot give (how many elements an array holds, an array of
 // names, how many elements a list holds, how many children an object has) come from
 // Resources/PrefabData.txt: one line a value,
-// "Class<TAB>field<TAB>value", the value a count or '|'-separated names; the field "children"
-// gives an object of that class as many blank children.
+// "Class<TAB>field<TAB>value", the value a count or '|'-separated names, or "inactive" for an
+// object field whose blank starts inactive; the field "children" gives an object of that class as
+// many blank children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -395,6 +396,10 @@ namespace UnityEngine
                         if (blank != null)
                         {
                             f.SetValue(target, blank);
+                            if (PrefabData(target.GetType(), f.Name) == "inactive")
+                            {
+                                TransformOf(blank).m_GameObject.m_ActiveSelf = false;
+                            }
                         }
                     }
                     continue;

@@ -105,6 +105,7 @@ namespace SydaTia.Game
                 slot.GetComponent<ShipMergeBtnContainer>().m_Index = i;
             }
             board.AddComponent<ShipMergeBtnContainerMgr>();
+            board.AddComponent<MysteryShipReceiver>();
         }
     }
 }
