@@ -6,9 +6,10 @@
 // prefab would have set that blanks cannot give (how many elements an array holds, an array of
 // names, how many elements a list holds, how many children an object has) come from
 // Resources/PrefabData.txt: one line a value,
-// "Class<TAB>field<TAB>value", the value a count or '|'-separated names; the field "children"
-// gives an object of that class as many blank children; for an enum field of a class that a list
-// or array holds, '|'-separated names give the i-th element the i-th.
+// "Class<TAB>field<TAB>value": a count, or '|'-separated names (for an enum field of the
+// elements of a list or array, the i-th element's value); "inactive" for an object field whose
+// blank starts inactive; "field.group" 1 makes an array of toggles one toggle group; the field
+// "children" gives an object of that class as many blank children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -420,6 +421,10 @@ namespace UnityEngine
                         if (blank != null)
                         {
                             f.SetValue(target, blank);
+                            if (PrefabData(target.GetType(), f.Name) == "inactive")
+                            {
+                                TransformOf(blank).m_GameObject.m_ActiveSelf = false;
+                            }
                         }
                     }
                     continue;
