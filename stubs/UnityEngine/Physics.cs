@@ -1,6 +1,7 @@
 // Stand-ins for UnityEngine's rays and physics: Physics.Raycast tests the active world objects
 // (not UI) that hold a Collider, or are blank placeholders, as spheres around their positions
-// (a collider's radius, a placeholder's half its scale); the nearest along the ray is hit.
+// (a collider's radius, a placeholder's half its scale); the one whose surface the ray meets
+// first is hit, at that point.
 namespace UnityEngine
 {
     public struct Ray
@@ -62,19 +63,21 @@ namespace UnityEngine
                 float radius = collider != null ? collider.radius : 0.5f * Mathf.Max(Mathf.Abs(scale.x), Mathf.Max(Mathf.Abs(scale.y), Mathf.Abs(scale.z)));
                 Vector3 toCenter = go.transform.position - ray.origin;
                 float along = Vector3.Dot(toCenter, ray.direction);
-                if (along < 0f || (toCenter - ray.direction * along).magnitude > radius || along >= best)
+                float off = (toCenter - ray.direction * along).magnitude;
+                float entry = along - Mathf.Sqrt(Mathf.Max(radius * radius - off * off, 0f));
+                if (along < 0f || off > radius || entry >= best)
                 {
                     continue;
                 }
-                best = along;
+                best = entry;
                 if (collider == null)
                 {
                     collider = go.AddComponent<Collider>();
                     collider.radius = radius;
                 }
                 hitInfo.collider = collider;
-                hitInfo.point = ray.GetPoint(along);
-                hitInfo.distance = along;
+                hitInfo.point = ray.GetPoint(best);
+                hitInfo.distance = best;
             }
             return hitInfo.collider != null;
         }

@@ -7,7 +7,8 @@
 // names, how many elements a list holds, how many children an object has) come from
 // Resources/PrefabData.txt: one line a value,
 // "Class<TAB>field<TAB>value", the value a count or '|'-separated names; the field "children"
-// gives an object of that class as many blank children.
+// gives an object of that class as many blank children, the field "collider" a Collider of that
+// radius.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -320,6 +321,11 @@ namespace UnityEngine
                 child.m_IsAsset = false;
                 child.m_Transform.m_Parent = t;
                 t.m_Children.Add(child.m_Transform);
+            }
+            string radius = PrefabData(target.GetType(), "collider");
+            if (radius != null && !target.gameObject.m_Components.Exists(c => c is Collider))
+            {
+                target.gameObject.AddComponent<Collider>().radius = float.Parse(radius, System.Globalization.CultureInfo.InvariantCulture);
             }
             FillObject(target, target.gameObject, depth);
         }

@@ -20,6 +20,8 @@ namespace SydaTia.Game
         private Text m_CountDownText;
         [SerializeField]
         private Image m_HPBar;
+        [SerializeField]
+        private Text m_HPText;
 
         private int m_LeftSeconds;
         private int m_TimerId = -1;
@@ -29,7 +31,7 @@ namespace SydaTia.Game
             base.OnUIInit();
             m_FightAnim.transform.position = TOP_POSITION;
             m_CountDownText.transform.position = TOP_POSITION + Vector2.down * 60f;
-            m_HPBar.transform.position = TOP_POSITION + Vector2.down * 120f;
+            m_HPBar.transform.position = m_HPText.transform.position = TOP_POSITION + Vector2.down * 120f;
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -61,9 +63,13 @@ namespace SydaTia.Game
             }, 1f, seconds);
         }
 
+        /// <summary>
+        /// The bar and its label show the HP left (0..1).
+        /// </summary>
         public void UpdateMonsterHPBar(float percent)
         {
             m_HPBar.fillAmount = percent;
+            m_HPText.text = Mathf.CeilToInt(percent * 100f) + "%";
         }
 
         public void PlayAnimByAnimType(byte animType, bool isLoop)

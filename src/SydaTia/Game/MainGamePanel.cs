@@ -53,6 +53,9 @@ namespace SydaTia.Game
             m_GarbageSkeleton.transform.position = BIN_POSITION;
             m_RightToolBuffCtrl.transform.position = TOOL_BUFF_POSITION;
             m_LeftBtnMgr.transform.position = LEFT_BUTTONS_POSITION;
+            // The monster button, with its countdown label on it, shows only while a monster is out.
+            m_LeftBtnMgr.transform.Find("m_TxtGuaiWu").SetParent(m_LeftBtnMgr.transform.Find("m_GuaiWuBtn"));
+            m_LeftBtnMgr.SetGuaiWuBtnActive(false);
             m_UnlockWorldBtn.transform.position = UNLOCK_WORLD_POSITION;
             m_UnlockWorldBtn.gameObject.SetActive(false);
             m_UnlockWorldBtn.onClick.AddListener(() =>

@@ -162,7 +162,7 @@ namespace SydaTia.Game
         protected override void SetInterestEvent()
         {
             
-            // OnMonsterAttacked carries no damage. HandleEvent passes generateDamage false, which
+            // OnStartAtkMonster carries no damage. HandleEvent passes generateDamage false, which
             // still cancels the stay countdown and focuses the monster.
             m_InteresetEvents = new int[] { (int) EventID.OnStartAtkMonster };
         }

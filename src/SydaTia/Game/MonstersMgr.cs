@@ -277,9 +277,7 @@ namespace SydaTia.Game
                 return null;
             }
 
-            // The int overload of Random.Range excludes its upper bound, so the last ship in the
-            // list is never picked, and with one ship index 0 is always chosen.
-            int index = Random.Range(0, shipList.Count - 1);
+            int index = Random.Range(0, shipList.Count);
             ShipController ship = shipList[index];
 
             return ship;

@@ -11,6 +11,9 @@ namespace SydaTia.Game
     {
         private static readonly Vector2 COIN_POSITION = new Vector2(120f, 1290f);
         private static readonly Vector2 DIAMOND_POSITION = new Vector2(330f, 1290f);
+        private static readonly Vector2 LEVEL_POSITION = new Vector2(540f, 1290f);
+        private static readonly Vector2 TP_POSITION = new Vector2(690f, 1290f);
+        private static readonly Vector2 COUNT_OFFSET = new Vector2(80f, 0f);
 
         [SerializeField]
         private Text m_GoldText;
@@ -32,6 +35,11 @@ namespace SydaTia.Game
             base.OnUIInit();
             m_CoinIcon.position = COIN_POSITION;
             m_DiamondIcon.position = DIAMOND_POSITION;
+            // The whole bar lies along the top, clear of the screen centre where a fought monster is.
+            m_GoldText.transform.position = COIN_POSITION + COUNT_OFFSET;
+            m_DiamondText.transform.position = DIAMOND_POSITION + COUNT_OFFSET;
+            m_LevelText.transform.position = m_ExpBar.transform.position = LEVEL_POSITION;
+            m_TPText.transform.position = TP_POSITION;
         }
 
         protected override void OnPanelOpen(params object[] args)
