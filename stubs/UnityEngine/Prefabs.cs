@@ -9,7 +9,8 @@
 // "Class<TAB>field<TAB>value": a count, or '|'-separated names (for an enum field of the
 // elements of a list or array, the i-th element's value); "inactive" for an object field whose
 // blank starts inactive; "field.group" 1 makes an array of toggles one toggle group; the field
-// "children" gives an object of that class as many blank children.
+// "children" gives an object of that class as many blank children, the field "collider" a
+// Collider of that radius.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -322,6 +323,11 @@ namespace UnityEngine
                 child.m_IsAsset = false;
                 child.m_Transform.m_Parent = t;
                 t.m_Children.Add(child.m_Transform);
+            }
+            string radius = PrefabData(target.GetType(), "collider");
+            if (radius != null && !target.gameObject.m_Components.Exists(c => c is Collider))
+            {
+                target.gameObject.AddComponent<Collider>().radius = float.Parse(radius, System.Globalization.CultureInfo.InvariantCulture);
             }
             FillObject(target, target.gameObject, depth);
         }
