@@ -19,14 +19,14 @@ namespace Game.Tests
         /// <summary>Starts the game, with the monster guide done and a ship at sea if asked.</summary>
         private void StartGame(bool guideDone = true, bool ship = true)
         {
+            for (int i = 1; i <= (guideDone ? 6 : 5); i++)
+            {
+                PlayerPrefs.SetInt("GuideFinish_" + i, 1);
+            }
             new GameObject("GameMgr").AddComponent<GameMgr>();
             for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
             {
                 EngineLoop.Frame();
-            }
-            if (guideDone)
-            {
-                GuideMgr.S.FinishGuide((int)GuideID.MonsterCheck);
             }
             if (ship)
             {
