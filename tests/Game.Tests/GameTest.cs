@@ -60,13 +60,16 @@ namespace Game.Tests
             StartGame();
         }
 
-        /// <summary>Presses the active button or toggle of that name that lies on top.</summary>
-        protected static void Press(string name)
+        /// <summary>
+        /// Presses the active button or toggle of that name that lies on top (under the parent of
+        /// that name, if one is given).
+        /// </summary>
+        protected static void Press(string name, string parent = null)
         {
             UnityEngine.UI.Selectable found = null;
             foreach (UnityEngine.UI.Selectable s in Object.FindObjectsOfType<UnityEngine.UI.Selectable>())
             {
-                if (s.name == name)
+                if (s.name == name && (parent == null || s.transform.parent.name == parent))
                 {
                     found = s;
                 }
