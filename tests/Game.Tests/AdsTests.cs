@@ -11,13 +11,9 @@ namespace Game.Tests
         private readonly List<string> m_Results = new List<string>();
         private readonly List<object> m_Watching = new List<object>();
 
-        private void StartGame()
+        private void StartWatching()
         {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
+            StartGame();
             EventSystem.S.Register(EventID.OnWatchingAD, (key, param) => m_Watching.Add(param[0]));
         }
 
@@ -29,14 +25,14 @@ namespace Game.Tests
         [Fact]
         public void TheStartMakesTheRewardedAdReady()
         {
-            StartGame();
+            StartWatching();
             Assert.True(AdsMgr.S.GetAdInterface("Reward0").isAdReady);
         }
 
         [Fact]
         public void ARewardedAdCallsBackOnTheNextFrameShownAndRewarded()
         {
-            StartGame();
+            StartWatching();
             AdDisplayer.Builder().SetOnAdShowResultCallback(OnResult).SetForceShow(true).SetPlacementID("ShopReward").Show("Test");
             Assert.Empty(m_Results);
             Assert.Equal(new object[] { true }, m_Watching);
@@ -49,7 +45,7 @@ namespace Game.Tests
         [Fact]
         public void TheInterstitialBuilderShowsOneAdThenNoneWhileCooling()
         {
-            StartGame();
+            StartWatching();
             AdsHelper.S.GetInterDisplayBuilder().SetOnAdShowResultCallback(OnResult).SetPlacementID("MainInter").Show("Test");
             EngineLoop.Frame();
 

@@ -9,14 +9,6 @@ namespace Game.Tests
 {
     public class PlayerInfoTests : GameTest
     {
-        private void StartGame()
-        {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
-        }
 
         /// <summary>The open panel of that name, or null.</summary>
         private static Transform Panel(string name)

@@ -16,15 +16,6 @@ namespace Game.Tests
     /// </summary>
     public class RewardFeatureTests : GameTest
     {
-        private void StartGame()
-        {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
-            EngineLoop.Frame();
-        }
 
         private static PlayerInfoData Player
         {

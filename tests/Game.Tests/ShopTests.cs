@@ -27,11 +27,7 @@ namespace Game.Tests
         /// <summary>Starts the game, opens the shop from the main panel and presses a tab's toggle (-1: none).</summary>
         private void OpenShop(int tab)
         {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
+            StartGame();
             Press(Object.FindObjectOfType<MainGamePanel>(), "m_ShopBtn");
             m_Shop = Object.FindObjectOfType<ShopPanel>();
             if (tab >= 0)

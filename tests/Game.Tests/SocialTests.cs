@@ -12,11 +12,7 @@ namespace Game.Tests
         [Fact]
         public void TheShareButtonShowsTheInvitesView()
         {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
+            StartGame();
             GetSocialUi.shownViews.Clear();
 
             TMonoSingleton<UIMgr>.S.uiRoot.Find("MainGamePanel/m_ShareBtn").GetComponent<Button>().Press();

@@ -11,11 +11,7 @@ namespace Game.Tests
         [Fact]
         public void TheStartRunsEveryNodeAndLoadsEveryTable()
         {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            for (int i = 0; i < 20 && !m_Logs.Contains("Game start complete"); i++)
-            {
-                EngineLoop.Frame();
-            }
+            StartGame();
 
             Assert.Equal(new[] { "ExecuteNode:InitEnvironmentNode", "ExecuteNode:LoadTableNode", "ExecuteNode:InitModuleNode", "ExecuteNode:LoginNode", "Game start complete" },
                 m_Logs.Where(l => l.StartsWith("ExecuteNode:") || l == "Game start complete"));
