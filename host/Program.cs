@@ -220,7 +220,7 @@ public static class Program
         EngineLoop.Frame();
         for (int i = 1; i <= DRAG_STEPS; i++)
         {
-            EasyTouch.TouchMove(Vector2.Lerp(start, end, (float)i / DRAG_STEPS));
+            EasyTouch.TouchMove(start + (end - start) * ((float)i / DRAG_STEPS));
             EngineLoop.Frame();
         }
         EasyTouch.TouchEnd(end);
@@ -255,7 +255,7 @@ public static class Program
         StringBuilder sb = new StringBuilder();
         sb.Append(' ', depth * 2).Append(t.name);
         bool shown = depth == 0;
-        foreach (Text text in t.GetComponents<Text>())
+        foreach (Text text in t.gameObject.GetComponents<Text>())
         {
             if (text.enabled && text.text.Length > 0)
             {
@@ -263,7 +263,7 @@ public static class Program
                 shown = true;
             }
         }
-        foreach (Selectable control in t.GetComponents<Selectable>())
+        foreach (Selectable control in t.gameObject.GetComponents<Selectable>())
         {
             sb.Append(control is Toggle ? (((Toggle)control).isOn ? " [toggle on]" : " [toggle off]") : " [button]");
             shown = true;

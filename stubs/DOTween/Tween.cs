@@ -19,25 +19,14 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
         Linear,
         OutQuad,
         OutCirc,
     }
 
-    public enum LoopType
-    {
-        Restart,
-        Yoyo,
-        Incremental
-    }
-
     public enum RotateMode
     {
-        Fast,
         FastBeyond360,
-        WorldAxisAdd,
-        LocalAxisAdd
     }
 
     public abstract class Tween
@@ -47,7 +36,6 @@ namespace DG.Tweening
         internal float m_Elapsed;
         internal int m_Loops = 1;
         internal int m_CompletedLoops;
-        internal LoopType m_LoopType = LoopType.Restart;
         internal Ease m_Ease = Ease.OutQuad;
         internal bool m_IsRelative;
         internal bool m_Started;
@@ -63,10 +51,6 @@ namespace DG.Tweening
         internal float Eased(float elapsed)
         {
             float t = m_Duration <= 0f ? 1f : Mathf.Clamp01(elapsed / m_Duration);
-            if (m_LoopType == LoopType.Yoyo && m_CompletedLoops % 2 == 1)
-            {
-                t = 1f - t;
-            }
             switch (m_Ease)
             {
                 case Ease.Linear:
@@ -164,14 +148,6 @@ namespace DG.Tweening
         internal override void Apply(float elapsed)
         {
             m_Apply(Eased(elapsed));
-        }
-
-        internal override void Restart()
-        {
-            if (m_LoopType == LoopType.Incremental)
-            {
-                Begin();
-            }
         }
     }
 
@@ -337,7 +313,7 @@ namespace DG.Tweening
                 start = getter();
                 end = tw.m_IsRelative ? start + endValue : endValue;
             };
-            t.m_Apply = p => setter(Vector3.LerpUnclamped(start, end, p));
+            t.m_Apply = p => setter(start + (end - start) * p);
             return Add(t);
         }
 
@@ -369,13 +345,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             t.m_Loops = loops;
-            return t;
-        }
-
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            t.m_Loops = loops;
-            t.m_LoopType = loopType;
             return t;
         }
 

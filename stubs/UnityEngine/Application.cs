@@ -8,30 +8,13 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
         IPhonePlayer = 8,
-        Android = 11,
         LinuxPlayer = 13,
-        LinuxEditor = 16,
     }
 
     public enum SystemLanguage
     {
-        Chinese = 6,
         English = 10,
-        French = 14,
-        German = 15,
-        Japanese = 22,
-        Korean = 23,
-        Portuguese = 28,
-        Russian = 30,
-        Spanish = 34,
-        ChineseSimplified = 40,
-        ChineseTraditional = 41,
-        Unknown = 42,
     }
 
     public static class Application
@@ -58,19 +41,9 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath
-        {
-            get { return persistentDataPath; }
-        }
-
         public static bool isPlaying
         {
             get { return true; }
-        }
-
-        public static bool isEditor
-        {
-            get { return false; }
         }
 
         public static RuntimePlatform platform
@@ -78,23 +51,11 @@ namespace UnityEngine
             get { return RuntimePlatform.LinuxPlayer; }
         }
 
-        public static SystemLanguage systemLanguage
-        {
-            get { return SystemLanguage.English; }
-        }
-
-        public static string version
-        {
-            get { return "1.0.0"; }
-        }
-
         /// <summary>The bundle identifier that the project's player settings give the app.</summary>
         public static string identifier
         {
             get { return "com.example.shipmerge"; }
         }
-
-        public static int targetFrameRate = 30;
 
         public static void OpenURL(string url)
         {

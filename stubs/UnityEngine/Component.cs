@@ -43,11 +43,6 @@ namespace UnityEngine
             return m_GameObject.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
         public T GetComponentInChildren<T>()
         {
             return m_GameObject.GetComponentInChildren<T>(false);
@@ -71,11 +66,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>()
         {
             return m_GameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            m_GameObject.SendMessage(methodName, value);
         }
     }
 
@@ -152,17 +142,6 @@ namespace UnityEngine
         public void StopAllCoroutines()
         {
             Coroutines.StopAll(this);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(InvokeLater(methodName, time));
-        }
-
-        private IEnumerator InvokeLater(string methodName, float time)
-        {
-            yield return new WaitForSeconds(time);
-            Messages.Invoke(this, methodName, null);
         }
     }
 }

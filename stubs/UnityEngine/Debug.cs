@@ -27,11 +27,6 @@ namespace UnityEngine
             Write(LogType.Log, message == null ? "Null" : message.ToString(), "");
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(LogType.Log, string.Format(format, args), "");
-        }
-
         public static void LogWarning(object message)
         {
             Write(LogType.Warning, message == null ? "Null" : message.ToString(), "");

@@ -258,17 +258,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in m_Components.ToArray())
-            {
-                if (c is MonoBehaviour)
-                {
-                    Messages.Invoke((MonoBehaviour)c, methodName, value);
-                }
-            }
-        }
-
         public static GameObject Find(string name)
         {
             foreach (Object o in EngineLoop.FindAll(typeof(GameObject), false))

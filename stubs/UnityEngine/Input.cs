@@ -33,15 +33,5 @@ namespace UnityEngine
         {
             return s_Down.Contains(key);
         }
-
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return s_Down.Contains(key);
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return s_Down.Contains(key);
-        }
     }
 }

@@ -16,11 +16,6 @@ namespace UnityEngine
             set { m_Name = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -37,7 +32,7 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return GetInstanceID();
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
         internal static bool IsAlive(Object o)
@@ -108,38 +103,9 @@ namespace UnityEngine
             return (T)Prefabs.Clone(original, parent, instantiateInWorldSpace);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Prefabs.Clone(original, null, false);
-            Transform t = Prefabs.TransformOf(clone);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T clone = (T)Prefabs.Clone(original, parent, false);
-            Transform t = Prefabs.TransformOf(clone);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return clone;
-        }
-
         public static Object Instantiate(Object original)
         {
             return Prefabs.Clone(original, null, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Prefabs.Clone(original, parent, false);
         }
 
         public static T FindObjectOfType<T>() where T : Object

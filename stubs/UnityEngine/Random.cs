@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
-
         /// <summary>The int overload excludes max, as in Unity.</summary>
         public static int Range(int min, int max)
         {
@@ -24,11 +19,6 @@ namespace UnityEngine
         public static float Range(float min, float max)
         {
             return min + (float)s_Random.NextDouble() * (max - min);
-        }
-
-        public static float value
-        {
-            get { return (float)s_Random.NextDouble(); }
         }
     }
 }
