@@ -5,8 +5,6 @@ namespace Ixberex
     /// </summary>
     public interface IRes
     {
-        string name { get; }
-
         UnityEngine.Object asset { get; }
     }
 }

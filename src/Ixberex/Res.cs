@@ -13,11 +13,6 @@ namespace Ixberex
             m_Name = name;
         }
 
-        public string name
-        {
-            get { return m_Name; }
-        }
-
         public UnityEngine.Object asset
         {
             get { return m_Asset; }

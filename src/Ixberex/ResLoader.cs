@@ -10,7 +10,6 @@ namespace Ixberex
     {
         private static readonly Stack<ResLoader> s_Cache = new Stack<ResLoader>();
 
-        private string m_Name;
         private Action m_OnLoadFinish;
         private readonly List<string> m_WaitLoad = new List<string>();
 
@@ -20,14 +19,8 @@ namespace Ixberex
         public static ResLoader Allocate(string name, Action onLoadFinish = null)
         {
             ResLoader loader = s_Cache.Count > 0 ? s_Cache.Pop() : new ResLoader();
-            loader.m_Name = name;
             loader.m_OnLoadFinish = onLoadFinish;
             return loader;
-        }
-
-        public string name
-        {
-            get { return m_Name; }
         }
 
         public void Add2Load(string resName)

@@ -11,11 +11,6 @@ namespace SydaTia.Game
     {
         private readonly List<Path> m_PathList = new List<Path>();
 
-        public List<Path> PathList
-        {
-            get { return m_PathList; }
-        }
-
         public void AddPath(Path path)
         {
             m_PathList.Add(path);
