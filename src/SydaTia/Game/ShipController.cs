@@ -65,15 +65,10 @@ namespace SydaTia.Game
             {
                 return;
             }
+            // Harbors lie on the ships' sphere, so a ship passes right over the ones it reaches.
             foreach (Harbor harbor in TMonoSingleton<HarborMgr>.S.HarborList)
             {
-                if (harbor == m_LastHarbor || !harbor.IsUnlocked)
-                {
-                    continue;
-                }
-                Vector3 center = WorldController.S.transform.position;
-                Vector3 harborPos = center + (harbor.transform.position - center).normalized * WorldController.S.GetWorldRadius() * 0.5f;
-                if (Vector3.Distance(transform.position, harborPos) < TO_WAY_POINT_MIN_DISTANCE * 2f)
+                if (harbor != m_LastHarbor && Vector3.Distance(transform.position, harbor.transform.position) < TO_WAY_POINT_MIN_DISTANCE * 2f && harbor.IsUnlocked)
                 {
                     m_LastHarbor = harbor;
                     TSingleton<EventSystem>.S.Send(EventID.OnAddGoldCount, GetIncomePerHarbor());

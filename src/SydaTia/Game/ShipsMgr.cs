@@ -85,8 +85,7 @@ namespace SydaTia.Game
             }
             GameObject go = Instantiate(Resources.Load<GameObject>(SHIP_PREFAB), WorldController.S.transform);
             go.name = "Ship" + uid;
-            Vector3 center = WorldController.S.transform.position;
-            go.transform.position = center + (start.transform.position - center).normalized * WorldController.S.GetWorldRadius() * 0.5f;
+            go.transform.position = start.transform.position;
             ShipController ship = go.GetComponent<ShipController>();
             ship.Init(shipId, uid, path.Value.Value, start.GetComponent<WayPoint>());
             m_ShipList.Add(ship);
