@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
 
@@ -11,32 +10,29 @@ namespace SydaTia.Game
     {
         private const string MONSTER_ATTACKED_PARTICLE = "MonsterAttackedParticle";
 
-        private readonly Dictionary<string, Stack<GameObject>> m_Pools = new Dictionary<string, Stack<GameObject>>();
-        private readonly Dictionary<GameObject, string> m_EffectNames = new Dictionary<GameObject, string>();
+        private readonly PrefabPool m_Pool = new PrefabPool();
 
         public void Init()
         {
-            m_Pools.Clear();
-            m_EffectNames.Clear();
+            m_Pool.Clear();
         }
 
         public GameObject PlayLoopEffect(string effectName, Transform parent, Vector3 position, Quaternion rotation)
         {
-            GameObject effect = Spawn(effectName, parent, position, rotation);
+            GameObject effect = m_Pool.Get(effectName, parent);
+            effect.transform.position = position;
+            effect.transform.rotation = rotation;
             effect.GetComponent<ParticleSystem>().Play();
             return effect;
         }
 
         public void RecycleLoopPartical(GameObject effect)
         {
-            string effectName;
-            if (effect == null || !m_EffectNames.TryGetValue(effect, out effectName))
+            if (effect != null)
             {
-                return;
+                effect.GetComponent<ParticleSystem>().Stop();
+                m_Pool.Recycle(effect);
             }
-            effect.GetComponent<ParticleSystem>().Stop();
-            effect.SetActive(false);
-            m_Pools[effectName].Push(effect);
         }
 
         /// <summary>
@@ -46,32 +42,6 @@ namespace SydaTia.Game
         {
             GameObject effect = PlayLoopEffect(MONSTER_ATTACKED_PARTICLE, parent, position, rotation);
             this.CallWithDelay(() => RecycleLoopPartical(effect), duration);
-        }
-
-        private GameObject Spawn(string effectName, Transform parent, Vector3 position, Quaternion rotation)
-        {
-            Stack<GameObject> pool;
-            if (!m_Pools.TryGetValue(effectName, out pool))
-            {
-                pool = new Stack<GameObject>();
-                m_Pools.Add(effectName, pool);
-            }
-            GameObject effect = null;
-            while (effect == null && pool.Count > 0)
-            {
-                effect = pool.Pop();
-            }
-            if (effect == null)
-            {
-                effect = Instantiate(Resources.Load<GameObject>(effectName));
-                effect.name = effectName;
-                m_EffectNames[effect] = effectName;
-            }
-            effect.transform.SetParent(parent);
-            effect.transform.position = position;
-            effect.transform.rotation = rotation;
-            effect.SetActive(true);
-            return effect;
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Ixberex;
 using UnityEngine;
 
@@ -14,13 +13,11 @@ namespace SydaTia.Game
         private const string GIVE_SHIP_EFF = "GiveShipEffect";
         private const string SHIP_SHADOW = "ShipShdowInUI";
 
-        private readonly Dictionary<string, Stack<GameObject>> m_Pools = new Dictionary<string, Stack<GameObject>>();
-        private readonly Dictionary<GameObject, string> m_PrefabNames = new Dictionary<GameObject, string>();
+        private readonly PrefabPool m_Pool = new PrefabPool();
 
         public void Init()
         {
-            m_Pools.Clear();
-            m_PrefabNames.Clear();
+            m_Pool.Clear();
         }
 
         public GameObject SpawnMergeBtn()
@@ -48,13 +45,7 @@ namespace SydaTia.Game
         /// </summary>
         public void RecycleObj(GameObject obj)
         {
-            string prefabName;
-            if (obj == null || !m_PrefabNames.TryGetValue(obj, out prefabName))
-            {
-                return;
-            }
-            obj.SetActive(false);
-            m_Pools[prefabName].Push(obj);
+            m_Pool.Recycle(obj);
         }
 
         /// <summary>
@@ -62,26 +53,7 @@ namespace SydaTia.Game
         /// </summary>
         private GameObject Spawn(string prefabName)
         {
-            Stack<GameObject> pool;
-            if (!m_Pools.TryGetValue(prefabName, out pool))
-            {
-                pool = new Stack<GameObject>();
-                m_Pools.Add(prefabName, pool);
-            }
-            while (pool.Count > 0)
-            {
-                GameObject pooled = pool.Pop();
-                if (pooled != null)
-                {
-                    pooled.SetActive(true);
-                    return pooled;
-                }
-            }
-            Transform parent = Object.FindObjectOfType<MainGamePanel>().transform;
-            GameObject obj = Object.Instantiate(Resources.Load<GameObject>(prefabName), parent);
-            obj.name = prefabName;
-            m_PrefabNames[obj] = prefabName;
-            return obj;
+            return m_Pool.Get(prefabName, Object.FindObjectOfType<MainGamePanel>().transform);
         }
     }
 }
