@@ -30,7 +30,7 @@ namespace SydaTia.Game
         /// </summary>
         public int GetShowDigitSum(long sum)
         {
-            return (int)(sum / (long)Math.Pow(1000, GetUnitIndex(Math.Abs(sum).ToString().Length)));
+            return (int)(sum / (long)UnitSize(sum));
         }
 
         public string GetShowDigitSumSign(long sum)
@@ -44,7 +44,7 @@ namespace SydaTia.Game
         /// </summary>
         public string GetShowFormatDigitSumSign(long sum)
         {
-            decimal scaled = sum / (decimal)Math.Pow(1000, GetUnitIndex(Math.Abs(sum).ToString().Length));
+            decimal scaled = sum / (decimal)UnitSize(sum);
             scaled = Math.Truncate(scaled * 100) / 100;
             return scaled.ToString("0.##", CultureInfo.InvariantCulture) + GetShowDigitSign(sum);
         }
@@ -57,7 +57,7 @@ namespace SydaTia.Game
             TimeSpan span = TimeSpan.FromSeconds(Math.Max(seconds, 0));
             if (span.TotalHours >= 1)
             {
-                return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)span.TotalHours, span.Minutes, span.Seconds);
+                return DateFormatHelper.FormatTime((int)span.TotalSeconds);
             }
             return string.Format("{0:D2}:{1:D2}", span.Minutes, span.Seconds);
         }
@@ -69,6 +69,14 @@ namespace SydaTia.Game
         {
             TimeSpan span = TimeSpan.FromSeconds(Math.Max(seconds, 0));
             return string.Format("{0}h {1}m {2}s", (long)span.TotalHours, span.Minutes, span.Seconds);
+        }
+
+        /// <summary>
+        /// What one of the number's unit is worth: 1, 1000, 1000000...
+        /// </summary>
+        private static double UnitSize(long sum)
+        {
+            return Math.Pow(1000, GetUnitIndex(Math.Abs(sum).ToString().Length));
         }
 
         private static int GetUnitIndex(int length)
