@@ -82,14 +82,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheUnlockTipOffersTheAdUnlockOfItsHarbor()
+        public void TheUnlockTipOpensItsHarborsPanelWhichChecksTheGold()
         {
-            StartGame(8000);
+            StartGame(2000);
             Tap(Object.FindObjectOfType<HarborUnlockTip>().transform);
-            Press("m_AdButton");
+            Assert.Equal("Palm Isle", GameObject.Find("m_HarborName").GetComponent<Text>().text);
+            GameObject.Find("m_BtnUpgrade").GetComponent<Button>().Press();
+            GameObject.Find("m_HalfUpgrdeButton").GetComponent<Button>().Press();
+            EngineLoop.Frame();
+            Assert.False(GameDataMgr.S.GetAreaUnlockedData().IsHarborUnlocked(1003));
+            Assert.Equal(2000, Gold);
+
+            Press("m_BtnMask");
+            EventSystem.S.Send(EventID.OnAddGoldCount, 4000L);
+            Tap(Object.FindObjectOfType<HarborUnlockTip>().transform);
+            Press("m_BtnUpgrade");
 
             Assert.True(GameDataMgr.S.GetAreaUnlockedData().IsHarborUnlocked(1003));
-            Assert.Equal(5500, Gold);
+            Assert.Equal(1000, Gold);
         }
 
         [Fact]
@@ -107,7 +117,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnlockingEveryHarborOffersTheNextWorldWhichStartsWorld2()
+        public void UnlockingEveryHarborOffersTheNextWorldEvenAfterARestartWhichStartsWorld2()
         {
             StartGame(100000000);
             foreach (int harborId in new[] { 1003, 1004, 1005, 1006 })
@@ -119,7 +129,10 @@ namespace Game.Tests
                 ClaimLevelUp();
             }
             Assert.Equal("6/6", GameObject.Find("m_IslandCountText").GetComponent<Text>().text);
-            Press("m_OkBtn");
+            Press("m_BgCloseButton");
+            Assert.NotNull(GameObject.Find("m_UnlockWorldBtn"));
+            Restart();
+            Press("m_UnlockWorldBtn");
             Press("m_BtnUnlock");
             EngineLoop.Run(1f);
 

@@ -75,8 +75,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// With only the main UI open, a tap on the unlock tip offers the ad unlock of its harbor,
-        /// and a tap on a harbor opens that harbor's panel.
+        /// With only the main UI open, a tap on the unlock tip or on a harbor opens that harbor's
+        /// panel.
         /// </summary>
         public void On_TouchStart(Gesture gesture)
         {
@@ -87,7 +87,7 @@ namespace SydaTia.Game
             Camera cam = TMonoSingleton<MainCamera>.S.Camera;
             if (m_UnlockTip != null && Vector2.Distance(gesture.position, cam.WorldToScreenPoint(m_UnlockTip.transform.position)) <= TIP_TAP_PIXELS)
             {
-                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.WatchAdToUnlockIslandPanel, m_UnlockTip.HarborId);
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.UnlockHarborPanel, m_UnlockTip.HarborId, false);
                 return;
             }
             RaycastHit hit;
@@ -119,7 +119,8 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Puts the unlock tip over the first harbor still locked. It is built in code and is no
-        /// ray target, so it never hides the sea from a ship dropped there.
+        /// ray target, so it never hides the sea from a ship dropped there. The main panel's
+        /// button offers the next world while every harbor is unlocked.
         /// </summary>
         private void RefreshUnlockTip()
         {
@@ -128,6 +129,7 @@ namespace SydaTia.Game
                 Destroy(m_UnlockTip.gameObject);
             }
             Harbor next = m_HarborList.Find(h => !h.IsUnlocked);
+            TSingleton<EventSystem>.S.Send(EventID.OnUnlockWorldBtnPop, next == null);
             if (next == null)
             {
                 return;

@@ -56,8 +56,9 @@ namespace SydaTia.Game
             // The monster button, with its countdown label on it, shows only while a monster is out.
             m_LeftBtnMgr.transform.Find("m_TxtGuaiWu").SetParent(m_LeftBtnMgr.transform.Find("m_GuaiWuBtn"));
             m_LeftBtnMgr.SetGuaiWuBtnActive(false);
+            // The world is built before this panel opens: the button starts as HarborMgr left it.
             m_UnlockWorldBtn.transform.position = UNLOCK_WORLD_POSITION;
-            m_UnlockWorldBtn.gameObject.SetActive(false);
+            m_UnlockWorldBtn.gameObject.SetActive(TMonoSingleton<HarborMgr>.S.IsAllHarborUnlocked());
             m_UnlockWorldBtn.onClick.AddListener(() =>
             {
                 m_UnlockWorldBtn.gameObject.SetActive(false);
@@ -79,7 +80,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The world unlock panel was closed without unlocking: a button offers it again.
+        /// Every harbor of the world is unlocked, or the world unlock panel was closed without
+        /// unlocking: a button offers it again.
         /// </summary>
         private void OnUnlockWorldBtnPop(int key, params object[] param)
         {
