@@ -18,8 +18,8 @@ namespace Ixberex
         {
             m_Config = config;
             m_Adapter = adapter;
-            // 表里没配冷却时用SDK配置里同类广告的冷却
-            m_CoolingTime = config.coolingTime > 0 ? config.coolingTime : isRewarded ? adsConfig.rewardedVideoAdCoolingTime : adsConfig.interstitialAdCoolingTime;
+            // 激励广告由玩家自己要求，不冷却；插屏广告表里没配冷却时用SDK配置里的冷却
+            m_CoolingTime = isRewarded ? 0f : config.coolingTime > 0 ? config.coolingTime : adsConfig.interstitialAdCoolingTime;
         }
 
         public string name

@@ -61,9 +61,10 @@ namespace Game.Tests
 
             RandomHelper.seed = 0;
             button.GetComponent<Button>().Press();
+            Assert.False(Child<GamePanelLeftBtnMgr>("m_MysteryShopBtn/m_MysteryLabel").gameObject.activeInHierarchy);
             int diamonds = Player.m_DiamondCount;
             Press<MysteryShopPanel>("m_ItemArray0/m_WatchADButton");
-            EngineLoop.Run(31);
+            EngineLoop.Frame();
             Assert.False(Child<MysteryShopPanel>("m_ItemArray0/m_AcquireButton").gameObject.activeSelf);
             Press<MysteryShopPanel>("m_ItemArray0/m_WatchADButton");
             EngineLoop.Frame();

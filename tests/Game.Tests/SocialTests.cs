@@ -10,7 +10,7 @@ namespace Game.Tests
     public class SocialTests : GameTest
     {
         [Fact]
-        public void TheShareButtonShowsTheInvitesView()
+        public void TheShareButtonShowsTheInvitesViewAndTheBackKeyLeavesIt()
         {
             StartGame();
             GetSocialUi.shownViews.Clear();
@@ -20,6 +20,9 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "InvitesView" }, GetSocialUi.shownViews);
             Assert.Contains("GetSocialUi: InvitesView shown", m_Logs);
+            Input.PressKey(KeyCode.Escape);
+            EngineLoop.Frame();
+            Assert.Null(Object.FindObjectOfType<SharePanel>());
         }
     }
 }

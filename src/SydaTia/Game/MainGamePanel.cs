@@ -53,8 +53,10 @@ namespace SydaTia.Game
             m_GarbageSkeleton.transform.position = BIN_POSITION;
             m_RightToolBuffCtrl.transform.position = TOOL_BUFF_POSITION;
             m_LeftBtnMgr.transform.position = LEFT_BUTTONS_POSITION;
-            // The monster button, with its countdown label on it, shows only while a monster is out.
+            // The monster button, with its countdown label on it, shows only while a monster is out;
+            // the mystery shop's button carries its countdown the same way.
             m_LeftBtnMgr.transform.Find("m_TxtGuaiWu").SetParent(m_LeftBtnMgr.transform.Find("m_GuaiWuBtn"));
+            m_LeftBtnMgr.transform.Find("m_MysteryLabel").SetParent(m_LeftBtnMgr.transform.Find("m_MysteryShopBtn"));
             m_LeftBtnMgr.SetGuaiWuBtnActive(false);
             // The world is built before this panel opens: the button starts as HarborMgr left it.
             m_UnlockWorldBtn.transform.position = UNLOCK_WORLD_POSITION;

@@ -26,6 +26,12 @@ namespace SydaTia.Game
                 GetSocialSdk.Ui.GetSocialUi.CreateInvitesView().Show();
             });
         }
+
+        public override BackKeyCodeResult OnBackKeyDown()
+        {
+            CloseSelfPanel();
+            return BackKeyCodeResult.PROCESS_AND_BLOCK;
+        }
         #endregion
     }
 }
