@@ -77,6 +77,7 @@ namespace Game.Tests
             Press("m_BuyButton", "item0");
             Assert.Equal(gold - price, Player.GetGoldCount());
             Assert.True(BuyShipDataHandler.S.GetGoldCost(1001) > price);
+            Assert.Equal(DigitMgr.S.GetShowFormatDigitSumSign(BuyShipDataHandler.S.GetGoldCost(1001)), GameObject.Find("m_BtnGoldText").GetComponent<UnityEngine.UI.Text>().text);
 
             Assert.True(BuyShipDataHandler.S.OnDiamondBuyClick(1001));
             Assert.Equal(100 - TDShipTable.GetShipData(1001).costDiamond, (int)Player.m_DiamondCount);
@@ -128,6 +129,7 @@ namespace Game.Tests
 
             Drag(3, Camera.main.WorldToScreenPoint(GameObject.Find("Water_plan_b").transform.position));
             Assert.Null(Ships()[3]);
+            Assert.DoesNotContain(3, GameDataMgr.S.GetShipInUseData().m_ShipInMergeContainerList.Select(s => s.m_ContainerIndex));
             Assert.Equal(1001, ShipsMgr.S.ShipList.Single().ShipId);
             Assert.Single(GameDataMgr.S.GetShipInUseData().GetShipListInWorld());
         }

@@ -38,17 +38,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AShipAtSeaEarnsItsIncomeAtEachHarbor()
+        public void AShipAtSeaEarnsItsIncomeAtEachHarborAsFastAsItsIncomePerSecondSays()
         {
             StartGame();
-            SailShip(1001);
+            SailShip(1012);
             long before = Player.GetGoldCount();
+            long trip = ShipsMgr.S.ShipList[0].GetIncomePerHarbor();
+            long perSec = ShipsMgr.S.GetTotalIncomePerSec();
 
-            EngineLoop.Run(30f);
+            EngineLoop.Run(100f);
 
             long earned = Player.GetGoldCount() - before;
-            Assert.True(earned > 0);
-            Assert.Equal(0, earned % ShipsMgr.S.ShipList[0].GetIncomePerHarbor());
+            Assert.Equal(0, earned % trip);
+            Assert.InRange(earned, perSec * 100 - trip, perSec * 100 + trip);
             Assert.Single(GameDataMgr.S.GetShipInUseData().GetShipListInWorld());
         }
 

@@ -25,10 +25,21 @@ namespace SydaTia.Game
         {
             public int ID;
             public TDShip ShipData;
-            public long GoldCost;
             public int DiamondCost;
-            public bool LightIcon;
             public bool m_IsLast;
+
+            /// <summary>
+            /// The price and whether the ship has been made, as they stand when read.
+            /// </summary>
+            public long GoldCost
+            {
+                get { return S.GetGoldCost(ID); }
+            }
+
+            public bool LightIcon
+            {
+                get { return ID <= S.MaxUnlockedShipId; }
+            }
 
             /// <summary>
             /// Gold up to the best gold ship, diamonds up to the best ship made, locked beyond.
@@ -105,9 +116,7 @@ namespace SydaTia.Game
             item.m_IsLast = index >= TDShipTable.GetWorldShipCount(CurrentWorldIndex);
             item.ID = item.m_IsLast ? TDShipTable.GetLastShipIdInWorld(CurrentWorldIndex) : firstId + index;
             item.ShipData = TDShipTable.GetShipData(item.ID);
-            item.GoldCost = GetGoldCost(item.ID);
             item.DiamondCost = item.ShipData.costDiamond;
-            item.LightIcon = item.ID <= MaxUnlockedShipId;
             return item;
         }
 

@@ -18,6 +18,7 @@ namespace SydaTia.Game
         private int m_ShipUid;
         private GravityBody m_GravityBody;
         private Harbor m_LastHarbor;
+        private float m_TripSeconds;
 
         public int ShipId
         {
@@ -27,6 +28,15 @@ namespace SydaTia.Game
         public int ShipUid
         {
             get { return m_ShipUid; }
+        }
+
+        /// <summary>
+        /// The seconds that a trip between two harbors takes: the way that it sails on its path
+        /// at its speed.
+        /// </summary>
+        public float TripSeconds
+        {
+            get { return m_TripSeconds; }
         }
 
         /// <summary>
@@ -41,6 +51,16 @@ namespace SydaTia.Game
             m_GravityBody = gameObject.AddComponent<GravityBody>();
             GravityBody.GravityData data = new GravityBody.GravityData();
             data.moveSpd = BASE_MOVE_SPEED * TDShipTable.GetShipData(shipId).speedDisplayPercent / 100f;
+            // The way runs on the sphere round the world's centre, and the ship turns
+            // toWayPointMinDistance short of the harbor at each end.
+            float length = -2f * TO_WAY_POINT_MIN_DISTANCE;
+            for (int i = 1; i < path.m_WayPointList.Count; i++)
+            {
+                Vector3 from = path.m_WayPointList[i - 1].transform.position - world.transform.position;
+                Vector3 to = path.m_WayPointList[i].transform.position - world.transform.position;
+                length += (float)System.Math.Acos(Mathf.Clamp(Vector3.Dot(from.normalized, to.normalized), -1f, 1f)) * from.magnitude;
+            }
+            m_TripSeconds = length / data.moveSpd;
             data.worldRadius = world.GetWorldRadius();
             data.toWayPointMinDistance = TO_WAY_POINT_MIN_DISTANCE;
             m_GravityBody.SetGravityData(data);

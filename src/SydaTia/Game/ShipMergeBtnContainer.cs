@@ -317,6 +317,7 @@ namespace SydaTia.Game
                 int shipUid = ShipsMgr.GetShipUid();
                 TSingleton<EventSystem>.S.Send(EventID.OnSpawnShipInWorld, shipMergeBtn.ShipID, shipUid, cShipPos);
                 this.Release();
+                GameDataMgr.S.GetShipInUseData().OnShipInUseChanged();
                 TMonoSingleton<AudioMgr>.S.PlaySound(TDConstTable.QueryString(ConstType.SOUND_PUTBOATONSEA));
             }
             else

@@ -11,11 +11,6 @@ namespace SydaTia.Game
     {
         private const string SHIP_PREFAB = "Ship";
 
-        /// <summary>
-        /// A ship earns its income once each trip between two harbors, about this many seconds.
-        /// </summary>
-        private const float SECONDS_PER_TRIP = 4f;
-
         private static int s_MaxShipUid;
 
         private readonly List<ShipController> m_ShipList = new List<ShipController>();
@@ -123,16 +118,17 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The gold a second that the ships at sea bring, with every bonus.
+        /// The gold a second that the ships at sea bring, with every bonus: each ship earns its
+        /// income once a trip between two harbors.
         /// </summary>
         public long GetTotalIncomePerSec()
         {
-            long total = 0;
+            double total = 0;
             foreach (ShipController ship in m_ShipList)
             {
-                total += ship.GetIncomePerHarbor();
+                total += ship.GetIncomePerHarbor() / ship.TripSeconds;
             }
-            return (long)(total / SECONDS_PER_TRIP);
+            return (long)total;
         }
 
         /// <summary>
@@ -141,13 +137,13 @@ namespace SydaTia.Game
         public long GetAllShipIncomePerSec()
         {
             int world = GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex;
-            long total = 0;
+            double total = 0;
             foreach (ShipController ship in m_ShipList)
             {
                 TDShip data = TDShipTable.GetShipData(ship.ShipId);
-                total += data.GetDataInWorld(data.incomeArray, world);
+                total += data.GetDataInWorld(data.incomeArray, world) / ship.TripSeconds;
             }
-            return (long)(total / SECONDS_PER_TRIP);
+            return (long)total;
         }
 
         /// <summary>
