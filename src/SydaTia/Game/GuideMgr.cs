@@ -151,8 +151,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The tap on the guide words: the step's panel opens, for the harbor under the unlock tip,
-        /// and the guide goes on.
+        /// The tap on the guide words: the step's panel opens (the talent panel as it is, another
+        /// for the harbor under the unlock tip), and the guide goes on.
         /// </summary>
         public void NextStep()
         {
@@ -163,7 +163,11 @@ namespace SydaTia.Game
             TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.GuideWordsPanel);
             string panel = m_Current.steps[m_StepIndex].panel;
             HarborUnlockTip tip = FindObjectOfType<HarborUnlockTip>();
-            if (!string.IsNullOrEmpty(panel) && tip != null)
+            if (panel == UIID.TalentPanel.ToString())
+            {
+                TMonoSingleton<UIMgr>.S.OpenPanel(UIID.TalentPanel);
+            }
+            else if (!string.IsNullOrEmpty(panel) && tip != null)
             {
                 TMonoSingleton<UIMgr>.S.OpenPanel((UIID)Enum.Parse(typeof(UIID), panel), tip.HarborId);
             }

@@ -43,6 +43,8 @@ namespace SydaTia.Game
         [SerializeField]
         private Button m_ShareBtn;
         [SerializeField]
+        private Button m_TalentBtn;
+        [SerializeField]
         private Button m_UnlockWorldBtn;
 
         protected override void OnUIInit()
@@ -64,8 +66,8 @@ namespace SydaTia.Game
                 m_UnlockWorldBtn.gameObject.SetActive(false);
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.WorldUnlockPanel);
             });
-            Button[] row = { m_BuyShipBtn, m_ShopBtn, m_PlayerInfoBtn, m_ShareBtn };
-            UIID[] opens = { UIID.BuyShipPanel, UIID.ShopPanel, UIID.PlayerInfoPanel, UIID.SharePanel };
+            Button[] row = { m_BuyShipBtn, m_ShopBtn, m_PlayerInfoBtn, m_ShareBtn, m_TalentBtn };
+            UIID[] opens = { UIID.BuyShipPanel, UIID.ShopPanel, UIID.PlayerInfoPanel, UIID.SharePanel, UIID.TalentPanel };
             for (int i = 0; i < row.Length; i++)
             {
                 UIID panel = opens[i];
