@@ -9,19 +9,12 @@ namespace Ixberex
     /// </summary>
     public class AbstractPanel : MonoBehaviour
     {
-        private int m_UIID;
         private bool m_HasInit;
         private readonly List<KeyValuePair<int, OnEvent>> m_RegisteredEvents = new List<KeyValuePair<int, OnEvent>>();
         private readonly List<int> m_DependPanels = new List<int>();
 
-        public int uiID
+        internal void OpenByMgr(object[] args)
         {
-            get { return m_UIID; }
-        }
-
-        internal void OpenByMgr(int uiId, object[] args)
-        {
-            m_UIID = uiId;
             if (!m_HasInit)
             {
                 m_HasInit = true;

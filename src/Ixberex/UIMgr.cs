@@ -120,7 +120,7 @@ namespace Ixberex
             m_Opened.Add(opened);
             SortPanels();
 
-            opened.panel.OpenByMgr(uiId, args);
+            opened.panel.OpenByMgr(args);
             if (onOpened != null)
             {
                 onOpened(opened.panel);

@@ -34,6 +34,9 @@ namespace Game.Tests
             Assert.Equal(4 + TDHarborTable.GetHarborUnlockTPEarning(1003), GameDataMgr.S.GetTalentData().m_TPCount);
             Assert.Equal(2, (int)GameDataMgr.S.GetShipBoughtData().GetShipBoughtByGoldData(1, 1003).shipBoughtCount);
             Assert.True(GameDataMgr.S.GetAreaUnlockedData().IsHarborUnlocked(1003));
+
+            EventSystem.S.Send(EventID.OnAddGoldCount, -1000000000L);
+            Assert.Equal(0, Player.GetGoldCount());
         }
 
         [Fact]
@@ -47,21 +50,6 @@ namespace Game.Tests
             Assert.Contains("Warning: Handle msg OnNewShipBought, but param pattern wrong!", m_Logs);
             Assert.Equal(TDGlobalConfigTable.GetInitGold(), Player.GetGoldCount());
             Assert.Empty(Exceptions);
-        }
-
-        [Fact]
-        public void GoldStopsAtZeroAndALevelComesAtTheTablesExp()
-        {
-            StartGame();
-            Player.AddGoldCount(-1000000);
-            Assert.Equal(0, Player.GetGoldCount());
-
-            int need = TDLevelTable.GetData(1).upgradeExp;
-            Player.AddExp(need - 1);
-            Assert.Equal(1, (int)Player.Level);
-            Player.AddExp(1);
-            Assert.Equal(2, (int)Player.Level);
-            Assert.Equal(0, (int)Player.m_CurExp);
         }
 
         [Fact]

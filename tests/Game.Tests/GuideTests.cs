@@ -10,12 +10,6 @@ namespace Game.Tests
 {
     public class GuideTests : GameTest
     {
-        private static void StartGame()
-        {
-            new GameObject("GameMgr").AddComponent<GameMgr>();
-            EngineLoop.Run(2f);
-        }
-
         private static string Words
         {
             get

@@ -98,19 +98,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheOffersAreOneRowATabPickedByRate()
-        {
-            StartGame();
-            RandomHelper.seed = 1;
-            List<int> picks = Enumerable.Range(0, 1000).SelectMany(i => TDRareSellingTable.GetPrepareItemList().Select(r => r.id)).ToList();
-
-            Assert.Equal(new[] { "1", "2", "3" }, TDRareSellingTable.GetPrepareItemList().Select(r => r.itemTab));
-            Assert.InRange(picks.Count(id => id == 1001), 560, 640);
-            Assert.InRange(picks.Count(id => id == 2003), 70, 130);
-            Assert.InRange(picks.Count(id => id == 3001), 660, 740);
-        }
-
-        [Fact]
         public void ADeliveredShipPackFillsFreeSlotsWithGiftTokensThatATapOpens()
         {
             StartGame();

@@ -77,6 +77,14 @@ namespace Game.Tests
 
             Assert.Null(Object.FindObjectOfType<ShopPanel>());
             Assert.Equal(byButton, m_Logs.Contains("AdDisplayer: show Inter0 for ShopPanelBack"));
+            if (byButton)
+            {
+                Press(Object.FindObjectOfType<MainGamePanel>(), "m_ShopBtn");
+                Press(Object.FindObjectOfType<ShopPanel>(), "m_BtnCloseUI");
+                EngineLoop.Run(0.2f);
+                Assert.Null(Object.FindObjectOfType<ShopPanel>());
+                Assert.Single(m_Logs, l => l.StartsWith("AdDisplayer: show Inter0"));
+            }
         }
 
         [Fact]
@@ -93,7 +101,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TooFewDiamondsShowAMessageAndSpendNothingWhileAnEqualCostBuys()
+        public void ToolsBuyTheirTimeWhichStacksRunsAndShowsItsBuffWhileTooFewDiamondsBuyNothing()
         {
             OpenShop(2);
             Press(m_Shop, "m_GoldItems1/m_ItemButton");
@@ -103,23 +111,18 @@ namespace Game.Tests
             Press(m_Shop, "m_ToolItems0/m_ItemButton");
             Press(m_Shop, "m_ToolItems1/m_ItemButton");
             Assert.Equal(0, (int)Player.m_DiamondCount);
-            Assert.Equal(TDGlobalConfigTable.GetToolTelescopeTime(), Player.TreasureToolTime);
             Assert.Equal(0, Player.BuyShipDicountTime);
-        }
 
-        [Fact]
-        public void EachToolBuysItsTimeWhichRunsAndShowsItsBuff()
-        {
-            OpenShop(2);
             EventSystem.S.Send(EventID.OnAddDiamondCount, 70);
             for (int i = 0; i < 3; i++)
             {
                 Press(m_Shop, "m_ToolItems" + i + "/m_ItemButton");
             }
-            Assert.Equal(20, (int)Player.m_DiamondCount);
+            Assert.Equal(0, (int)Player.m_DiamondCount);
+            Assert.Equal(2 * TDGlobalConfigTable.GetToolTelescopeTime(), Player.TreasureToolTime);
             EngineLoop.Run(2f);
 
-            Assert.Equal(TDGlobalConfigTable.GetToolTelescopeTime() - 2, Player.TreasureToolTime);
+            Assert.Equal(2 * TDGlobalConfigTable.GetToolTelescopeTime() - 2, Player.TreasureToolTime);
             Assert.Equal(TDGlobalConfigTable.GetBuildShipTime() - 2, Player.BuyShipDicountTime);
             Assert.Equal(TDGlobalConfigTable.GetCargoTime() - 2, Player.ShipIncomeTime);
             MainGamePanel main = Object.FindObjectOfType<MainGamePanel>();
@@ -127,16 +130,6 @@ namespace Game.Tests
             {
                 Assert.True(main.transform.Find("m_RightToolBuffCtrl/" + buff).gameObject.activeSelf);
             }
-        }
-
-        [Fact]
-        public void AToolsTimeStacksAndItsCountdownRunsAgainWhenTheTabReopens()
-        {
-            OpenShop(2);
-            Press(m_Shop, "m_ToolItems0/m_ItemButton");
-            EventSystem.S.Send(EventID.OnAddDiamondCount, 20);
-            Press(m_Shop, "m_ToolItems0/m_ItemButton");
-            Assert.Equal(2 * TDGlobalConfigTable.GetToolTelescopeTime(), Player.TreasureToolTime);
 
             Press(m_Shop, "m_Toggles2");
             Press(m_Shop, "m_Toggles2");

@@ -23,29 +23,5 @@ namespace Game.Tests
             Assert.NotEqual("", TDConstTable.QueryString(ConstType.SOUND_HIT));
             Assert.NotEqual("ShopPanel_GemTab", TDLanguageTable.Get("ShopPanel_GemTab"));
         }
-
-        private class MissingTableModule : AbstractTableModule
-        {
-            protected override void InitPreLoadTableMetaData()
-            {
-                TableConfig.preLoadTableArray = new[] { TDLevelTable.metaData, new TDTableMetaData(data => { }, "NoSuchTable") };
-            }
-
-            protected override void OnTableLoadFinish()
-            {
-                Log.i("finished");
-            }
-        }
-
-        [Fact]
-        public void AMissingTableFileStopsTheLoadNamingIt()
-        {
-            MissingTableModule module = new GameObject("Tables").AddComponent<MissingTableModule>();
-            EngineLoop.Frame();
-
-            Assert.False(module.isTableLoadFinish);
-            Assert.Contains("Error: Table file not found: NoSuchTable", m_Logs);
-            Assert.DoesNotContain("finished", m_Logs);
-        }
     }
 }

@@ -5,11 +5,8 @@ namespace SydaTia.Game
     /// </summary>
     public class EntityData
     {
-        protected EntityController m_Controller;
-
         public EntityData(EntityController controller)
         {
-            m_Controller = controller;
         }
     }
 }
