@@ -80,7 +80,6 @@ public static class TDLanguageTable
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Language_en");            //不配置表结构了，结构typo太多
     private static Dictionary<string, TDLanguage> m_DataCache = new Dictionary<string, TDLanguage>();
-    private static List<TDLanguage> m_DataList = new List<TDLanguage>();
 
     static private void CompleteRowAdd (TDLanguage tdData)
     {
@@ -121,7 +120,6 @@ public static class TDLanguageTable
     {
         
         m_DataCache.Clear();
-        m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
         int rowCount = dataR.GetRowCount();
@@ -148,46 +146,6 @@ public static class TDLanguageTable
             return;
         }
         m_DataCache.Add(key, memberInstance);
-        m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
-    }
-
-    /// <summary>
-    /// 获取列表
-    /// </summary>
-    /// <value>列表</value>
-    public static List<TDLanguage> dataList
-    {
-        get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDLanguage GetData (string key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDLanguage", key));        
-        return null;
     }
 }
 }

@@ -12,11 +12,6 @@ namespace SydaTia.Game
     public class TDAdConfig
     {
         /// <summary>
-        /// 编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 广告接口名
         /// </summary>
         private string m_Name;
@@ -43,11 +38,6 @@ namespace SydaTia.Game
 
         public void Reset()
         {
-        }
-
-        public int id
-        {
-            get { return (int)m_Id; }
         }
 
         public string name
@@ -83,9 +73,6 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_Name = dataR.ReadString();
                         break;
@@ -106,9 +93,8 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(5);
+            Dictionary<string, int> index = new Dictionary<string, int>(4);
 
-            index.Add ("Id", 0);
             index.Add ("Name", 1);
             index.Add ("AdType", 2);
             index.Add ("CoolingTime", 3);
@@ -121,7 +107,6 @@ public static class TDAdConfigTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AdConfig");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDAdConfig> m_DataCache = new Dictionary<int, TDAdConfig>();
     private static List<TDAdConfig> m_DataList = new List<TDAdConfig>();
 
     static private void CompleteRowAdd (TDAdConfig tdData)
@@ -139,7 +124,6 @@ public static class TDAdConfigTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -160,28 +144,7 @@ public static class TDAdConfigTable
 
     private static void OnAddRow(TDAdConfig memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDAdConfigTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -191,22 +154,6 @@ public static class TDAdConfigTable
     public static List<TDAdConfig> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDAdConfig GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDAdConfig", key));        
-        return null;
     }
 }
 }

@@ -12,11 +12,6 @@ namespace SydaTia.Game
     public class TDAdPlacement
     {
         /// <summary>
-        /// 编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 广告位名
         /// </summary>
         private string m_PlacementID;
@@ -38,11 +33,6 @@ namespace SydaTia.Game
 
         public void Reset()
         {
-        }
-
-        public int id
-        {
-            get { return (int)m_Id; }
         }
 
         public string placementID
@@ -73,9 +63,6 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_PlacementID = dataR.ReadString();
                         break;
@@ -93,9 +80,8 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(4);
+            Dictionary<string, int> index = new Dictionary<string, int>(3);
 
-            index.Add ("Id", 0);
             index.Add ("PlacementID", 1);
             index.Add ("AdName", 2);
             index.Add ("IsEnable", 3);
@@ -107,7 +93,6 @@ public static class TDAdPlacementTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AdPlacement");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDAdPlacement> m_DataCache = new Dictionary<int, TDAdPlacement>();
     private static List<TDAdPlacement> m_DataList = new List<TDAdPlacement>();
 
     static private void CompleteRowAdd (TDAdPlacement tdData)
@@ -125,7 +110,6 @@ public static class TDAdPlacementTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -146,28 +130,7 @@ public static class TDAdPlacementTable
 
     private static void OnAddRow(TDAdPlacement memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDAdPlacementTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -177,22 +140,6 @@ public static class TDAdPlacementTable
     public static List<TDAdPlacement> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDAdPlacement GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDAdPlacement", key));        
-        return null;
     }
 }
 }

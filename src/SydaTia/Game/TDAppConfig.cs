@@ -12,11 +12,6 @@ namespace SydaTia.Game
     public class TDAppConfig
     {
         /// <summary>
-        /// 编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 配置名
         /// </summary>
         private string m_Key;
@@ -33,11 +28,6 @@ namespace SydaTia.Game
 
         public void Reset()
         {
-        }
-
-        public int id
-        {
-            get { return (int)m_Id; }
         }
 
         public string key
@@ -63,9 +53,6 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_Key = dataR.ReadString();
                         break;
@@ -80,9 +67,8 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(3);
+            Dictionary<string, int> index = new Dictionary<string, int>(2);
 
-            index.Add ("Id", 0);
             index.Add ("Key", 1);
             index.Add ("Value", 2);
             return index;
@@ -93,7 +79,6 @@ public static class TDAppConfigTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "AppConfig");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDAppConfig> m_DataCache = new Dictionary<int, TDAppConfig>();
     private static List<TDAppConfig> m_DataList = new List<TDAppConfig>();
 
     static private void CompleteRowAdd (TDAppConfig tdData)
@@ -111,7 +96,6 @@ public static class TDAppConfigTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -132,28 +116,7 @@ public static class TDAppConfigTable
 
     private static void OnAddRow(TDAppConfig memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDAppConfigTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -163,22 +126,6 @@ public static class TDAppConfigTable
     public static List<TDAppConfig> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDAppConfig GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDAppConfig", key));        
-        return null;
     }
 }
 }

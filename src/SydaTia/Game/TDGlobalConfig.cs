@@ -17,11 +17,6 @@ namespace SydaTia.Game
         private EInt m_Id = (EInt)0;
 
         /// <summary>
-        /// 配置名
-        /// </summary>
-        private string m_Key;
-
-        /// <summary>
         /// 配置值
         /// </summary>
         private string m_Value;
@@ -38,11 +33,6 @@ namespace SydaTia.Game
         public int id
         {
             get { return (int)m_Id; }
-        }
-
-        public string key
-        {
-            get { return m_Key; }
         }
 
         public string value
@@ -66,9 +56,6 @@ namespace SydaTia.Game
                     case 0:
                         m_Id = dataR.ReadInt();
                         break;
-                    case 1:
-                        m_Key = dataR.ReadString();
-                        break;
                     case 2:
                         m_Value = dataR.ReadString();
                         break;
@@ -80,10 +67,9 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(3);
+            Dictionary<string, int> index = new Dictionary<string, int>(2);
 
             index.Add ("Id", 0);
-            index.Add ("Key", 1);
             index.Add ("Value", 2);
             return index;
         }
@@ -94,7 +80,6 @@ public static class TDGlobalConfigTable
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "GlobalConfig");            //不配置表结构了，结构typo太多
     private static Dictionary<int, TDGlobalConfig> m_DataCache = new Dictionary<int, TDGlobalConfig>();
-    private static List<TDGlobalConfig> m_DataList = new List<TDGlobalConfig>();
 
     static private void CompleteRowAdd (TDGlobalConfig tdData)
     {
@@ -282,7 +267,6 @@ public static class TDGlobalConfigTable
     {
         
         m_DataCache.Clear();
-        m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
         int rowCount = dataR.GetRowCount();
@@ -309,30 +293,6 @@ public static class TDGlobalConfigTable
             return;
         }
         m_DataCache.Add(key, memberInstance);
-        m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
-    }
-
-    /// <summary>
-    /// 获取列表
-    /// </summary>
-    /// <value>列表</value>
-    public static List<TDGlobalConfig> dataList
-    {
-        get{ return m_DataList; }
     }
 
     /// <summary>

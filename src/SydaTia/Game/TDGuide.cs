@@ -17,11 +17,6 @@ namespace SydaTia.Game
         private EInt m_Id = (EInt)0;
 
         /// <summary>
-        /// 引导名称
-        /// </summary>
-        private string m_Name;
-
-        /// <summary>
         /// 开始这个引导的触发器：类名，以 ; 分隔，参数以 : 接在类名后
         /// </summary>
         private string m_Trigger;
@@ -43,11 +38,6 @@ namespace SydaTia.Game
         public int id
         {
             get { return (int)m_Id; }
-        }
-
-        public string name
-        {
-            get { return m_Name; }
         }
 
         public string trigger
@@ -76,9 +66,6 @@ namespace SydaTia.Game
                     case 0:
                         m_Id = dataR.ReadInt();
                         break;
-                    case 1:
-                        m_Name = dataR.ReadString();
-                        break;
                     case 2:
                         m_Trigger = dataR.ReadString();
                         break;
@@ -93,10 +80,9 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(4);
+            Dictionary<string, int> index = new Dictionary<string, int>(3);
 
             index.Add ("Id", 0);
-            index.Add ("Name", 1);
             index.Add ("Trigger", 2);
             index.Add ("Skip", 3);
             return index;
@@ -107,7 +93,6 @@ public static class TDGuideTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Guide");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDGuide> m_DataCache = new Dictionary<int, TDGuide>();
     private static List<TDGuide> m_DataList = new List<TDGuide>();
 
     static private void CompleteRowAdd (TDGuide tdData)
@@ -125,7 +110,6 @@ public static class TDGuideTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -146,28 +130,7 @@ public static class TDGuideTable
 
     private static void OnAddRow(TDGuide memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDGuideTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -177,22 +140,6 @@ public static class TDGuideTable
     public static List<TDGuide> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDGuide GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDGuide", key));        
-        return null;
     }
 }
 }

@@ -12,11 +12,6 @@ namespace SydaTia.Game
     public class TDGuideStep
     {
         /// <summary>
-        /// 步骤编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 所属引导编号
         /// </summary>
         private EInt m_GuideID = (EInt)0;
@@ -43,11 +38,6 @@ namespace SydaTia.Game
 
         public void Reset()
         {
-        }
-
-        public int id
-        {
-            get { return (int)m_Id; }
         }
 
         public int guideID
@@ -83,9 +73,6 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_GuideID = dataR.ReadInt();
                         break;
@@ -106,9 +93,8 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(5);
+            Dictionary<string, int> index = new Dictionary<string, int>(4);
 
-            index.Add ("Id", 0);
             index.Add ("GuideID", 1);
             index.Add ("Trigger", 2);
             index.Add ("Words", 3);
@@ -121,7 +107,6 @@ public static class TDGuideStepTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "GuideStep");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDGuideStep> m_DataCache = new Dictionary<int, TDGuideStep>();
     private static List<TDGuideStep> m_DataList = new List<TDGuideStep>();
 
     static private void CompleteRowAdd (TDGuideStep tdData)
@@ -139,7 +124,6 @@ public static class TDGuideStepTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -160,28 +144,7 @@ public static class TDGuideStepTable
 
     private static void OnAddRow(TDGuideStep memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDGuideStepTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -191,22 +154,6 @@ public static class TDGuideStepTable
     public static List<TDGuideStep> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDGuideStep GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDGuideStep", key));        
-        return null;
     }
 }
 }

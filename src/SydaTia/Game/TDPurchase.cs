@@ -12,11 +12,6 @@ namespace SydaTia.Game
     public class TDPurchase
     {
         /// <summary>
-        /// 编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 商品编号
         /// </summary>
         private string m_ProductID;
@@ -43,11 +38,6 @@ namespace SydaTia.Game
 
         public void Reset()
         {
-        }
-
-        public int id
-        {
-            get { return (int)m_Id; }
         }
 
         public string productID
@@ -83,9 +73,6 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_ProductID = dataR.ReadString();
                         break;
@@ -106,9 +93,8 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(5);
+            Dictionary<string, int> index = new Dictionary<string, int>(4);
 
-            index.Add ("Id", 0);
             index.Add ("ProductID", 1);
             index.Add ("ProductType", 2);
             index.Add ("Price", 3);
@@ -121,7 +107,6 @@ public static class TDPurchaseTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Purchase");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDPurchase> m_DataCache = new Dictionary<int, TDPurchase>();
     private static List<TDPurchase> m_DataList = new List<TDPurchase>();
 
     static private void CompleteRowAdd (TDPurchase tdData)
@@ -139,7 +124,6 @@ public static class TDPurchaseTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -160,28 +144,7 @@ public static class TDPurchaseTable
 
     private static void OnAddRow(TDPurchase memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDPurchaseTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -191,22 +154,6 @@ public static class TDPurchaseTable
     public static List<TDPurchase> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDPurchase GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDPurchase", key));        
-        return null;
     }
 }
 }

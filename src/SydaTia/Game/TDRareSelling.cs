@@ -123,12 +123,11 @@ namespace SydaTia.Game
     }
 
     /// <summary>
-    /// 稀有商城配置表的缓存：按编号查找，列表保持文件中的顺序
+    /// 稀有商城配置表的缓存：列表保持文件中的顺序
     /// </summary>
     public static class TDRareSellingTable
     {
         private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "RareSelling");
-        private static Dictionary<int, TDRareSelling> m_DataCache = new Dictionary<int, TDRareSelling>();
         private static List<TDRareSelling> m_DataList = new List<TDRareSelling>();
 
         /// <summary>
@@ -176,7 +175,6 @@ namespace SydaTia.Game
 
         public static void Parse(byte[] fileData)
         {
-            m_DataCache.Clear();
             m_DataList.Clear();
 
             DataStreamReader dataR = new DataStreamReader(fileData);
@@ -195,49 +193,7 @@ namespace SydaTia.Game
 
         private static void OnAddRow(TDRareSelling memberInstance)
         {
-            int key = memberInstance.id;
-            if (m_DataCache.ContainsKey(key))
-            {
-                Log.e(string.Format("Invaild,  TDRareSellingTable Id already exists {0}", key));
-                return;
-            }
-            m_DataCache.Add(key, memberInstance);
             m_DataList.Add(memberInstance);
-        }
-
-        public static void Reload(byte[] fileData)
-        {
-            Parse(fileData);
-        }
-
-        /// <summary>
-        /// 表的总数据量
-        /// </summary>
-        public static int count
-        {
-            get { return m_DataCache.Count; }
-        }
-
-        /// <summary>
-        /// 获取列表
-        /// </summary>
-        public static List<TDRareSelling> dataList
-        {
-            get { return m_DataList; }
-        }
-
-        /// <summary>
-        /// 查找数据
-        /// </summary>
-        public static TDRareSelling GetData(int key)
-        {
-            if (m_DataCache.ContainsKey(key))
-            {
-                return m_DataCache[key];
-            }
-
-            Log.w(string.Format("Can't find key {0} in TDRareSelling", key));
-            return null;
         }
     }
 }

@@ -98,16 +98,6 @@ namespace SydaTia.Game
             get { return (int)m_SpeedDisplayPercent; }
         }
 
-        public string income
-        {
-            get { return m_Income; }
-        }
-
-        public string shipFreeUpgrad
-        {
-            get { return m_ShipFreeUpgrad; }
-        }
-
         /// <summary>
         /// 取按世界配置的数组中某个世界的值：world 从 1 起，超出数组长度时取最后一个
         /// </summary>
@@ -192,7 +182,6 @@ public static class TDShipTable
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Ship");            //不配置表结构了，结构typo太多
     private static Dictionary<int, TDShip> m_DataCache = new Dictionary<int, TDShip>();
-    private static List<TDShip> m_DataList = new List<TDShip>();
 
     static private void CompleteRowAdd (TDShip tdData)
     {
@@ -285,7 +274,6 @@ public static class TDShipTable
     {
         
         m_DataCache.Clear();
-        m_DataList.Clear();
         m_WorldFirstShipId.Clear();
         m_WorldLastShipId.Clear();
         m_WorldShipCount.Clear();
@@ -316,30 +304,6 @@ public static class TDShipTable
             return;
         }
         m_DataCache.Add(key, memberInstance);
-        m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
-    }
-
-    /// <summary>
-    /// 获取列表
-    /// </summary>
-    /// <value>列表</value>
-    public static List<TDShip> dataList
-    {
-        get{ return m_DataList; }
     }
 
     /// <summary>

@@ -17,11 +17,6 @@ namespace SydaTia.Game
         private EInt m_Id = (EInt)0;
 
         /// <summary>
-        /// 商品说明
-        /// </summary>
-        private string m_Name;
-
-        /// <summary>
         /// 数值
         /// </summary>
         private string m_Value;
@@ -38,11 +33,6 @@ namespace SydaTia.Game
         public int id
         {
             get { return (int)m_Id; }
-        }
-
-        public string name
-        {
-            get { return m_Name; }
         }
 
         public string value
@@ -66,9 +56,6 @@ namespace SydaTia.Game
                     case 0:
                         m_Id = dataR.ReadInt();
                         break;
-                    case 1:
-                        m_Name = dataR.ReadString();
-                        break;
                     case 2:
                         m_Value = dataR.ReadString();
                         break;
@@ -80,10 +67,9 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(3);
+            Dictionary<string, int> index = new Dictionary<string, int>(2);
 
             index.Add ("Id", 0);
-            index.Add ("Name", 1);
             index.Add ("Value", 2);
             return index;
         }
@@ -94,7 +80,6 @@ public static class TDShopItemTable
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "ShopItem");            //不配置表结构了，结构typo太多
     private static Dictionary<int, TDShopItem> m_DataCache = new Dictionary<int, TDShopItem>();
-    private static List<TDShopItem> m_DataList = new List<TDShopItem>();
 
     static private void CompleteRowAdd (TDShopItem tdData)
     {
@@ -130,7 +115,6 @@ public static class TDShopItemTable
     {
         
         m_DataCache.Clear();
-        m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
         int rowCount = dataR.GetRowCount();
@@ -157,30 +141,6 @@ public static class TDShopItemTable
             return;
         }
         m_DataCache.Add(key, memberInstance);
-        m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
-    }
-
-    /// <summary>
-    /// 获取列表
-    /// </summary>
-    /// <value>列表</value>
-    public static List<TDShopItem> dataList
-    {
-        get{ return m_DataList; }
     }
 
     /// <summary>

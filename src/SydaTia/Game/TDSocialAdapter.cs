@@ -12,19 +12,9 @@ namespace SydaTia.Game
     public class TDSocialAdapter
     {
         /// <summary>
-        /// 编号
-        /// </summary>
-        private EInt m_Id = (EInt)0;
-
-        /// <summary>
         /// 平台
         /// </summary>
         private string m_Platform;
-
-        /// <summary>
-        /// 适配器名
-        /// </summary>
-        private string m_Adapter;
 
         /// <summary>
         /// 应用编号
@@ -45,19 +35,9 @@ namespace SydaTia.Game
         {
         }
 
-        public int id
-        {
-            get { return (int)m_Id; }
-        }
-
         public string platform
         {
             get { return m_Platform; }
-        }
-
-        public string adapter
-        {
-            get { return m_Adapter; }
         }
 
         public string appId
@@ -83,14 +63,8 @@ namespace SydaTia.Game
 
                 switch (filedIndex[index])
                 {
-                    case 0:
-                        m_Id = dataR.ReadInt();
-                        break;
                     case 1:
                         m_Platform = dataR.ReadString();
-                        break;
-                    case 2:
-                        m_Adapter = dataR.ReadString();
                         break;
                     case 3:
                         m_AppId = dataR.ReadString();
@@ -106,11 +80,9 @@ namespace SydaTia.Game
 
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            Dictionary<string, int> index = new Dictionary<string, int>(5);
+            Dictionary<string, int> index = new Dictionary<string, int>(3);
 
-            index.Add ("Id", 0);
             index.Add ("Platform", 1);
-            index.Add ("Adapter", 2);
             index.Add ("AppId", 3);
             index.Add ("UnitId", 4);
             return index;
@@ -121,7 +93,6 @@ public static class TDSocialAdapterTable
 {
 
     private static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "SocialAdapter");            //不配置表结构了，结构typo太多
-    private static Dictionary<int, TDSocialAdapter> m_DataCache = new Dictionary<int, TDSocialAdapter>();
     private static List<TDSocialAdapter> m_DataList = new List<TDSocialAdapter>();
 
     static private void CompleteRowAdd (TDSocialAdapter tdData)
@@ -139,7 +110,6 @@ public static class TDSocialAdapterTable
     public static void Parse(byte[] fileData)
     {
         
-        m_DataCache.Clear();
         m_DataList.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
@@ -160,28 +130,7 @@ public static class TDSocialAdapterTable
 
     private static void OnAddRow(TDSocialAdapter memberInstance)
     {
-		int key = memberInstance.id;
-        if(m_DataCache.ContainsKey(key))
-        {
-            Log.e(string.Format("Invaild,  TDSocialAdapterTable Id already exists {0}", key));
-            return;
-        }
-        m_DataCache.Add(key, memberInstance);
         m_DataList.Add(memberInstance);
-    }
-
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
     }
 
     /// <summary>
@@ -191,22 +140,6 @@ public static class TDSocialAdapterTable
     public static List<TDSocialAdapter> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDSocialAdapter GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDSocialAdapter", key));        
-        return null;
     }
 }
 }

@@ -235,20 +235,6 @@ public static class TDTalentTable
         m_DataList.Add(memberInstance);
     }
 
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
-    /// <summary>
-    /// 表的总数据量
-    /// </summary>
-    /// <value>The count.</value>
-    public static int count
-    {
-        get{ return m_DataCache.Count; }
-    }
-
     /// <summary>
     /// 获取列表
     /// </summary>

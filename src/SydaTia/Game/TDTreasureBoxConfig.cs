@@ -191,11 +191,6 @@ public static class TDTreasureBoxConfigTable
         m_DataList.Add(memberInstance);
     }
 
-    public static void Reload(byte[] fileData)
-    {
-        Parse(fileData);
-    }
-
     /// <summary>
     /// 表的总数据量
     /// </summary>
@@ -212,22 +207,6 @@ public static class TDTreasureBoxConfigTable
     public static List<TDTreasureBoxConfig> dataList
     {
         get{ return m_DataList; }
-    }
-
-    /// <summary>
-    /// 查找数据
-    /// </summary>
-    /// <returns>The data.</returns>
-    /// <param name="key">键值.</param>
-    public static TDTreasureBoxConfig GetData (int key)
-    {
-        if(m_DataCache.ContainsKey(key))
-        {
-            return m_DataCache[key];
-        }
-
-        Log.w(string.Format("Can't find key {0} in TDTreasureBoxConfig", key));        
-        return null;
     }
 }
 }
