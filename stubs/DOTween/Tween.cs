@@ -40,7 +40,6 @@ namespace DG.Tweening
         internal bool m_IsRelative;
         internal bool m_Started;
         internal bool m_Killed;
-        internal bool m_Playing = true;
         internal bool m_Nested;
         internal TweenCallback m_OnComplete;
 
@@ -124,11 +123,6 @@ namespace DG.Tweening
                 }
             }
             m_Killed = true;
-        }
-
-        public void Play()
-        {
-            m_Playing = true;
         }
     }
 
@@ -283,10 +277,6 @@ namespace DG.Tweening
                 if (t.m_Killed || t.m_Nested || t.TargetGone)
                 {
                     s_Tweens.Remove(t);
-                    continue;
-                }
-                if (!t.m_Playing)
-                {
                     continue;
                 }
                 if (t.Advance(Time.deltaTime))

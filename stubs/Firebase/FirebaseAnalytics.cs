@@ -1,15 +1,11 @@
 // Stand-in for Firebase's analytics (Firebase.Analytics): the analytics service is not rebuilt;
-// this records each event it is sent and prints it.
-using System.Collections.Generic;
+// this prints each event it is sent.
 using UnityEngine;
 
 namespace Firebase.Analytics
 {
     public static class FirebaseAnalytics
     {
-        /// <summary>Stand-in only: every event logged, as "name" or "name parameter=value".</summary>
-        public static readonly List<string> loggedEvents = new List<string>();
-
         public static void LogEvent(string name)
         {
             Record(name);
@@ -27,7 +23,6 @@ namespace Firebase.Analytics
 
         private static void Record(string text)
         {
-            loggedEvents.Add(text);
             Debug.Log("Analytics: " + text);
         }
     }

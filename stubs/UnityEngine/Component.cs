@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour. Unity's message methods
 // (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationPause,
 // OnApplicationQuit) are found by name and called by EngineLoop.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -21,12 +20,6 @@ namespace UnityEngine
             get { return m_GameObject == null ? null : m_GameObject.m_Transform; }
         }
 
-        public string tag
-        {
-            get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
-        }
-
         public override string name
         {
             get { return m_GameObject == null ? base.name : m_GameObject.name; }
@@ -36,11 +29,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>()
@@ -61,11 +49,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
         }
     }
 
@@ -127,16 +110,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName)
         {
             Coroutines.Stop(this, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Coroutines.Stop(this, routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutines.Stop(this, routine);
         }
 
         public void StopAllCoroutines()

@@ -1,5 +1,5 @@
-// Stand-in for Unity's coroutines: yield return null, WaitForSeconds, WaitForSecondsRealtime,
-// WaitForEndOfFrame, WaitUntil, WaitWhile, another Coroutine, or a nested IEnumerator.
+// Stand-in for Unity's coroutines: yield return null, WaitForSeconds, WaitForEndOfFrame, another
+// Coroutine, or a nested IEnumerator.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal IEnumerator m_Root;
         internal string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
@@ -32,72 +31,8 @@ namespace UnityEngine
         }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float m_End;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            m_End = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < m_End - 1e-4f; }
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !m_Predicate(); }
-        }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return m_Predicate(); }
-        }
     }
 
     internal static class Coroutines
@@ -108,7 +43,6 @@ namespace UnityEngine
         {
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
-            c.m_Root = routine;
             c.m_Stack.Push(routine);
             owner.m_Coroutines.Add(c);
             s_Active.Add(c);
@@ -147,7 +81,7 @@ namespace UnityEngine
                     continue;
                 }
                 object current = top.Current;
-                if (current is IEnumerator && !(current is CustomYieldInstruction))
+                if (current is IEnumerator)
                 {
                     c.m_Stack.Push((IEnumerator)current);
                     continue;
@@ -182,10 +116,6 @@ namespace UnityEngine
             {
                 return ((Coroutine)wait).m_Done;
             }
-            if (wait is CustomYieldInstruction)
-            {
-                return !((CustomYieldInstruction)wait).keepWaiting;
-            }
             return c.m_YieldFrame < Time.frameCount;
         }
 
@@ -215,25 +145,6 @@ namespace UnityEngine
             c.m_Done = true;
             s_Active.Remove(c);
             c.m_Owner.m_Coroutines.Remove(c);
-        }
-
-        internal static void Stop(MonoBehaviour owner, Coroutine c)
-        {
-            if (c != null && c.m_Owner == owner && !c.m_Done)
-            {
-                Finish(c);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in owner.m_Coroutines.ToArray())
-            {
-                if (c.m_Root == routine)
-                {
-                    Finish(c);
-                }
-            }
         }
 
         internal static void Stop(MonoBehaviour owner, string methodName)

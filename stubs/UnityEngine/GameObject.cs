@@ -52,11 +52,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public Transform transform
         {
             get { return m_Transform; }
@@ -186,11 +181,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
-        }
-
         /// <summary>
         /// On a blank object that holds none in its tree, a blank child carrying a blank T is
         /// added (named after the type).
@@ -208,11 +198,6 @@ namespace UnityEngine
                 return (T)(object)Prefabs.AddBlank(child, typeof(T), 1);
             }
             return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

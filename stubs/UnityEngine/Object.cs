@@ -75,15 +75,6 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, delay);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!IsAlive(obj))
-            {
-                return;
-            }
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
         }

@@ -11,7 +11,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -50,12 +49,6 @@ namespace UnityEngine
             return Data.ints.TryGetValue(key, out v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float v;
-            return Data.floats.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             string v;
@@ -65,12 +58,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Data.ints[key] = value;
-            Save();
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Data.floats[key] = value;
             Save();
         }
 

@@ -61,12 +61,6 @@ namespace UnityEngine
             return s_TypesByName.TryGetValue(name, out found) ? found : null;
         }
 
-        /// <summary>Forgets the type index (an assembly loaded late).</summary>
-        internal static void ForgetTypes()
-        {
-            s_TypesByName = null;
-        }
-
         internal static GameObject BlankPrefab(string name)
         {
             GameObject go = new GameObject(name, true, typeof(RectTransform));

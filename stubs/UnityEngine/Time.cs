@@ -7,17 +7,14 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
-        public static float timeScale = 1f;
 
         internal static void Advance(float step)
         {
             frameCount++;
-            deltaTime = step * timeScale;
+            deltaTime = step;
             time += deltaTime;
-            unscaledDeltaTime = step;
             unscaledTime += step;
             realtimeSinceStartup += step;
         }
@@ -27,10 +24,8 @@ namespace UnityEngine
             time = 0f;
             deltaTime = 0f;
             unscaledTime = 0f;
-            unscaledDeltaTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;
-            timeScale = 1f;
         }
     }
 }
