@@ -41,6 +41,7 @@ public class BuyShipListUIItem :UListItemView
 
     BuyShipDataHandler.BuyShipItem m_ShipItemData;
     BuyShipPanel m_BuyShipPanel;
+    Material m_IconMaterial;
     /// <summary>
     /// Must run before any other member, since every later method reads m_ShipItemData and the icon
     /// material set here.
@@ -49,9 +50,13 @@ public class BuyShipListUIItem :UListItemView
     {
         m_ShipItemData = TMonoSingleton<BuyShipDataHandler>.S.SetUIItemData(index);
         m_BuyShipPanel = panel;
-        // A new material per call gives each row its own silhouette toggle and texture, so rows do
-        // not share state through one material.
-        m_ShipIcon.material = new Material(Shader.Find("UI/ImageSilhouette2"));
+        // Each row makes its own material once, so rows do not share the silhouette toggle and
+        // texture through one material, and a row rendered again reuses its own.
+        if (m_IconMaterial == null)
+        {
+            m_IconMaterial = new Material(Shader.Find("UI/ImageSilhouette2"));
+        }
+        m_ShipIcon.material = m_IconMaterial;
         Texture texture = panel.GetTextureByName(m_ShipItemData.ShipData.imageAsset);
         m_ShipIcon.material.SetTexture("_MainTex", texture);
         m_ShipIcon.material.SetColor("_SilhouetteColor", m_ImageSilhouetteColor);

@@ -19,10 +19,9 @@ public class BuyShipListView : USimpleListView
                 break;
             case Layout.Vertical:
                 size.y = itemSize.y * count + spacing.y * (count > 0 ? (count - 1) : count);
-                if (m_NeedLast)
+                // 120 extra units are added for the trailing row, which only worlds below 3 have.
+                if (m_NeedLast && SydaTia.Game.GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex < 3)
                 {
-                    // 120 extra units are added for the trailing row, since m_NeedLast is always
-                    // true here.
                     size.y += 120;
                 }
                 break;

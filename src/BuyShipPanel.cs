@@ -106,7 +106,8 @@ public class BuyShipPanel : AbstractPanel
     }
 
     /// <summary>
-    /// The loader is created lazily and shared by both texture and sprite loads.
+    /// The loader is created lazily and shared by both texture and sprite loads; closing the panel
+    /// gives it back.
     /// </summary>
     public Texture GetTextureByName(string _strIconName)
     {
@@ -145,6 +146,16 @@ public class BuyShipPanel : AbstractPanel
             item.SetADButton();
         }
     }
+    protected override void OnClose()
+    {
+        base.OnClose();
+        if (m_resLoader != null)
+        {
+            m_resLoader.Recycle2Cache();
+            m_resLoader = null;
+        }
+    }
+
     public override BackKeyCodeResult OnBackKeyDown()
     {
         CloseSelfPanel();

@@ -33,9 +33,11 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     #region timer
     private int ItemTimeId = -1;
     private int m_CountDown;
+    private float m_EndTime;
 
     private int MysteryItemTimeId = -1;
     private int m_MysteryCountDown;
+    private float m_MysteryEndTime;
     #endregion
 
 
@@ -49,13 +51,29 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
 
     /// <summary>
     /// Listeners are added here and all of them are removed in OnDisable, so each enable/disable
-    /// cycle leaves exactly one listener per button.
+    /// cycle leaves exactly one listener per button. The countdowns that OnDisable cancelled go on
+    /// with the time left; a shop offer that ran out meanwhile hides its button.
     /// </summary>
     void OnEnable()
     {
         m_GuaiWuBtn.onClick.AddListener(OnClickGuaiWuBtn);
         m_MysteryShopBtn.onClick.AddListener(OnClickMysteryShopBtn);
         m_LuckyButton.onClick.AddListener(OnLuckyBtnClick);
+        if (ItemTimeId != -1 && m_EndTime > Timer.S.currentScaleTime)
+        {
+            SetShowTime(Mathf.CeilToInt(m_EndTime - Timer.S.currentScaleTime));
+        }
+        if (MysteryItemTimeId != -1)
+        {
+            if (m_MysteryEndTime > Timer.S.currentScaleTime)
+            {
+                SetMysteryShowTime(Mathf.CeilToInt(m_MysteryEndTime - Timer.S.currentScaleTime));
+            }
+            else
+            {
+                SetMysteryBtnActive(false);
+            }
+        }
     }
 
     private void OnLuckyBtnClick()
@@ -67,8 +85,9 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     private void OnClickMysteryShopBtn()
     {
         UIMgr.S.OpenPanel(UIID.MysteryShopPanel);
-        // The shop button is hidden as soon as it is clicked, but the mystery countdown timer
-        // keeps running.
+        // The shop button is hidden as soon as it is clicked, and its countdown stops.
+        Timer.S.Cancel(MysteryItemTimeId);
+        MysteryItemTimeId = -1;
         SetMysteryBtnActive(false);
     }
     private void Start()
@@ -155,9 +174,8 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
                 break;
             case EventID.OnMonsterKilled:
             case EventID.OnMonsterLeave:
-                // This cancels without the -1 check used in OnDisable and does not reset
-                // ItemTimeId.
                 Timer.S.Cancel(ItemTimeId);
+                ItemTimeId = -1;
                 SetGuaiWuBtnActive(false);
                 break;
             case EventID.OnOpenAtkSeaMonsterPanel:
@@ -178,13 +196,14 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Each call posts a new timer without cancelling the previous one, so a second spawn leaves
-    /// the old timer writing the same label.
+    /// Each call replaces the previous countdown, so a second spawn's timer alone writes the label.
     /// </summary>
     public void SetShowTime(int times)
     {
+        Timer.S.Cancel(ItemTimeId);
         m_CountDown = times;
-        SetGuaiWuTxtShow(times);
+        m_EndTime = Timer.S.currentScaleTime + times;
+        SetGuaiWuTxtShow(0);
         ItemTimeId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, times);
     }
 
@@ -200,8 +219,10 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     #region show mystery shop
     public void SetMysteryShowTime(int times)
     {
+        Timer.S.Cancel(MysteryItemTimeId);
         m_MysteryCountDown = times;
-        SetMysteryTxtShow(times);
+        m_MysteryEndTime = Timer.S.currentScaleTime + times;
+        SetMysteryTxtShow(0);
         MysteryItemTimeId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, times);
     }
 

@@ -10,7 +10,8 @@ public class LPWaterCreat : TSingleton<LPWaterCreat>
         loader.Add2Load(assetName);
         loader.LoadSync();
         IRes assetItemRes = ResMgr.S.GetRes(assetName);
-        // On either failed load the loader goes back to the cache and no object is created.
+        // The loader goes back to the cache once the load is done; on either failed load no object
+        // is created.
         if (assetItemRes == null || assetItemRes.asset == null)
         {
             loader.Recycle2Cache();
@@ -34,5 +35,6 @@ public class LPWaterCreat : TSingleton<LPWaterCreat>
         go.GetComponent<Renderer>().material.shader = ShaderFinder.FindShader("LowPolyWater/Advanced");
         go.SetActive(true);
         go.GetComponent<LPWAsset.LowPolyWaterScript>().Init();
+        loader.Recycle2Cache();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using DG.Tweening;
 using SydaTia.Game;
 using Ixberex;
@@ -39,6 +40,10 @@ public class RandomBonusMergePanel : AbstractPanel
     private ShipMergeBtnContainer m_MergeBtnContainer;
     private ShipMergeBtnContainer m_TargetBtnContainer;
     private ShipMergeBtn m_ShipMergeBtn;
+    private Vector3 m_NowPos1;
+    private Vector3 m_NowPos2;
+    private Vector3 m_RandomShipPos;
+    private readonly List<Sequence> m_BobSequences = new List<Sequence>();
 
     protected override void OnUIInit()
     {
@@ -48,6 +53,9 @@ public class RandomBonusMergePanel : AbstractPanel
 
     private void InitWidget()
     {
+        m_NowPos1 = m_NowImage1.transform.localPosition;
+        m_NowPos2 = m_NowImage2.transform.localPosition;
+        m_RandomShipPos = m_RandomShipIcon.transform.localPosition;
         m_TitleText.GetComponent<AutoTranslation>().SetKey("SuperMergePanel_Title");
         m_CloseText.GetComponent<AutoTranslation>().SetKey("BattleWinPanel_BtnOK");
         m_CloseBtn.GetComponent<AutoTranslation>().SetKey("Panel_TapClose");
@@ -211,6 +219,13 @@ public class RandomBonusMergePanel : AbstractPanel
     /// </summary>
     private void RefreshUI()
     {
+        KillBobbing();
+        m_NowImage1.transform.localPosition = m_NowPos1;
+        m_NowImage2.transform.localPosition = m_NowPos2;
+        m_RandomShipIcon.transform.localPosition = m_RandomShipPos;
+        m_NowImage1.gameObject.SetActive(true);
+        m_NowImage2.gameObject.SetActive(true);
+        m_CloseBtn.gameObject.SetActive(true);
         m_SuccessText.gameObject.SetActive(false);
         m_AdButton.gameObject.SetActive(true);
         m_OkButton.gameObject.SetActive(false);
@@ -234,19 +249,22 @@ public class RandomBonusMergePanel : AbstractPanel
         var seq = DG.Tweening.DOTween.Sequence();
         seq.Append(m_NowImage1.transform.DOMoveY(delta, shortDuration).SetRelative());
         seq.Append(m_NowImage1.transform.DOMoveY(-delta, shortDuration).SetRelative());
-        // -1 loops forever. These bobbing tweens are not killed in this class.
+        // -1 loops forever, until KillBobbing.
         seq.SetLoops<DG.Tweening.Sequence>(-1);
+        m_BobSequences.Add(seq);
 
 
         var seq2 = DG.Tweening.DOTween.Sequence();
         seq2.Append(m_NowImage2.transform.DOMoveY(delta, shortDuration).SetRelative());
         seq2.Append(m_NowImage2.transform.DOMoveY(-delta, shortDuration).SetRelative());
         seq2.SetLoops<DG.Tweening.Sequence>(-1);
+        m_BobSequences.Add(seq2);
 
         var seq3 = DG.Tweening.DOTween.Sequence();
         seq3.Append(m_RandomShipIcon.transform.DOMoveY(delta * 2, shortDuration * 2).SetRelative());
         seq3.Append(m_RandomShipIcon.transform.DOMoveY(-delta * 2, shortDuration * 2).SetRelative());
         seq3.SetLoops<DG.Tweening.Sequence>(-1);
+        m_BobSequences.Add(seq3);
 
 
 
@@ -270,6 +288,19 @@ public class RandomBonusMergePanel : AbstractPanel
     protected override void OnClose()
     {
         base.OnClose();
+        KillBobbing();
+        Destroy(m_NowImage1.sprite);
+        Destroy(m_NowImage2.sprite);
+        Destroy(m_NextImage.sprite);
+    }
+
+    private void KillBobbing()
+    {
+        foreach (Sequence seq in m_BobSequences)
+        {
+            seq.Kill();
+        }
+        m_BobSequences.Clear();
     }
 
     //获取船图标的函数
@@ -281,6 +312,7 @@ public class RandomBonusMergePanel : AbstractPanel
         Sprite newSprite = Sprite.Create(tempTexture,
             new Rect(0, 0, tempTexture.width, tempTexture.height),
             new Vector2(0.5f, 0.5f));
+        mRes.Recycle2Cache();
 
         return newSprite;
     }

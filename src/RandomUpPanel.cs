@@ -213,6 +213,7 @@ public class RandomUpPanel : AbstractPanel {
         Sprite newSprite = Sprite.Create(tempTexture,
             new Rect(0, 0, tempTexture.width, tempTexture.height),
             new Vector2(0.5f, 0.5f));
+        mRes.Recycle2Cache();
 
         return newSprite;
     }

@@ -464,6 +464,7 @@ public class ShopPropTab : TabBase
             {
                 // Kill all tweens on this sequence
                 m_AnimSequence.Kill();
+                m_ItemTransform.localScale = Vector3.one;
             }
 
             m_AnimSequence = m_ItemTransform.PlayPingpong(0, 0.1f, 0.9f, 1.05f, 1f);

@@ -68,9 +68,8 @@ public class ShopVipTab : TabBase
 
 
         m_SubscripteDesText.GetComponent<AutoTranslation>().SetKey("Subscription_DetailText");
-        // string.Replace returns a new string; the result is discarded and the label text is
-        // unchanged.
-        m_SubscripteDesText.text.Replace("\n", "\\n");
+        // A "\n" written in the text becomes a line break.
+        m_SubscripteDesText.text = m_SubscripteDesText.text.Replace("\\n", "\n");
         m_RemoveAdText.GetComponent<AutoTranslation>().SetKey("Subscription_RemoveADText");
         m_TermOfUseText.GetComponent<AutoTranslation>().SetKey("Subscription_TermofUseText");
         m_PrivatePoliceText.GetComponent<AutoTranslation>().SetKey("Subscription_PrivatePolicyText");

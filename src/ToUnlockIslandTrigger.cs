@@ -55,6 +55,7 @@ public class ToUnlockIslandTrigger : ITrigger
         if (CheckReady())
         {
             RotateToHarborLockTip();
+            m_IsReady = true;
             // True is reported only the first time; later affordable checks still rotate to the
             // tip but send nothing, while unaffordable checks always report false.
             if (m_HasReady)
@@ -62,11 +63,11 @@ public class ToUnlockIslandTrigger : ITrigger
                 return;
             }
             m_HasReady = true;
-            m_IsReady = true;
             m_Listener(true, this);
         }
         else
         {
+            m_IsReady = false;
             m_Listener(false, this);
         }
     }

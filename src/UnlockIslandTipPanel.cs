@@ -54,7 +54,8 @@ public class UnlockIslandTipPanel : AbstractPanel
         m_MarkIcon.rectTransform.anchoredPosition = new Vector3(m_ProgressImage.rectTransform.rect.width / 3 * (worldIndex), 0, 0);
 
         m_OkText.text = "ok";
-        // Listeners are added on every open, so repeated opens stack handlers.
+        // Listeners are added on every open, in place of the last open's.
+        m_OkBtn.onClick.RemoveAllListeners();
         m_OkBtn.onClick.AddListener(() =>
         {
             AudioMgr.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
@@ -66,6 +67,7 @@ public class UnlockIslandTipPanel : AbstractPanel
             }
         });
 
+        m_BgCloseButton.onClick.RemoveAllListeners();
         m_BgCloseButton.onClick.AddListener(() =>
         {
             CloseSelfPanel();

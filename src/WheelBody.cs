@@ -414,7 +414,7 @@ public class WheelBody : MonoBehaviour
 
     private void OnPurchaseSuccess(int key, params object[] param)
     {
-        m_LeftFreeSpinNum = PlayerPrefs.GetInt("FreeSpinCount", 0);
+        m_LeftFreeSpinNum = PlayerPrefs.GetInt("FreeSpinCount", 1);
         UpdateUI();
     }
 

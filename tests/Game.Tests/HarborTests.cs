@@ -167,8 +167,12 @@ namespace Game.Tests
             {
                 GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex = world;
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.UnlockWorldTipPanel);
+                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.UnlockWorldTipPanel);
+                int panelChanges = 0;
+                EventSystem.S.Register(EngineEventID.OnPanelUpdate, (key, param) => panelChanges++);
                 Press("m_OkBtn");
                 Assert.Equal(world < 4, Object.FindObjectOfType<WorldUnlockedPanel>() != null);
+                Assert.Equal(world < 4 ? 2 : 1, panelChanges);
                 TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.WorldUnlockPanel);
                 EngineLoop.Frame();
             }

@@ -98,6 +98,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMonsterCountdownGoesOnAfterTheButtonsAreHiddenAndANewMonsterRestartsIt()
+        {
+            StartGame();
+            SpawnSoon();
+            GameObject buttons = Object.FindObjectOfType<GamePanelLeftBtnMgr>().gameObject;
+            buttons.SetActive(false);
+            EngineLoop.Run(10f);
+            buttons.SetActive(true);
+            EngineLoop.Run(1.5f);
+            Assert.Equal("00:49", Find<Text>("m_TxtGuaiWu").text);
+
+            EventSystem.S.Send(EventID.OnMonsterSpawned, Monster, 30);
+            EngineLoop.Run(5.7f);
+            Assert.Equal("00:25", Find<Text>("m_TxtGuaiWu").text);
+        }
+
+        [Fact]
         public void TheLeftButtonOpensTheFightAndEachTapHitsForTheShipsDamage()
         {
             StartGame();
