@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -37,6 +39,38 @@ namespace Game.Tests
 
             EventSystem.S.Send(EventID.OnAddGoldCount, -1000000000L);
             Assert.Equal(0, Player.GetGoldCount());
+
+            Player.Level = TDLevelTable.GetPlayerMaxLevel();
+            EventSystem.S.Send(EventID.OnAddExp, Player.GetUpgradeExp(Player.Level));
+            Assert.Equal(1, upgrades);
+        }
+
+        [Fact]
+        public void ATableParsedAgainReplacesItsRowsAndReadsRatiosWithAPointOnAnyLocale()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            string wheel = Encoding.UTF8.GetString(Resources.Load<TextAsset>("Tables/LuckyWheel").bytes);
+            string monster = "MonsterID\tBaseGoldRewardTime\tDiamondReward\tHPRatio\tHPRatioDec\tMinHPRatio\tBaseGoldRewordRatio\tAppearInterval\n";
+            try
+            {
+                TDLuckyWheelTable.Parse(Encoding.UTF8.GetBytes(wheel));
+                TDLuckyWheelTable.Parse(Encoding.UTF8.GetBytes(wheel.Replace("5|0\t30", "5|0\t0")));
+                Assert.Equal(1002, TDLuckyWheelTable.CalcReward(0));
+
+                foreach (string ratio in new[] { "1.5", "2.5" })
+                {
+                    TDMonsterTable.Parse(Encoding.UTF8.GetBytes(monster + "1001\t320\t2|6\t" + ratio + "\t0.1\t0.5\t0.25\t120|240\n1002\t340\t2|6\t1\t0.1\t0.5\t0.25\t120|240\n"));
+                    TDMonsterTable.Init();
+                }
+                TDMonsterTable.MonsterData data = TDMonsterTable.GetMonsterData(1001);
+                Assert.Equal(new[] { 2.5f, 0.1f, 0.5f, 0.25f }, new[] { data.hpRatio, data.hpRatioDec, data.minHPRatio, data.baseGoldRewardRatio });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                TDLuckyWheelTable.Parse(Encoding.UTF8.GetBytes(wheel));
+            }
         }
 
         [Fact]

@@ -81,6 +81,39 @@ namespace Game.Tests
             long income = TDShipTable.GetShipData(1001).incomeArray[0];
             Assert.InRange(Player.GetGoldCount() - before, (long)(income * 0.16 * 3600) - 20, (long)(income * 0.16 * 3600) + 20);
             Assert.Null(Object.FindObjectOfType<PopEarnPanel>());
+
+            EngineLoop.Run(60f);
+            Assert.Single(m_Logs, l => l == "OnGameTimeRecord : 1");
+        }
+
+        /// <summary>The app goes to the background for that long and comes back.</summary>
+        private static void Away(double seconds)
+        {
+            SetOffline(seconds);
+            EngineLoop.Pause(true);
+            EngineLoop.Pause(false);
+        }
+
+        [Fact]
+        public void TheOfflinePanelShownAgainTakesOneDiamondTripleAndCountsUpIntoTheNextUnit()
+        {
+            StartGame();
+            SailShip(1001);
+            PlayerPrefs.SetInt("GuideFinish_3", 1);
+            EventSystem.S.Send(EventID.OnAddDiamondCount, 100);
+            int diamonds = Player.m_DiamondCount;
+            long gold = Player.GetGoldCount();
+            Away(625);
+            Away(625);
+
+            Press("m_BtnDiamond");
+            Away(625);
+            Assert.True(GameObject.Find("m_BtnAdToDouble").activeSelf);
+            EngineLoop.Run(1.2f);
+            Assert.Equal("1K", GameObject.Find("m_TextReward").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal(diamonds - 20, (int)Player.m_DiamondCount);
+            EngineLoop.Run(3f);
+            Assert.Equal(gold + 3 * 501, Player.GetGoldCount());
         }
 
         [Fact]

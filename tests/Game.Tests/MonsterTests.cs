@@ -114,6 +114,19 @@ namespace Game.Tests
             Assert.Equal((hp - 20f) / hp, HPLeft, 4);
         }
 
+        [Fact]
+        public void AMonsterTappedLateInItsStayStaysForTheWholeFight()
+        {
+            StartGame();
+            SpawnSoon();
+            EngineLoop.Run(45f);
+            Tap();
+            EngineLoop.Run(16f);
+
+            Assert.NotNull(Monster);
+            Assert.Equal("00:00:04", Find<Text>("m_CountDownText").text);
+        }
+
         private long KillAndCollect(string button)
         {
             StartGame();

@@ -97,6 +97,7 @@ namespace Game.Tests
             Assert.Equal("+5", Texts(panel, "m_TxtDiamondAddSum")[0]);
 
             Press(panel, "m_BtnFx");
+            Press(panel, "m_BtnFx");
             Assert.Equal(gold + 4000, player.GetGoldCount());
             Assert.Equal(diamonds + 5, (int)player.m_DiamondCount);
             Assert.Contains("AdDisplayer: show Inter0 for PlayerLevelUp", m_Logs);

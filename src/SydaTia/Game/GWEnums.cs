@@ -96,7 +96,7 @@ namespace SydaTia.Game
     // happy-x2 begin
     public enum BoostType
     {
-        None,
+        None = -1,
         ShipBoost = 0,
         HarborBoost,
         BothBoost

@@ -204,8 +204,10 @@ namespace SydaTia.Game
 
 		private void StartTimeRecord()
 		{
-			// Saves and stamps immediately, then again on the repeating timer.
+			// Saves and stamps immediately, then again on the repeating timer, which replaces the
+			// one an earlier start left running.
 			OnGameTimeRecord (0);
+			TMonoSingleton<Timer>.S.Cancel(m_GameplayTimer);
 			m_GameplayTimer =TMonoSingleton<Timer>.S.Post2Really(OnGameTimeRecord, 60f, -1);
 		}
 

@@ -63,7 +63,7 @@ namespace SydaTia.Game
             {
                 var builder = TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
                 // With no interstitial builder, the panel closes right away. Otherwise it closes
-                // only through the ad result callback, whatever that result is.
+                // through the ad result callback, whatever that result is.
                 if (null != builder)
                 {
                     builder.SetOnAdShowResultCallback(OnCallBackResult)
@@ -77,9 +77,9 @@ namespace SydaTia.Game
             }
             catch (System.Exception e)
             {
-                // If the ad code throws, only the stack trace is logged and the panel is not
-                // closed here.
+                // If the ad code throws, the stack trace is logged and the panel closes.
                 Log.e(e.StackTrace);
+                CloseSelfPanel();
             }
         }
 

@@ -84,8 +84,9 @@ namespace SydaTia.Game
 
         public void Show()
         {
-            // Started by name so that Attacked can stop it with StopCoroutine(string). Unity only
-            // stops coroutines by name if they were started by name.
+            // Started by name so that FocusMonster and Attacked can stop it with
+            // StopCoroutine(string). Unity only stops coroutines by name if they were started by
+            // name.
             StartCoroutine("StartCountDownStayTime");
         }
 
@@ -98,8 +99,8 @@ namespace SydaTia.Game
         {
             Log.i("Monster StartCountDownStayTime");
             yield return new WaitForSeconds(m_MonsterData.StayTime);
-            // If the monster is hit first, Attacked cancels this countdown, so the monster does
-            // not leave mid-fight.
+            // If the monster is focused or hit first, this countdown is cancelled, so the monster
+            // does not leave mid-fight.
             if (m_MonsterData.CurHP > 0)
             {
                 Leave();
@@ -282,6 +283,7 @@ namespace SydaTia.Game
         private void FocusMonster()
         {
             m_IsFocusingMonster = true;
+            StopCoroutine("StartCountDownStayTime");
             TMonoSingleton<MainCamera>.S.IsForceZoomIn = true;
             TMonoSingleton<MainCamera>.S.ZoomIn();
             SendEvent((int)EventID.OnRotateToTargetPos, transform.position);
@@ -458,8 +460,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// If an interstitial builder exists, the panel is closed in the ad callback. Otherwise it
-        /// is closed right away.
+        /// If an interstitial builder exists, the panel is closed in the ad callback. Otherwise, or
+        /// when the ad code throws, it is closed right away.
         /// </summary>
         private void OnCloseButtonClick()
         {
@@ -483,6 +485,7 @@ namespace SydaTia.Game
             catch (System.Exception E)
             {
                 Log.i(E.StackTrace);
+                OnCallBackResult(false, false, string.Empty);
             }
         }
 

@@ -145,9 +145,9 @@ namespace SydaTia.Game
         /// </summary>
         public void AddExp(int deltaExp)
         {
-            // The Level getter caps at the max level, so this check does not reject a level
-            // already at the max.
-            if ((int)Level > TDLevelTable.GetPlayerMaxLevel())
+            // The Level getter caps at the max level, so a level at the max gains no more
+            // experience.
+            if ((int)Level >= TDLevelTable.GetPlayerMaxLevel())
             {
                 Log.e("Level out of range : " + Level);
                 return;
@@ -462,11 +462,11 @@ namespace SydaTia.Game
             }
             set
             {
-                // The update event is sent before the value changes, so listeners that read
-                // ShipIncomeTime see the old value. The tick sends it again when the time runs
+                // The update event is sent after the value changes, so listeners that read
+                // ShipIncomeTime see the new value. The tick sends it again when the time runs
                 // out.
-                TSingleton<EventSystem>.S.Send(EventID.OnBuyIncomeTimeUpdate);
                 m_ShipIncomeValue = value;
+                TSingleton<EventSystem>.S.Send(EventID.OnBuyIncomeTimeUpdate);
                 SetDataDirty();
                 if (m_ShipIncomeTimerId < 0)
                 {

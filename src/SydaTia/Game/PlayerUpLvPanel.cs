@@ -85,6 +85,7 @@ namespace SydaTia.Game
             {
                 // Stops a previous opening's animation chain before starting over with new args.
                 StopAllCoroutines();
+                m_BtnFx.interactable = true;
                 // args[0] must be the new level as a boxed int; any failure here is caught and
                 // logged, leaving the panel open without animation.
                 m_NewPlayerLevel = (int)args[0];
@@ -326,6 +327,8 @@ namespace SydaTia.Game
             // already sent, and the panel stays open.
             TSingleton<EventSystem>.S.Send(EventID.OnAddDiamondCount, int.Parse(m_TDLevel.diamondReward));    
             TSingleton<EventSystem>.S.Send(EventID.OnOpenRatePanel);
+            // The button takes no more taps while the ad runs, so the rewards are granted once.
+            m_BtnFx.interactable = false;
             try
             {
                 var adBuilder = TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
@@ -345,9 +348,9 @@ namespace SydaTia.Game
             }
             catch(Exception e)
             {
-                // An exception while building or showing the ad is only logged; the panel is not
-                // closed.
+                // An exception while building or showing the ad is logged and the panel closes.
                 Log.e(e.StackTrace);
+                CloseSelfPanel();
             }
         }
 

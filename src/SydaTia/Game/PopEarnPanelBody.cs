@@ -129,11 +129,13 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Runs on every OnShow and resets the diamond button to the enabled look before checking
-        /// affordability.
+        /// Runs on every OnShow and resets the ad and diamond buttons, shown and with the enabled
+        /// look, before checking affordability.
         /// </summary>
         private void InitWidgets()
         {
+            m_BtnAdToDouble.gameObject.SetActive(true);
+            m_BtnDiamond.gameObject.SetActive(true);
             m_BtnDiamond.interactable = true;
             m_DisableBtnImage.enabled = false;
             m_BtnDiamond.GetComponent<PopButton>().enabled = true;
@@ -141,8 +143,8 @@ namespace SydaTia.Game
             m_TextReward.text = TSingleton<DigitMgr>.S.GetShowFormatDigitSumSign(m_Reward);
 
 
-            // Listeners are added here on each show and never removed, so reopening the panel
-            // stacks handlers on m_BtnDiamond.
+            // The last show's listener is removed before this show's one is added.
+            m_BtnDiamond.onClick.RemoveAllListeners();
             if (CheckButtonEnable())
             {
                 m_BtnDiamond.onClick.AddListener(() =>
@@ -229,9 +231,9 @@ namespace SydaTia.Game
             yield return null;
             SetTxtGoldTrsScaleChange(m_TextReward.transform, 1.3f, 1);
             long goldCount = m_Reward * mul;
-            // Both signs come from the starting value's digit count, so the two are equal at the
-            // start.
-            string newGoldSumSign = TSingleton<DigitMgr>.S.GetShowDigitSignByLength(m_Reward.ToString().Length);
+            // The new sign comes from the final total's digit count. When it differs from the
+            // starting sign, the sign is worked out again for each value shown.
+            string newGoldSumSign = TSingleton<DigitMgr>.S.GetShowDigitSignByLength(goldCount.ToString().Length);
             float beginTime = TMonoSingleton<Timer>.S.currentScaleTime;
             string oldGoldSumSign = TSingleton<DigitMgr>.S.GetShowDigitSignByLength(m_Reward.ToString().Length);
             long oldGoldShowSum = TSingleton<DigitMgr>.S.GetShowDigitSum(m_Reward);

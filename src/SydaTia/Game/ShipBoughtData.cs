@@ -178,8 +178,8 @@ namespace SydaTia.Game
                 m_ShipUnlockedIndexInWorld[GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex - 1] = mergedShipIndex;
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEventLifeCircleSingle("ShipUnlocked:" + mergedShipIndex);
                 TSingleton<EventSystem>.S.Send(EventID.OnShipUnlockIndexChanged, mergedShipIndex);
-                SetDataDirty();
             }
+            SetDataDirty();
         }
 
         public class ShipBoughtDataItem

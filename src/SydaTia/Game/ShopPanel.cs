@@ -189,8 +189,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// When no interstitial builder is available the panel closes at once; otherwise closing
-        /// waits for the ad callback.
+        /// When no interstitial builder is available, or the ad code throws, the panel closes at
+        /// once; otherwise closing waits for the ad callback.
         /// </summary>
         private void OnClickCloseBtn()
         {
@@ -210,6 +210,7 @@ namespace SydaTia.Game
             catch (System.Exception e)
             {
                 Log.e(e.Message);
+                CloseSelfPanel();
             }
         }
 

@@ -166,8 +166,8 @@ namespace SydaTia.Game
 public static class TDLuckyWheelTable
 {
 	/// <summary>
-	/// Running sum of rate in row order, so entry i is the total weight of rows 0 to i. It is never
-	/// cleared, so a second Parse appends a second run after the first.
+	/// Running sum of rate in row order, so entry i is the total weight of rows 0 to i. Each Parse
+	/// starts it again.
 	/// </summary>
 	private static List<int> rates = new List<int>();
 
@@ -231,6 +231,7 @@ public static class TDLuckyWheelTable
         
         m_DataCache.Clear();
         m_DataList.Clear();
+        rates.Clear();
 
         DataStreamReader dataR = new DataStreamReader(fileData);
         int rowCount = dataR.GetRowCount();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Ixberex;
 using Ixberex.Util;
 using System;
+using System.Globalization;
 
 namespace SydaTia.Game
 {
@@ -244,7 +245,7 @@ public static class TDMonsterTable
 {
     /// <summary>
     /// Parsed copies built by Init. They must be rebuilt by calling Init again after a Reload, and
-    /// Init appends without clearing.
+    /// Init clears them first.
     /// </summary>
     private static List<MonsterData> m_MonsterDataList = new List<MonsterData>();
 
@@ -276,10 +277,11 @@ public static class TDMonsterTable
     /// <summary>
     /// Must run after Parse. It only covers ids 1001 and 1002, and it throws when either id is
     /// missing, because GetData then returns null. float.Parse also throws on an empty or
-    /// non-numeric ratio.
+    /// non-numeric ratio; ratios are read with a point whatever the device's locale.
     /// </summary>
     public static void Init()
     {
+        m_MonsterDataList.Clear();
         int totalMonsterCount = 2;
         int monsterStartId = 1001;
 		for (int i = 0; i < totalMonsterCount; i++)
@@ -288,15 +290,13 @@ public static class TDMonsterTable
 			TDMonster monsterData = GetData(monsterId) as TDMonster;
 			MonsterData md = new MonsterData();
 			md.atkTime = monsterData.atkTime;
-			// This takes baseGoldRewardTime, not the ratio column, and the baseGoldRewordRatio
-			// string is never read.
-			md.baseGoldRewardRatio = monsterData.baseGoldRewardTime;
+			md.baseGoldRewardRatio = float.Parse(monsterData.baseGoldRewordRatio, CultureInfo.InvariantCulture);
 			md.baseGoldRewardTime = monsterData.baseGoldRewardTime;
             md.baseHP = monsterData.baseHP;
 			md.diamondReward = ParseDiamondReward (monsterData.diamondReward);
-			md.hpRatio = float.Parse(monsterData.hPRatio);
-			md.hpRatioDec = float.Parse(monsterData.hPRatioDec);
-			md.minHPRatio = float.Parse(monsterData.minHPRatio);
+			md.hpRatio = float.Parse(monsterData.hPRatio, CultureInfo.InvariantCulture);
+			md.hpRatioDec = float.Parse(monsterData.hPRatioDec, CultureInfo.InvariantCulture);
+			md.minHPRatio = float.Parse(monsterData.minHPRatio, CultureInfo.InvariantCulture);
 			md.monsterId = monsterData.monsterID;
 			md.monsterStayTime = monsterData.monsterStayTime;
 			md.monsterSpawnInterval = ParseSpawnInterval(monsterData.appearInterval);
@@ -307,7 +307,7 @@ public static class TDMonsterTable
     }
 
     /// <summary>
-    /// Linear search over the list. If Init has run more than once, the first entry added wins.
+    /// Linear search over the list that Init last built.
     /// </summary>
     public static MonsterData GetMonsterData(int monsterId)
     {
