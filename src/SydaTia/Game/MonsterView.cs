@@ -33,9 +33,9 @@ namespace SydaTia.Game
 
             Vector3 worldCenterPos = WorldController.S.transform.position;
             Vector3 localDir = worldCenterPos - transform.position;
-            // DOLocalMove treats the direction as a local position, so the monster goes to 3 units
-            // from its parent's origin along that direction, not 3 units from where it is.
-            transform.DOLocalMove(localDir.normalized * 3f, 1f).OnComplete(() => { callback(); });
+            // SetRelative makes this an offset: the monster sinks 3 units toward the world center
+            // from where it is.
+            transform.DOMove(localDir.normalized * 3f, 1f).SetRelative().OnComplete(() => { callback(); });
         }
 
 

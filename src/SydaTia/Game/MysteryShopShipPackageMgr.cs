@@ -53,8 +53,8 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Bound to OnShipSendFaild; on success it adds one back to the first pack's count. That
-        /// change skips SetDataDirty, so it may not be saved.
+        /// Bound to OnShipSendFaild; on success it adds one back to the first pack's count and
+        /// marks the data for saving.
         /// </summary>
         private void OnShipSendComplete(int key, params object[] param)
         {
@@ -75,6 +75,7 @@ namespace SydaTia.Game
 
                 ShipPack pack = GameDataMgr.S.GetPlayerInfoData().m_ShipPackList[0];
                 pack.shipCount++;
+                pack.SetDataDirty();
             }
         }
 

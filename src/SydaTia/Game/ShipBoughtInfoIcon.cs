@@ -14,8 +14,8 @@ namespace SydaTia.Game
 		[SerializeField]
 		private Image m_ShipIcon;
 		/// <summary>
-		/// Locked state is not re-hidden by ShowLocked; it only resets the count text, and
-		/// ShowUnlocked turns the overlay off.
+		/// ShowLocked turns the overlay on and hides the ship icon; ShowUnlocked turns the overlay
+		/// off.
 		/// </summary>
 		[SerializeField]
 		private Image m_ShipLockedIcon;
@@ -56,6 +56,8 @@ namespace SydaTia.Game
 		public void ShowLocked()
 		{
             print("locked");
+			m_ShipLockedIcon.gameObject.SetActive(true);
+			m_ShipIcon.gameObject.SetActive(false);
 			m_ShipBoughtNumText.text = 0.ToString();
             m_ShipBoughtNumText.color = Helper.String2ColorHex("3D8EFDFF");
 		}
@@ -76,6 +78,15 @@ namespace SydaTia.Game
             Sprite sprite = Sprite.Create (texture2D, new Rect(0,0,texture2D.width,texture2D.height), new Vector2(0.5f, 0.5f));   
 
 			return sprite;
+		}
+
+		private void OnDestroy()
+		{
+			if (m_resLoader != null)
+			{
+				m_resLoader.Recycle2Cache();
+				m_resLoader = null;
+			}
 		}
     }
 }

@@ -391,7 +391,7 @@ namespace SydaTia.Game
             m_Spine.enabled = false;
             m_HasOpen = true;
             m_IsOpening = false;
-            m_Container = null;
+            Container = null;
             m_IsSelected = false;
             m_IsMove = false;
             SetRender(true);

@@ -120,6 +120,10 @@ namespace SydaTia.Game
                         {
                             item.Value.SetTiShiActive(true);
                         }
+                        else
+                        {
+                            item.Value.SetTiShiActive(false);
+                        }
                     }
                     else
                     {
