@@ -498,6 +498,9 @@ public class WheelBody : MonoBehaviour
 
     public void OnClose()
     {
+        // A spin still turning ends now, so the prize it was paid for is given before the wheel
+        // goes.
+        this.transform.DOKill(true);
         TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnAddDiamondCount, HandEvent);
         TSingleton<EventSystem>.S.UnRegister<EventID>(EventID.OnWatchingAD, HandEvent);
         TSingleton<EventSystem>.S.UnRegister<EngineEventID>(EngineEventID.OnApplicationPauseChange, HandEvent);

@@ -216,6 +216,11 @@ namespace Game.Tests
 
             Press<WheelPanel>("m_CloseButton");
             Assert.NotNull(Object.FindObjectOfType<ShowBoosterPanel>());
+
+            Press<GamePanelLeftBtnMgr>("m_LuckyButton");
+            Press<WheelPanel>("m_WheelBody/m_DiamondBtn");
+            Press<WheelPanel>("m_CloseButton");
+            Assert.NotNull(Object.FindObjectOfType<PopRewardPanel>());
         }
 
         [Fact]
