@@ -116,15 +116,15 @@ namespace SydaTia.Game
             m_Data.m_PlayerInfoData.AddGoldCount(goldCount);
         }
 
-        public void OnAddDiamondCount(int goldCount)
+        public void OnAddDiamondCount(int diamondCount)
         {
-            m_Data.m_PlayerInfoData.AddDiamondCount(goldCount);
+            m_Data.m_PlayerInfoData.AddDiamondCount(diamondCount);
         }
 
 
-        public void OnAddExp(int goldCount)
+        public void OnAddExp(int exp)
         {
-            m_Data.m_PlayerInfoData.AddExp(goldCount);
+            m_Data.m_PlayerInfoData.AddExp(exp);
         }
 
         public void AddTreasureBoxCount(int count)

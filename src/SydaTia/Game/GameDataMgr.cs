@@ -251,8 +251,8 @@ namespace SydaTia.Game
 
         private void HandleMsgOnAddDiamondCount(params object[] param)
         {
-            int goldCount = (int)param[0];
-            m_GameDataHandler.OnAddDiamondCount(goldCount);
+            int diamondCount = (int)param[0];
+            m_GameDataHandler.OnAddDiamondCount(diamondCount);
         }
 
 
@@ -265,8 +265,8 @@ namespace SydaTia.Game
 
         private void HandleMsgOnAddExp(params object[] param)
         {
-            int goldCount = (int)param[0];
-            m_GameDataHandler.OnAddExp(goldCount);
+            int exp = (int)param[0];
+            m_GameDataHandler.OnAddExp(exp);
         }
 
 
