@@ -171,26 +171,26 @@ namespace SydaTia.Game
 
         public void CheckTimeReward( )
 		{
-			int adds = OffLineTime;           
+			int offlineSeconds = OffLineTime;           
             Log.i("GamePlayerMgr, ship count is: " + GameDataMgr.S.GetShipInUseData().GetShipListInWorld().Count + 
-                " offline time is: " + adds);
+                " offline time is: " + offlineSeconds);
 
             // The reward needs offline time strictly above the minimum, at least one ship in the
             // world, and guide step 3 finished.
-            if (adds > GetShowTimeRewardMinTime && 
+            if (offlineSeconds > GetShowTimeRewardMinTime && 
                 GameDataMgr.S.GetShipInUseData().GetShipListInWorld().Count > 0 &&  
                 TMonoSingleton<GuideMgr>.S.IsGuideFinish(3)) {
 			
                 // 当离线时间到达足够长，且至少有一只被放置在世界里的船，则显示离线奖励界面
                 if ( TSingleton<AdsMgrExtend>.S.CheckAdsIsReady()) {
-                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, adds); //主UI打开离线奖励
+                    TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, offlineSeconds); //主UI打开离线奖励
                 }
                 else {
                     // Retries on the timer until an ad is ready. The callback cancels the timer
                     // itself so the panel opens only once.
                     m_AdTimerId = TMonoSingleton<Timer>.S.Post2Really(index => {
                         if (TSingleton<AdsMgrExtend>.S.CheckAdsIsReady()) {
-                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, adds);
+                            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.PopEarnPanel, offlineSeconds);
                             TMonoSingleton<Timer>.S.Cancel(m_AdTimerId);
                         }
                     }, 1, 5);
