@@ -119,9 +119,9 @@ namespace SydaTia.Game
         private Quaternion GetNormalRotation(Transform body)
         {
             Vector3 toBodyDir = (body.position - transform.position).normalized;
-            Vector3 toBodyDir2 = body.up;
+            Vector3 bodyUpDir = body.up;
 
-            Quaternion rot = Quaternion.FromToRotation(toBodyDir2, toBodyDir) * body.rotation;
+            Quaternion rot = Quaternion.FromToRotation(bodyUpDir, toBodyDir) * body.rotation;
             return rot;
         }
 
