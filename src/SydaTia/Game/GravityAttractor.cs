@@ -111,9 +111,7 @@ namespace SydaTia.Game
             // attractor has processed it.
             gravityBody.SetMoveDir(targetDir.normalized);
 
-            Quaternion targetRotation = Quaternion.FromToRotation(body.forward, targetDir) * body.rotation;
-
-            return targetRotation;
+            return Quaternion.FromToRotation(body.forward, targetDir) * body.rotation;
         }
 
         private Quaternion GetNormalRotation(Transform body)
@@ -121,8 +119,7 @@ namespace SydaTia.Game
             Vector3 toBodyDir = (body.position - transform.position).normalized;
             Vector3 bodyUpDir = body.up;
 
-            Quaternion rot = Quaternion.FromToRotation(bodyUpDir, toBodyDir) * body.rotation;
-            return rot;
+            return Quaternion.FromToRotation(bodyUpDir, toBodyDir) * body.rotation;
         }
 
         public void AddGravityBody(GravityBody body)

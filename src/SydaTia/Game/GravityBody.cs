@@ -60,9 +60,7 @@ namespace SydaTia.Game
         {
             // Waypoints are projected onto the same half-radius sphere the body moves on, so the
             // distance test compares points at one height.
-            Vector3 targetPos = m_WorldCenterPos + m_GravityData.worldRadius * 0.5f * (wp.transform.position - m_WorldCenterPos).normalized;
-
-            return targetPos;
+            return m_WorldCenterPos + m_GravityData.worldRadius * 0.5f * (wp.transform.position - m_WorldCenterPos).normalized;
         }
 
         public void SetWorldCenterPos(Vector3 pos)
