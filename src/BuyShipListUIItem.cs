@@ -48,7 +48,7 @@ public class BuyShipListUIItem :UListItemView
     /// </summary>
     public void SetItemUI(BuyShipPanel panel, int index)
     {
-        m_ShipItemData = TMonoSingleton<BuyShipDataHandler>.S.SetUIItemData(index);
+        m_ShipItemData = TMonoSingleton<BuyShipDataHandler>.S.GetUIItemData(index);
         m_BuyShipPanel = panel;
         // Each row makes its own material once, so rows do not share the silhouette toggle and
         // texture through one material, and a row rendered again reuses its own.

@@ -109,7 +109,7 @@ namespace SydaTia.Game
         /// <summary>
         /// The row of the list: one a ship of the world, then the trailing row of the next world.
         /// </summary>
-        public BuyShipItem SetUIItemData(int index)
+        public BuyShipItem GetUIItemData(int index)
         {
             int firstId = TDShipTable.GetFirstShipIdInWorld(CurrentWorldIndex);
             BuyShipItem item = new BuyShipItem();
