@@ -16,7 +16,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Each unlocked harbor adds this many percent to the ships' income.
         /// </summary>
-        private const int UNLOCK_ADD_RATIO = 5;
+        public const int UNLOCK_ADD_RATIO = 5;
 
         private const int WORLD_COUNT = 4;
 

@@ -123,7 +123,7 @@ namespace SydaTia.Game
             m_OnlineRateOriginValue.text = originRate + "%";
             // The new rate is always shown as the current ratio plus 5 points, so 20 is shown as
             // "20%" and then "25%".
-            m_OnlineRateNewValue.text = (originRate + 5) + "%";
+            m_OnlineRateNewValue.text = (originRate + AreaUnlockData.UNLOCK_ADD_RATIO) + "%";
             // OnLine Revenue
             m_OnlineRevenueValue.text = TDHarborTable.GetHarborGoldReward(m_HarborId).ToString()+"/sec";
         }
