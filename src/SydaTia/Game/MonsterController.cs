@@ -542,9 +542,9 @@ namespace SydaTia.Game
         //出现触发广告按钮的时机
         private bool CanShowADUI()
         {
-            var idx = m_MonsterData.m_NewMonsterData.aDLeftHP;
+            var adHpPercent = m_MonsterData.m_NewMonsterData.aDLeftHP;
             int percent = (int)(m_MonsterData.GetHPPercent() * 100);
-            bool isPercentCondition = percent <= idx;
+            bool isPercentCondition = percent <= adHpPercent;
 
             bool isCurHpCondition = m_MonsterData.CurHP>0;
              var adavailiable = TSingleton<AdsMgrExtend>.S.AdsIsReadyByName("Monster");
