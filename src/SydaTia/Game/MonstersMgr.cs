@@ -223,7 +223,7 @@ namespace SydaTia.Game
 
             Vector3 targetPos = GetTargetPos(shipAttacked.transform.position);
 
-            int monsterId = 1001;
+            int monsterId = (int)MonsterController.MonsterType.Octopus;
 
             float bigMonsterScale = GameDataMgr.S.GetTalentData().GetBigMonsterScale();
             int ran = Random.Range(0,100);
@@ -231,13 +231,13 @@ namespace SydaTia.Game
             // 1002 monster.
             if(ran < bigMonsterScale * 100)
             {
-                monsterId = 1002;
+                monsterId = (int)MonsterController.MonsterType.Hydra;
             }
                 
             GameObject monsterObj = LoadMonster(monsterId, targetPos, shipAttacked.transform.rotation);
             Log.i("MonsterObj is spawned, position is: " + monsterObj.transform.position);
             m_CurMonster = monsterObj.GetComponent<MonsterController>();
-            if(monsterId == 1002)
+            if(monsterId == (int)MonsterController.MonsterType.Hydra)
             {
                 Log.w("======hydra is coming!!!======");
                 m_CurMonster.m_MonsterType = MonsterController.MonsterType.Hydra;
