@@ -226,10 +226,10 @@ namespace SydaTia.Game
             int monsterId = (int)MonsterController.MonsterType.Octopus;
 
             float bigMonsterScale = GameDataMgr.S.GetTalentData().GetBigMonsterScale();
-            int ran = Random.Range(0,100);
+            int roll = Random.Range(0,100);
             // bigMonsterScale is a 0 to 1 chance; 0.25 gives rolls 0 to 24, a 25% chance of the
             // 1002 monster.
-            if(ran < bigMonsterScale * 100)
+            if(roll < bigMonsterScale * 100)
             {
                 monsterId = (int)MonsterController.MonsterType.Hydra;
             }
