@@ -96,7 +96,7 @@ namespace SydaTia.Game
                 string[] valueDetail = itemTypeList[i].value.Split('|');
                 // value is "min|max"; the +1 makes max inclusive, e.g. "2|5" gives 2 to 5.
                 int randomMulti = RandomHelper.Range(int.Parse(valueDetail[0]), int.Parse(valueDetail[1]) + 1);
-                if (itemTypeList[i].itemType == 1)
+                if (itemTypeList[i].itemType == (int)PlayerCoinRewardTrail.RewardType.Gold)
                 {
                     // Gold is the multiplier times income per second, at least 20000. If income is
                     // zero the upper bound falls below the lower one, and the result is not 20000.
@@ -107,7 +107,7 @@ namespace SydaTia.Game
                     rewardNum = randomMulti;
                 }
                 int value = 1000;
-                if (itemTypeList[i].itemType == 6)
+                if (itemTypeList[i].itemType == (int)PlayerCoinRewardTrail.RewardType.ShipPackage)
                 {
                     rewardNum = 4;
                     // Ship offers are always 4 ships, two levels below the best gold-buyable ship,
