@@ -106,20 +106,20 @@ namespace SydaTia.Game
                 {
                     rewardNum = randomMulti;
                 }
-                int value = 1000;
+                int shipId = 1000;
                 if (itemTypeList[i].itemType == (int)PlayerCoinRewardTrail.RewardType.ShipPackage)
                 {
                     rewardNum = 4;
                     // Ship offers are always 4 ships, two levels below the best gold-buyable ship,
                     // but never below the first ship of the current world.
-                    value = Mathf.Clamp(TMonoSingleton<BuyShipDataHandler>.S.CanGoldBuyMaxId - 2, TDShipTable.GetFirstShipIdInWorld(TMonoSingleton<BuyShipDataHandler>.S.CurrentWorldIndex),
+                    shipId = Mathf.Clamp(TMonoSingleton<BuyShipDataHandler>.S.CanGoldBuyMaxId - 2, TDShipTable.GetFirstShipIdInWorld(TMonoSingleton<BuyShipDataHandler>.S.CurrentWorldIndex),
                         TMonoSingleton<BuyShipDataHandler>.S.CanGoldBuyMaxId);
                 }
                 else
                 {
-                    value = 1000;
+                    shipId = 1000;
                 }
-                RewardItem rewardItem = new RewardItem((PlayerCoinRewardTrail.RewardType)itemTypeList[i].itemType, rewardNum, 0, value);
+                RewardItem rewardItem = new RewardItem((PlayerCoinRewardTrail.RewardType)itemTypeList[i].itemType, rewardNum, 0, shipId);
                 m_RewardItemList.Add(rewardItem);
             }
             return m_RewardItemList;
