@@ -49,17 +49,17 @@ namespace SydaTia.Game
         public void Init()
         {
             TSingleton<EventSystem>.S.Register((int)EventID.OnNewWorldUnlocked, OnNewWorldUnlocked);
-            TSingleton<EventSystem>.S.Register((int)EventID.OnShipSendFaild, OnShipSendComplete);
+            TSingleton<EventSystem>.S.Register((int)EventID.OnShipSendFaild, OnShipSendFailed);
         }
 
         /// <summary>
-        /// Bound to OnShipSendFaild; on success it adds one back to the first pack's count and
-        /// marks the data for saving.
+        /// Bound to OnShipSendFaild; when the send failed it adds one back to the first pack's
+        /// count and marks the data for saving.
         /// </summary>
-        private void OnShipSendComplete(int key, params object[] param)
+        private void OnShipSendFailed(int key, params object[] param)
         {
-            bool hasSendSuccess = (bool)param[0];
-            if(hasSendSuccess)
+            bool hasSendFailed = (bool)param[0];
+            if(hasSendFailed)
             {
                 bool isPackShipListNull = GameDataMgr.S.GetPlayerInfoData().m_ShipPackList == null;
                 if (isPackShipListNull)
