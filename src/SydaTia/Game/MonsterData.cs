@@ -99,7 +99,7 @@ namespace SydaTia.Game
 
         public float GetHPPercent()
         {
-            float percent = (float)m_CurHP / (float)m_InitHP;
+            float percent = (float)m_CurHP / m_InitHP;
             // Clamped so that the HP bar and percent checks stay within 0..1.
             percent = Mathf.Clamp01(percent);
             return percent;

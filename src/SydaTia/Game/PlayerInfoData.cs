@@ -147,7 +147,7 @@ namespace SydaTia.Game
         {
             // The Level getter caps at the max level, so a level at the max gains no more
             // experience.
-            if ((int)Level >= TDLevelTable.GetPlayerMaxLevel())
+            if (Level >= TDLevelTable.GetPlayerMaxLevel())
             {
                 Log.e("Level out of range : " + Level);
                 return;

@@ -112,7 +112,7 @@ namespace SydaTia.Game
                 // The scale and the time cap do not depend on the ship, so they come out the same
                 // on every pass.
                 float incomeScale = TMonoSingleton<ShipsMgr>.S.GetExtraIncomeScaleOffLine();
-                int maxTime = TDLevelTable.GetData((int)GameDataMgr.S.GetPlayerInfoData().Level).offlineTimeLimit;
+                int maxTime = TDLevelTable.GetData(GameDataMgr.S.GetPlayerInfoData().Level).offlineTimeLimit;
                 // Clamping reassigns the parameter, so after the first ship every later ship uses
                 // the capped time.
                 time = time < maxTime ? time : maxTime;
@@ -125,7 +125,7 @@ namespace SydaTia.Game
                 total += ((long)((currentShipGold * 0.16) * (1 + incomeScale) * time));
             }
 
-            m_Reward = (long)total;
+            m_Reward = total;
         }
 
         /// <summary>

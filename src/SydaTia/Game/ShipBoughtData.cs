@@ -86,7 +86,7 @@ namespace SydaTia.Game
             int count = 0;
             foreach (ShipBoughtDataItem dataItem in m_TotalShipBoughtItems)
             {
-                count += (int)dataItem.shipBoughtCount;
+                count += dataItem.shipBoughtCount;
             }
 
             return count;
@@ -96,7 +96,7 @@ namespace SydaTia.Game
         {
             foreach (ShipBoughtDataItem dataItem in m_ShipBoughtByGoldItems)
             {
-                if ((int)dataItem.newGameIndex == newGameIndex && (int)dataItem.shipIndex == shipIndex)
+                if (dataItem.newGameIndex == newGameIndex && dataItem.shipIndex == shipIndex)
                 {
                     return dataItem;
                 }
@@ -109,7 +109,7 @@ namespace SydaTia.Game
         {
             foreach (ShipBoughtDataItem dataItem in m_TotalShipBoughtItems)
             {
-                if ((int)dataItem.newGameIndex == newGameIndex && (int)dataItem.shipIndex == shipIndex)
+                if (dataItem.newGameIndex == newGameIndex && dataItem.shipIndex == shipIndex)
                 {
                     return dataItem;
                 }
