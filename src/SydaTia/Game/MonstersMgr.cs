@@ -161,8 +161,7 @@ namespace SydaTia.Game
 
         private bool IsGuideDone()
         {
-            bool isGuideDone = TMonoSingleton<GuideMgr>.S.IsGuideFinish((int)GuideID.MonsterCheck);
-            return isGuideDone;
+            return TMonoSingleton<GuideMgr>.S.IsGuideFinish((int)GuideID.MonsterCheck);
         }
 
         /// <summary>
@@ -209,8 +208,7 @@ namespace SydaTia.Game
             Vector3 toShipPosDir = shipPos - worldCenterPos;
             // Monsters and ships sit at half the world radius, matching the height GravityBody
             // keeps ships at.
-            Vector3 targetPos = worldCenterPos + radius * 0.5f * toShipPosDir.normalized;
-            return targetPos;
+            return worldCenterPos + radius * 0.5f * toShipPosDir.normalized;
         }
 
         private void SpawnMonster()
@@ -278,9 +276,7 @@ namespace SydaTia.Game
             }
 
             int index = Random.Range(0, shipList.Count);
-            ShipController ship = shipList[index];
-
-            return ship;
+            return shipList[index];
         }
 
         public void StartCalculateAtkTime()

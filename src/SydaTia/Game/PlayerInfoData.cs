@@ -301,9 +301,7 @@ namespace SydaTia.Game
         /// </summary>
         public int GetIncomeRate()
         {
-            int rate = Level * 100;
-
-            return rate;
+            return Level * 100;
         }
 
         /// <summary>

@@ -75,9 +75,7 @@ namespace SydaTia.Game
 
             // A new sprite is built from the texture on every call, covering the whole texture
             // with a centred pivot. The asset must be a Texture2D or this throws.
-            Sprite sprite = Sprite.Create (texture2D, new Rect(0,0,texture2D.width,texture2D.height), new Vector2(0.5f, 0.5f));   
-
-			return sprite;
+            return Sprite.Create (texture2D, new Rect(0,0,texture2D.width,texture2D.height), new Vector2(0.5f, 0.5f));   
 		}
 
 		private void OnDestroy()
