@@ -199,7 +199,7 @@ namespace SydaTia.Game
 
         IEnumerator IEOpenUIShow()
         {
-            WaitForSeconds m_WaitForSeconds = new WaitForSeconds(m_PanelScaleTimeIntervel);
+            WaitForSeconds wait = new WaitForSeconds(m_PanelScaleTimeIntervel);
             int scaleChangeTimes = 0;
             // DOKill before resetting scale so a tween left from an earlier open cannot overwrite
             // the zero start.
@@ -216,7 +216,7 @@ namespace SydaTia.Game
                 scaleChangeTimes += 1;
                 m_RectTrsTitle.DOScale(m_PanelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
                 m_RectTrsLevel.DOScale(m_PanelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
-                yield return m_WaitForSeconds;
+                yield return wait;
             }
             // Chained: title and level, then intro text, then reward icons, then the draw button,
             // each after the previous finishes.
@@ -225,7 +225,7 @@ namespace SydaTia.Game
 
         IEnumerator IEPlayInTroScaleChange()
         {
-            WaitForSeconds m_WaitForSeconds = new WaitForSeconds(m_PanelScaleTimeIntervel);
+            WaitForSeconds wait = new WaitForSeconds(m_PanelScaleTimeIntervel);
             int scaleChangeTimes = 0;
             m_RectTrsInTro.DOKill();
             m_RectTrsInTro.localScale = Vector3.zero;
@@ -234,14 +234,14 @@ namespace SydaTia.Game
                 m_RectTrsInTro.DOKill();
                 scaleChangeTimes += 1;
                 m_RectTrsInTro.DOScale(m_PanelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
-                yield return m_WaitForSeconds;
+                yield return wait;
             }
             StartCoroutine(nameof(IEPlayUpDataShowScaleChange));
         }
 
         IEnumerator IEPlayUpDataShowScaleChange()
         {
-            WaitForSeconds m_WaitForSeconds = new WaitForSeconds(m_PanelScaleTimeIntervel);
+            WaitForSeconds wait = new WaitForSeconds(m_PanelScaleTimeIntervel);
             int scaleChangeTimes = 0;
             m_RTrsDiamond.DOKill();
             m_RTrsShipCione.DOKill();
@@ -261,7 +261,7 @@ namespace SydaTia.Game
                 m_RTrsDiamond.DOScale(pannelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
                 m_RTrsShipCione.DOScale(pannelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
                 m_RTrsGold.DOScale(pannelScaleChange[scaleChangeTimes], m_PanelScaleTimeIntervel);
-                yield return m_WaitForSeconds;
+                yield return wait;
             }
             SetDrawBtnScaleChange();
         }
