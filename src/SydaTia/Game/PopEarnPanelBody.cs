@@ -117,9 +117,9 @@ namespace SydaTia.Game
                 // the capped time.
                 time = time < maxTime ? time : maxTime;
 
-                TDShip shipData1 = TDShipTable.GetShipData(shipInUseItem.m_ShipId);
+                TDShip tdShip = TDShipTable.GetShipData(shipInUseItem.m_ShipId);
                 long currentShipGold =
-                    shipData1.GetDataInWorld<int>(shipData1.incomeArray, GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex);
+                    tdShip.GetDataInWorld<int>(tdShip.incomeArray, GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex);
                 // Each ship adds 16% of its income rate times the boost times the seconds.
                 // Example: income 100, scale 0.5, 600 s gives 100*0.16*1.5*600 = 14400.
                 total += ((long)((currentShipGold * 0.16) * (1 + incomeScale) * time));
@@ -238,15 +238,15 @@ namespace SydaTia.Game
             string oldGoldSumSign = TSingleton<DigitMgr>.S.GetShowDigitSignByLength(m_Reward.ToString().Length);
             long oldGoldShowSum = TSingleton<DigitMgr>.S.GetShowDigitSum(m_Reward);
             long chaZhi = goldCount - m_Reward;
-            float tempValue = 0;
-            long LastGoldSum = m_Reward;
+            float progress = 0;
+            long startGoldSum = m_Reward;
             WaitForEndOfFrame wait = new WaitForEndOfFrame();
             while (TMonoSingleton<Timer>.S.currentScaleTime - beginTime <= 1.0f)
             {
-                tempValue = Mathf.Clamp01((TMonoSingleton<Timer>.S.currentScaleTime - beginTime) / 1.0f);
-                long changeValue = (long)(chaZhi * tempValue);
+                progress = Mathf.Clamp01((TMonoSingleton<Timer>.S.currentScaleTime - beginTime) / 1.0f);
+                long changeValue = (long)(chaZhi * progress);
                 // Writes m_Reward in place. Reading it mid-animation gives a partial amount.
-                m_Reward = LastGoldSum + changeValue;
+                m_Reward = startGoldSum + changeValue;
 
                 oldGoldShowSum = TSingleton<DigitMgr>.S.GetShowDigitSum(m_Reward);
                 if (newGoldSumSign.Equals(oldGoldSumSign))
