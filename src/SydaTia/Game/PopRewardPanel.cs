@@ -122,15 +122,15 @@ namespace SydaTia.Game
         {          
             // The fixed array caps rewards at m_ItemArray.Length, which is three for the layouts
             // below.
-            RewardObj _obj = m_ItemArray[v - 1];
-            if (_obj == null)
+            RewardObj rewardObj = m_ItemArray[v - 1];
+            if (rewardObj == null)
             {
                 return;
             }
-            m_RWObjList.Add(_obj);
-            _obj.transform.SetParent(m_CenterPos);
-            _obj.Init(m_RewardList[v - 1], this);       
-            m_ItemObjList.Add(_obj.transform);
+            m_RWObjList.Add(rewardObj);
+            rewardObj.transform.SetParent(m_CenterPos);
+            rewardObj.Init(m_RewardList[v - 1], this);       
+            m_ItemObjList.Add(rewardObj.transform);
             // Items are re-laid out after each one is added, so the row shifts as items appear.
             RefreshItemPoistion();
         }
@@ -180,10 +180,10 @@ namespace SydaTia.Game
         {
             // The first two enum values (0 and 1) fly to their counters, and they also index
             // m_AnimList and m_EndTransList.
-            var tyNum = (int)item.itemType;
+            var typeIndex = (int)item.itemType;
 
             // 除了金币钻石以外的奖励直接领取
-            if (tyNum >= 2)
+            if (typeIndex >= 2)
             {
                 item.GetReward();
                 // Counts as finished at once, so the close count still reaches the item total.
@@ -191,9 +191,9 @@ namespace SydaTia.Game
             }
             else
             {
-                m_AnimList[tyNum].gameObject.SetActive(true);
-                m_AnimList[tyNum].transform.position = pos;
-                m_AnimList[tyNum].ShowAnimtion(m_EndTransList[tyNum].position, item);
+                m_AnimList[typeIndex].gameObject.SetActive(true);
+                m_AnimList[typeIndex].transform.position = pos;
+                m_AnimList[typeIndex].ShowAnimtion(m_EndTransList[typeIndex].position, item);
             }
         }
     }
