@@ -108,10 +108,10 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Send(EventID.OnHarborX2TimeAdd);
             // Updates a Boost in the scene if one exists. The saved seconds are already added
             // either way.
-            Boost _b = UnityEngine.Object.FindObjectOfType<Boost>();
-            if (_b != null)
+            Boost boost = UnityEngine.Object.FindObjectOfType<Boost>();
+            if (boost != null)
             {
-                _b.m_IsHarborBoost = true;
+                boost.m_IsHarborBoost = true;
             }
         }
         private void GetShipBoostReward()
@@ -119,10 +119,10 @@ namespace SydaTia.Game
             GameDataMgr.S.GetPlayerInfoData().BoostSeconds += (int)m_Count * TDGlobalConfigTable.GetShipBoostTime();
             Ixberex.Log.w("++++++++++++ship boost+++++++++++++");
             TSingleton<EventSystem>.S.Send(EventID.OnSpeedX2TimeAdd, null);
-            Boost _b = UnityEngine.Object.FindObjectOfType<Boost>();
-            if (_b != null)
+            Boost boost = UnityEngine.Object.FindObjectOfType<Boost>();
+            if (boost != null)
             {
-                _b.m_IsShipBoost = true;
+                boost.m_IsShipBoost = true;
             }
         }
 

@@ -58,8 +58,8 @@ namespace SydaTia.Game
             }
             else
             {
-                Vector3 pos1 = transform.GetComponent<RectTransform>().anchoredPosition3D;
-                TSingleton<PlayRewardTrailMgr>.S.PlayCoinRewDardSumTrail(RwItem.m_Count, pos1, RwItem.itemType);
+                Vector3 pos = transform.GetComponent<RectTransform>().anchoredPosition3D;
+                TSingleton<PlayRewardTrailMgr>.S.PlayCoinRewDardSumTrail(RwItem.m_Count, pos, RwItem.itemType);
             }
         }
 
