@@ -62,14 +62,14 @@ namespace SydaTia.Game
         /// </summary>
         public int GetUnlockedShipIdInWorld()
         {
-            int index = m_ShipUnlockedIndexInWorld[GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex - 1];
+            int shipId = m_ShipUnlockedIndexInWorld[GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex - 1];
 
-            if (index == -1)
+            if (shipId == -1)
             {
-                index = TDShipTable.GetFirstShipIdInWorld(GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex);
+                shipId = TDShipTable.GetFirstShipIdInWorld(GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex);
             }
 
-            return index;
+            return shipId;
         }
 
         /// <summary>
