@@ -69,9 +69,9 @@ namespace SydaTia.Game
                 // One loader per icon, created on first use.
                 m_resLoader = ResLoader.Allocate ("ShipItemResLoader");
             }
-            Object texCon = m_resLoader.LoadSync (_strIconName);
+            Object asset = m_resLoader.LoadSync (_strIconName);
 
-            Texture2D texture2D = texCon as Texture2D;
+            Texture2D texture2D = asset as Texture2D;
 
             // A new sprite is built from the texture on every call, covering the whole texture
             // with a centred pivot. The asset must be a Texture2D or this throws.
