@@ -32,20 +32,20 @@ namespace SydaTia.Game
             m_Animator.SetTrigger("IsDead");
 
             Vector3 worldCenterPos = WorldController.S.transform.position;
-            Vector3 localDir = worldCenterPos - transform.position;
+            Vector3 toCenterDir = worldCenterPos - transform.position;
             // SetRelative makes this an offset: the monster sinks 3 units toward the world center
             // from where it is.
-            transform.DOMove(localDir.normalized * 3f, 1f).SetRelative().OnComplete(() => { callback(); });
+            transform.DOMove(toCenterDir.normalized * 3f, 1f).SetRelative().OnComplete(() => { callback(); });
         }
 
 
         public void PlayMoveAnim(Action callback)
         {
             Vector3 worldCenterPos = WorldController.S.transform.position;
-            Vector3 localDir = worldCenterPos - transform.position;
+            Vector3 toCenterDir = worldCenterPos - transform.position;
             // SetRelative makes this an offset: the monster moves 2 units toward the world center
             // from its current position.
-            transform.DOMove(localDir.normalized * 2f, 1f).SetRelative().OnComplete(() => { callback(); });
+            transform.DOMove(toCenterDir.normalized * 2f, 1f).SetRelative().OnComplete(() => { callback(); });
         }
 
         #endregion
