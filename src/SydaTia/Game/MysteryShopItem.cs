@@ -89,7 +89,7 @@ namespace SydaTia.Game
 				{
 					AdDisplayer.Builder()
 						.SetPlacementID("ShopReward")
-						.SetOnAdShowResultCallback(OnShopADShowSuccess)
+						.SetOnAdShowResultCallback(OnShopAdShowResult)
 						.Show("MysteryShopItem");
 				}
 			});
@@ -144,7 +144,7 @@ namespace SydaTia.Game
 		/// <param name="isShowSuccess"></param>
 		/// <param name="isRewardSuccess"></param>
 		/// <param name="rewardID"></param>
-		private void OnShopADShowSuccess(bool isShowSuccess, bool isRewardSuccess, string rewardID)
+		private void OnShopAdShowResult(bool isShowSuccess, bool isRewardSuccess, string rewardID)
 		{
 			// Only an ad that was both shown and rewarded counts toward the two views.
 			if(isShowSuccess && isRewardSuccess)
