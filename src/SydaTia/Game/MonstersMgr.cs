@@ -161,8 +161,7 @@ namespace SydaTia.Game
 
         private bool IsGuideDone()
         {
-            bool isGuideDone = TMonoSingleton<GuideMgr>.S.IsGuideFinish((int)GuideID.MonsterCheck);
-            return isGuideDone;
+            return TMonoSingleton<GuideMgr>.S.IsGuideFinish((int)GuideID.MonsterCheck);
         }
 
         /// <summary>
@@ -209,8 +208,7 @@ namespace SydaTia.Game
             Vector3 toShipPosDir = shipPos - worldCenterPos;
             // Monsters and ships sit at half the world radius, matching the height GravityBody
             // keeps ships at.
-            Vector3 targetPos = worldCenterPos + radius * 0.5f * toShipPosDir.normalized;
-            return targetPos;
+            return worldCenterPos + radius * 0.5f * toShipPosDir.normalized;
         }
 
         private void SpawnMonster()
@@ -223,21 +221,21 @@ namespace SydaTia.Game
 
             Vector3 targetPos = GetTargetPos(shipAttacked.transform.position);
 
-            int monsterId = 1001;
+            int monsterId = (int)MonsterController.MonsterType.Octopus;
 
             float bigMonsterScale = GameDataMgr.S.GetTalentData().GetBigMonsterScale();
-            int ran = Random.Range(0,100);
+            int roll = Random.Range(0,100);
             // bigMonsterScale is a 0 to 1 chance; 0.25 gives rolls 0 to 24, a 25% chance of the
             // 1002 monster.
-            if(ran < bigMonsterScale * 100)
+            if(roll < bigMonsterScale * 100)
             {
-                monsterId = 1002;
+                monsterId = (int)MonsterController.MonsterType.Hydra;
             }
                 
             GameObject monsterObj = LoadMonster(monsterId, targetPos, shipAttacked.transform.rotation);
             Log.i("MonsterObj is spawned, position is: " + monsterObj.transform.position);
             m_CurMonster = monsterObj.GetComponent<MonsterController>();
-            if(monsterId == 1002)
+            if(monsterId == (int)MonsterController.MonsterType.Hydra)
             {
                 Log.w("======hydra is coming!!!======");
                 m_CurMonster.m_MonsterType = MonsterController.MonsterType.Hydra;
@@ -278,9 +276,7 @@ namespace SydaTia.Game
             }
 
             int index = Random.Range(0, shipList.Count);
-            ShipController ship = shipList[index];
-
-            return ship;
+            return shipList[index];
         }
 
         public void StartCalculateAtkTime()

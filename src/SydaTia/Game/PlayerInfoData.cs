@@ -147,7 +147,7 @@ namespace SydaTia.Game
         {
             // The Level getter caps at the max level, so a level at the max gains no more
             // experience.
-            if ((int)Level >= TDLevelTable.GetPlayerMaxLevel())
+            if (Level >= TDLevelTable.GetPlayerMaxLevel())
             {
                 Log.e("Level out of range : " + Level);
                 return;
@@ -253,7 +253,7 @@ namespace SydaTia.Game
         public void OnMonsterKilled(int monsterId)
         {
             int worldIndex = GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex;
-            if (monsterId == 1001)
+            if (monsterId == (int)MonsterController.MonsterType.Octopus)
             {
                 MonsterKilledData monsterKilledData = GetMonsterKilledData(monsterId, worldIndex);
                 if (monsterKilledData == null)
@@ -301,9 +301,7 @@ namespace SydaTia.Game
         /// </summary>
         public int GetIncomeRate()
         {
-            int rate = Level * 100;
-
-            return rate;
+            return Level * 100;
         }
 
         /// <summary>
