@@ -24,12 +24,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 两次展示之间的冷却秒数
         /// </summary>
-        private EInt m_CoolingTime = (EInt)0;
+        private EInt m_CoolingTime = 0;
 
         /// <summary>
         /// 1 开启，0 关闭
         /// </summary>
-        private EInt m_IsEnable = (EInt)0;
+        private EInt m_IsEnable = 0;
 
 
         public TDAdConfig ()
@@ -52,12 +52,12 @@ namespace SydaTia.Game
 
         public int coolingTime
         {
-            get { return (int)m_CoolingTime; }
+            get { return m_CoolingTime; }
         }
 
         public int isEnable
         {
-            get { return (int)m_IsEnable; }
+            get { return m_IsEnable; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)

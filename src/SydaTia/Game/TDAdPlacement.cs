@@ -24,7 +24,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 1 开启，0 关闭
         /// </summary>
-        private EInt m_IsEnable = (EInt)0;
+        private EInt m_IsEnable = 0;
 
 
         public TDAdPlacement ()
@@ -47,7 +47,7 @@ namespace SydaTia.Game
 
         public int isEnable
         {
-            get { return (int)m_IsEnable; }
+            get { return m_IsEnable; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)

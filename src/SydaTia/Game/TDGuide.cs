@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 引导编号
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 
         /// <summary>
         /// 开始这个引导的触发器：类名，以 ; 分隔，参数以 : 接在类名后
@@ -37,7 +37,7 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
         public string trigger

@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 所属引导编号
         /// </summary>
-        private EInt m_GuideID = (EInt)0;
+        private EInt m_GuideID = 0;
 
         /// <summary>
         /// 显示这一步的触发器，写法同引导表
@@ -42,7 +42,7 @@ namespace SydaTia.Game
 
         public int guideID
         {
-            get { return (int)m_GuideID; }
+            get { return m_GuideID; }
         }
 
         public string trigger

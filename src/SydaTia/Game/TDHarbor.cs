@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 码头ID
         /// </summary>
-        private EInt m_HarborID = (EInt)0;
+        private EInt m_HarborID = 0;
 
         /// <summary>
         /// 名称的文本键
@@ -34,17 +34,17 @@ namespace SydaTia.Game
         /// <summary>
         /// 解锁后每秒的金币收益
         /// </summary>
-        private EInt m_GoldReward = (EInt)0;
+        private EInt m_GoldReward = 0;
 
         /// <summary>
         /// 解锁获得的经验
         /// </summary>
-        private EInt m_ExpEarning = (EInt)0;
+        private EInt m_ExpEarning = 0;
 
         /// <summary>
         /// 解锁获得的TP
         /// </summary>
-        private EInt m_TPEarning = (EInt)0;
+        private EInt m_TPEarning = 0;
 
 
         public TDHarbor ()
@@ -57,7 +57,7 @@ namespace SydaTia.Game
 
         public int harborID
         {
-            get { return (int)m_HarborID; }
+            get { return m_HarborID; }
         }
 
         public string name
@@ -77,17 +77,17 @@ namespace SydaTia.Game
 
         public int goldReward
         {
-            get { return (int)m_GoldReward; }
+            get { return m_GoldReward; }
         }
 
         public int expEarning
         {
-            get { return (int)m_ExpEarning; }
+            get { return m_ExpEarning; }
         }
 
         public int tPEarning
         {
-            get { return (int)m_TPEarning; }
+            get { return m_TPEarning; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)

@@ -14,17 +14,17 @@ namespace SydaTia.Game
         /// <summary>
         /// 玩家等级ID
         /// </summary>
-        private EInt m_LevelID = (EInt)0;
+        private EInt m_LevelID = 0;
 
         /// <summary>
         /// 升级所需经验
         /// </summary>
-        private EInt m_UpgradeExp = (EInt)0;
+        private EInt m_UpgradeExp = 0;
 
         /// <summary>
         /// 升级获得金币奖励
         /// </summary>
-        private EInt m_GoldReward = (EInt)0;
+        private EInt m_GoldReward = 0;
 
         /// <summary>
         /// 升级获得钻石奖励
@@ -34,12 +34,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 升级获得船坞数量上限奖励
         /// </summary>
-        private EInt m_ShipLimitReward = (EInt)0;
+        private EInt m_ShipLimitReward = 0;
 
         /// <summary>
         /// 挂机时间上限
         /// </summary>
-        private EInt m_OfflineTimeLimit = (EInt)0;
+        private EInt m_OfflineTimeLimit = 0;
 
 
         public TDLevel ()
@@ -52,17 +52,17 @@ namespace SydaTia.Game
 
         public int levelID
         {
-            get { return (int)m_LevelID; }
+            get { return m_LevelID; }
         }
 
         public int upgradeExp
         {
-            get { return (int)m_UpgradeExp; }
+            get { return m_UpgradeExp; }
         }
 
         public int goldReward
         {
-            get { return (int)m_GoldReward; }
+            get { return m_GoldReward; }
         }
 
         public string diamondReward
@@ -72,12 +72,12 @@ namespace SydaTia.Game
 
         public int shipLimitReward
         {
-            get { return (int)m_ShipLimitReward; }
+            get { return m_ShipLimitReward; }
         }
 
         public int offlineTimeLimit
         {
-            get { return (int)m_OfflineTimeLimit; }
+            get { return m_OfflineTimeLimit; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)
