@@ -26,7 +26,7 @@ namespace SydaTia.Game
                         item.ShowUnlocked(0);
                         continue;
                     }
-                    item.ShowUnlocked((int)data.shipBoughtCount);
+                    item.ShowUnlocked(data.shipBoughtCount);
                 }
                 else
                 {
