@@ -258,8 +258,8 @@ namespace SydaTia.Game
             }
             else if( delta == 3 )
             {
-                int val = UnityEngine.Random.Range( 0 , 100 );
-                if( val < 80 )
+                int roll = UnityEngine.Random.Range( 0 , 100 );
+                if( roll < 80 )
                 {
                     mergedShipId = curShipId + 2;
                 }
@@ -270,12 +270,12 @@ namespace SydaTia.Game
             }
             else if( delta == 4 )
             {
-                int val = UnityEngine.Random.Range( 0 , 100 );
-                if( val < 55 )
+                int roll = UnityEngine.Random.Range( 0 , 100 );
+                if( roll < 55 )
                 {
                     mergedShipId = curShipId + 2;
                 }
-                else if( val < 90 )
+                else if( roll < 90 )
                 {
                     mergedShipId = curShipId + 3;
                 }
@@ -286,16 +286,16 @@ namespace SydaTia.Game
             }
             else if (delta >= 5)
             {
-                int val = UnityEngine.Random.Range(0, 100);
-                if (val < 50)
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (roll < 50)
                 {
                     mergedShipId = curShipId + 2;
                 }
-                else if (val < 85)
+                else if (roll < 85)
                 {
                     mergedShipId = curShipId + 3;
                 }
-                else if (val < 95)
+                else if (roll < 95)
                 {
                     mergedShipId = curShipId + 4;
                 }
