@@ -77,8 +77,8 @@ namespace SydaTia.Game
             shipMergeBtn.m_RectTransform.SetSiblingIndex(7);
             shipMergeBtn.SetLvlTxtEnable( true );
             m_IsFilled = true;
-            int shipId = TDShipTable.GetMaxShipId();
-            shipMergeBtn.SetIsMaxShip(shipMergeBtn.ShipID == shipId);
+            int maxShipId = TDShipTable.GetMaxShipId();
+            shipMergeBtn.SetIsMaxShip(shipMergeBtn.ShipID == maxShipId);
         }
 
         /// <summary>
