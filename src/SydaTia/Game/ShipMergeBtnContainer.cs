@@ -229,8 +229,7 @@ namespace SydaTia.Game
             int unlockedShipId = GameDataMgr.S.GetShipBoughtData().GetUnlockedShipIdInWorld();
             bool shipIsBigEnough = unlockedShipId - shipId >= 2;
 
-            bool result = mergeCountOK && intervalOK && adsIsReady && shipIsBigEnough;
-            return result;
+            return mergeCountOK && intervalOK && adsIsReady && shipIsBigEnough;
         }
 
         private void HandleBonusMerge( int shipId, ShipMergeBtn shipMergeBtn, ShipMergeBtnContainer targetContainer )
