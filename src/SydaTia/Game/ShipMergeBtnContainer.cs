@@ -324,7 +324,7 @@ namespace SydaTia.Game
                 shipMergeBtn.ReturnToOriginPos();
                 // The board is full of deployed ships, so the token returns home and a tip is
                 // shown.
-                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -130 , 0 ) , 0 );
+                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -130 , 0 ) , (int)TipsType.ShipFullScroll );
             }
         }
 
@@ -337,7 +337,7 @@ namespace SydaTia.Game
                 Log.w( " 说明已是最大等级 ");
                 if (GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex < 3 )
                 {
-                    TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , 2 );
+                    TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , (int)TipsType.MaxShip );
                 }
                 return false;
             }

@@ -261,7 +261,7 @@ namespace SydaTia.Game
             containerIndex = JudgeIsCanPutShip();
             if ( containerIndex < 0 )
             {
-                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , 1 );
+                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , (int)TipsType.ShipFullContain );
                 return false;
             }
             m_ShipMergeBtnContainerDic[containerIndex].CreatShip(shipId);
