@@ -34,15 +34,15 @@ namespace SydaTia.Game
 
         void ShowAnim(int Type)
         {
-            if (Type == 1)
+            if (Type == (int)BoostType.HarborBoost)
             {
                 m_Anim.PlayAnim("boost", false, CloseSelfPanel);
             }
-            else if (Type == 0)
+            else if (Type == (int)BoostType.ShipBoost)
             {
                 m_Anim.PlayAnim("speed", false,CloseSelfPanel);
             }
-            else if (Type == 2)
+            else if (Type == (int)BoostType.BothBoost)
             {
                 // Type 2 plays speed then boost back to back; any other value plays nothing and
                 // leaves the panel open.
