@@ -27,8 +27,8 @@ namespace SydaTia.Game
         void Awake()
         {
             m_trsRectSelf = this.transform.GetComponent<RectTransform>();
-            var selfContainer = FindObjectsOfType<ShipMergeBtnContainer>();
-            foreach (ShipMergeBtnContainer item in  selfContainer)
+            var containers = FindObjectsOfType<ShipMergeBtnContainer>();
+            foreach (ShipMergeBtnContainer item in  containers)
             {
                 // Add throws on a duplicate m_Index, so every slot in the scene must have its own
                 // index.
@@ -49,22 +49,22 @@ namespace SydaTia.Game
         {
             ShipInUseData shipInUseData = GameDataMgr.S.GetShipInUseData();
             int mergeContainerListCount = shipInUseData.m_ShipInMergeContainerList.Count;
-            int TempKey = 0;
+            int containerIndex = 0;
             for (int i = 0; i < mergeContainerListCount; i++)
             {
-                TempKey = shipInUseData.m_ShipInMergeContainerList[i].m_ContainerIndex;
-                if (!m_ShipMergeBtnContainerDic.ContainsKey(TempKey))
+                containerIndex = shipInUseData.m_ShipInMergeContainerList[i].m_ContainerIndex;
+                if (!m_ShipMergeBtnContainerDic.ContainsKey(containerIndex))
                 {
-                     Log.w("字典中并不存在这样的下位为{0}的对应按钮船只 = " + TempKey);
+                     Log.w("字典中并不存在这样的下位为{0}的对应按钮船只 = " + containerIndex);
                     continue;
                 }
-                if (m_ShipMergeBtnContainerDic[TempKey].IsFilled)
+                if (m_ShipMergeBtnContainerDic[containerIndex].IsFilled)
                 {
-                    Log.w("TempKey =" + TempKey + " 已经填充了按钮");
+                    Log.w("TempKey =" + containerIndex + " 已经填充了按钮");
                     continue;
                 }
                 ShipMergeBtn shimMergeBtn = SpawnMergedBtn(shipInUseData.m_ShipInMergeContainerList[i].m_ShipId);
-                m_ShipMergeBtnContainerDic[TempKey].Fill(shimMergeBtn);
+                m_ShipMergeBtnContainerDic[containerIndex].Fill(shimMergeBtn);
             }
             SetShipMergeTiShiActive(-1 , -1 , false);
         }
@@ -277,8 +277,8 @@ namespace SydaTia.Game
                 return false;
             }
             
-            var mBtn = m_ShipMergeBtnContainerDic[index];
-            return mBtn.IsFilled;
+            var container = m_ShipMergeBtnContainerDic[index];
+            return container.IsFilled;
         }
 
         /// <summary>
