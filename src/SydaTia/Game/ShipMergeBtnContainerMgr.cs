@@ -17,7 +17,7 @@ namespace SydaTia.Game
         public RectTransform m_trsRectSelf;
 
 
-        GameObject m_obj;
+        GameObject m_MergeBtnObj;
 
         /// <summary>
         /// Sorted by slot index, so every scan below visits slots lowest index first.
@@ -165,12 +165,12 @@ namespace SydaTia.Game
                 Log.w( " //todo 提示不能再进行合并了 ");
                 return null;
             }
-            m_obj = TSingleton<UILoader>.S.SpawnMergeBtn();
-            if( m_obj == null)
+            m_MergeBtnObj = TSingleton<UILoader>.S.SpawnMergeBtn();
+            if( m_MergeBtnObj == null)
             {
                 Log.w( "m_obj ==null  shipIndex  = " + shipId );
             }
-            ShipMergeBtn shipMergeBtn = m_obj.GetComponent<ShipMergeBtn>();
+            ShipMergeBtn shipMergeBtn = m_MergeBtnObj.GetComponent<ShipMergeBtn>();
             if( shipMergeBtn == null)
             {
                 Log.w( "该预知物体上未挂在  ShipMergeBtn 脚本类 " );
