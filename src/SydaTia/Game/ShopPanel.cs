@@ -197,10 +197,10 @@ namespace SydaTia.Game
             try
             {
                 TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
-                var resultDelegate = Ixberex.TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
-                if (resultDelegate != null)
+                var builder = Ixberex.TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
+                if (builder != null)
                 {
-                    resultDelegate.SetOnAdShowResultCallback(OnCallBackResult).SetPlacementID("MainInter").Show("ShopPanelBack");
+                    builder.SetOnAdShowResultCallback(OnCallBackResult).SetPlacementID("MainInter").Show("ShopPanelBack");
                 }
                 else
                 {
