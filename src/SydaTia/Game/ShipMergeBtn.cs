@@ -208,18 +208,18 @@ namespace SydaTia.Game
         {
             if (canvas.renderMode == RenderMode.ScreenSpaceCamera)
             {
-                Vector2 pos_ = default;
-                RectTransformUtility.ScreenPointToLocalPointInRectangle( canvasRectTransform, pos, canvas.worldCamera, out pos_ );
+                Vector2 canvasPos = default;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle( canvasRectTransform, pos, canvas.worldCamera, out canvasPos );
                 // The offset is captured once per drag (reset in OnPointerDown), so the token
                 // keeps its grab point instead of snapping its centre to the finger.
                 if( !m_IsCalculateOffset )
                 {
                     m_IsCalculateOffset = true;
-                    m_v2DragOffset = m_RectTransform.anchoredPosition - pos_;
+                    m_v2DragOffset = m_RectTransform.anchoredPosition - canvasPos;
                 }
                 // The icon offset lifts the token 40 canvas units above the finger so it stays
                 // visible.
-                m_RectTransform.anchoredPosition = pos_ + m_v2DragOffset + m_v2IconOffset;
+                m_RectTransform.anchoredPosition = canvasPos + m_v2DragOffset + m_v2IconOffset;
             }
         }
 
