@@ -77,8 +77,8 @@ namespace SydaTia.Game
             shipMergeBtn.m_RectTransform.SetSiblingIndex(7);
             shipMergeBtn.SetLvlTxtEnable( true );
             m_IsFilled = true;
-            int shipId = TDShipTable.GetMaxShipId();
-            shipMergeBtn.SetIsMaxShip(shipMergeBtn.ShipID == shipId);
+            int maxShipId = TDShipTable.GetMaxShipId();
+            shipMergeBtn.SetIsMaxShip(shipMergeBtn.ShipID == maxShipId);
         }
 
         /// <summary>
@@ -229,8 +229,7 @@ namespace SydaTia.Game
             int unlockedShipId = GameDataMgr.S.GetShipBoughtData().GetUnlockedShipIdInWorld();
             bool shipIsBigEnough = unlockedShipId - shipId >= 2;
 
-            bool result = mergeCountOK && intervalOK && adsIsReady && shipIsBigEnough;
-            return result;
+            return mergeCountOK && intervalOK && adsIsReady && shipIsBigEnough;
         }
 
         private void HandleBonusMerge( int shipId, ShipMergeBtn shipMergeBtn, ShipMergeBtnContainer targetContainer )
@@ -258,8 +257,8 @@ namespace SydaTia.Game
             }
             else if( delta == 3 )
             {
-                int val = UnityEngine.Random.Range( 0 , 100 );
-                if( val < 80 )
+                int roll = UnityEngine.Random.Range( 0 , 100 );
+                if( roll < 80 )
                 {
                     mergedShipId = curShipId + 2;
                 }
@@ -270,12 +269,12 @@ namespace SydaTia.Game
             }
             else if( delta == 4 )
             {
-                int val = UnityEngine.Random.Range( 0 , 100 );
-                if( val < 55 )
+                int roll = UnityEngine.Random.Range( 0 , 100 );
+                if( roll < 55 )
                 {
                     mergedShipId = curShipId + 2;
                 }
-                else if( val < 90 )
+                else if( roll < 90 )
                 {
                     mergedShipId = curShipId + 3;
                 }
@@ -286,16 +285,16 @@ namespace SydaTia.Game
             }
             else if (delta >= 5)
             {
-                int val = UnityEngine.Random.Range(0, 100);
-                if (val < 50)
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (roll < 50)
                 {
                     mergedShipId = curShipId + 2;
                 }
-                else if (val < 85)
+                else if (roll < 85)
                 {
                     mergedShipId = curShipId + 3;
                 }
-                else if (val < 95)
+                else if (roll < 95)
                 {
                     mergedShipId = curShipId + 4;
                 }
@@ -325,7 +324,7 @@ namespace SydaTia.Game
                 shipMergeBtn.ReturnToOriginPos();
                 // The board is full of deployed ships, so the token returns home and a tip is
                 // shown.
-                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -130 , 0 ) , 0 );
+                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -130 , 0 ) , (int)TipsType.ShipFullScroll );
             }
         }
 
@@ -338,7 +337,7 @@ namespace SydaTia.Game
                 Log.w( " 说明已是最大等级 ");
                 if (GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex < 3 )
                 {
-                    TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , 2 );
+                    TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , (int)TipsType.MaxShip );
                 }
                 return false;
             }

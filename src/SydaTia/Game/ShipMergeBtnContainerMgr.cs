@@ -17,7 +17,7 @@ namespace SydaTia.Game
         public RectTransform m_trsRectSelf;
 
 
-        GameObject m_obj;
+        GameObject m_MergeBtnObj;
 
         /// <summary>
         /// Sorted by slot index, so every scan below visits slots lowest index first.
@@ -27,8 +27,8 @@ namespace SydaTia.Game
         void Awake()
         {
             m_trsRectSelf = this.transform.GetComponent<RectTransform>();
-            var selfContainer = FindObjectsOfType<ShipMergeBtnContainer>();
-            foreach (ShipMergeBtnContainer item in  selfContainer)
+            var containers = FindObjectsOfType<ShipMergeBtnContainer>();
+            foreach (ShipMergeBtnContainer item in  containers)
             {
                 // Add throws on a duplicate m_Index, so every slot in the scene must have its own
                 // index.
@@ -49,22 +49,22 @@ namespace SydaTia.Game
         {
             ShipInUseData shipInUseData = GameDataMgr.S.GetShipInUseData();
             int mergeContainerListCount = shipInUseData.m_ShipInMergeContainerList.Count;
-            int TempKey = 0;
+            int containerIndex = 0;
             for (int i = 0; i < mergeContainerListCount; i++)
             {
-                TempKey = shipInUseData.m_ShipInMergeContainerList[i].m_ContainerIndex;
-                if (!m_ShipMergeBtnContainerDic.ContainsKey(TempKey))
+                containerIndex = shipInUseData.m_ShipInMergeContainerList[i].m_ContainerIndex;
+                if (!m_ShipMergeBtnContainerDic.ContainsKey(containerIndex))
                 {
-                     Log.w("字典中并不存在这样的下位为{0}的对应按钮船只 = " + TempKey);
+                     Log.w("字典中并不存在这样的下位为{0}的对应按钮船只 = " + containerIndex);
                     continue;
                 }
-                if (m_ShipMergeBtnContainerDic[TempKey].IsFilled)
+                if (m_ShipMergeBtnContainerDic[containerIndex].IsFilled)
                 {
-                    Log.w("TempKey =" + TempKey + " 已经填充了按钮");
+                    Log.w("TempKey =" + containerIndex + " 已经填充了按钮");
                     continue;
                 }
                 ShipMergeBtn shimMergeBtn = SpawnMergedBtn(shipInUseData.m_ShipInMergeContainerList[i].m_ShipId);
-                m_ShipMergeBtnContainerDic[TempKey].Fill(shimMergeBtn);
+                m_ShipMergeBtnContainerDic[containerIndex].Fill(shimMergeBtn);
             }
             SetShipMergeTiShiActive(-1 , -1 , false);
         }
@@ -165,12 +165,12 @@ namespace SydaTia.Game
                 Log.w( " //todo 提示不能再进行合并了 ");
                 return null;
             }
-            m_obj = TSingleton<UILoader>.S.SpawnMergeBtn();
-            if( m_obj == null)
+            m_MergeBtnObj = TSingleton<UILoader>.S.SpawnMergeBtn();
+            if( m_MergeBtnObj == null)
             {
                 Log.w( "m_obj ==null  shipIndex  = " + shipId );
             }
-            ShipMergeBtn shipMergeBtn = m_obj.GetComponent<ShipMergeBtn>();
+            ShipMergeBtn shipMergeBtn = m_MergeBtnObj.GetComponent<ShipMergeBtn>();
             if( shipMergeBtn == null)
             {
                 Log.w( "该预知物体上未挂在  ShipMergeBtn 脚本类 " );
@@ -261,7 +261,7 @@ namespace SydaTia.Game
             containerIndex = JudgeIsCanPutShip();
             if ( containerIndex < 0 )
             {
-                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , 1 );
+                TSingleton<ShipTipsPanelMgr>.S.ShowShipTipsPanel( 150 , new Vector3( 0 , -250 , 0 ) , (int)TipsType.ShipFullContain );
                 return false;
             }
             m_ShipMergeBtnContainerDic[containerIndex].CreatShip(shipId);
@@ -277,8 +277,8 @@ namespace SydaTia.Game
                 return false;
             }
             
-            var mBtn = m_ShipMergeBtnContainerDic[index];
-            return mBtn.IsFilled;
+            var container = m_ShipMergeBtnContainerDic[index];
+            return container.IsFilled;
         }
 
         /// <summary>
