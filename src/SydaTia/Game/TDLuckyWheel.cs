@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 编号
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 		private int[] m_Values;
 		/// <summary>
 		/// 轮盘项目
@@ -23,7 +23,7 @@ namespace SydaTia.Game
 		/// <summary>
 		/// 轮盘类型
 		/// </summary>
-		private EInt m_Type = (EInt)0;
+		private EInt m_Type = 0;
 		/// <summary>
 		/// 值
 		/// </summary>
@@ -31,7 +31,7 @@ namespace SydaTia.Game
 		/// <summary>
 		/// 概率未考虑兑换汇率
 		/// </summary>
-		private EInt m_Rate = (EInt)0;
+		private EInt m_Rate = 0;
 		/// <summary>
 		/// 图标资源
 		/// </summary>
@@ -84,7 +84,7 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
 		public string itemTab
@@ -94,7 +94,7 @@ namespace SydaTia.Game
 
 		public int type
 		{
-			get{ return (int)m_Type; }
+			get{ return m_Type; }
 		}
 
 		public string value
@@ -104,7 +104,7 @@ namespace SydaTia.Game
 
 		public int rate
 		{
-			get{ return (int)m_Rate; }
+			get{ return m_Rate; }
 		}
 
 		public string assetpath

@@ -15,7 +15,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪物ID
         /// </summary>
-        private EInt m_MonsterID = (EInt)0;
+        private EInt m_MonsterID = 0;
 
         /// <summary>
         /// 怪物类型名
@@ -25,12 +25,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪物血量
         /// </summary>
-        private EInt m_BaseHP = (EInt)0;
+        private EInt m_BaseHP = 0;
 
         /// <summary>
         /// 怪多少秒未被击杀攻击船
         /// </summary>
-        private EInt m_AtkTime = (EInt)0;
+        private EInt m_AtkTime = 0;
 
         /// <summary>
         /// 血量比例
@@ -55,12 +55,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪物停留时间
         /// </summary>
-        private EInt m_MonsterStayTime = (EInt)0;
+        private EInt m_MonsterStayTime = 0;
 
         /// <summary>
         /// 基础金币奖励时间
         /// </summary>
-        private EInt m_BaseGoldRewardTime = (EInt)0;
+        private EInt m_BaseGoldRewardTime = 0;
 
         /// <summary>
         /// 基础金币奖励比例
@@ -75,12 +75,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 广告可击杀比例
         /// </summary>
-        private EInt m_ADLeftHP = (EInt)0;
+        private EInt m_ADLeftHP = 0;
 
         /// <summary>
         /// 广告给予奖励
         /// </summary>
-        private EInt m_ExtraTime = (EInt)0;
+        private EInt m_ExtraTime = 0;
 
         public TDMonster ()
         {
@@ -92,7 +92,7 @@ namespace SydaTia.Game
 
         public int monsterID
         {
-            get { return (int)m_MonsterID; }
+            get { return m_MonsterID; }
         }
 
         public string monsterType
@@ -102,17 +102,17 @@ namespace SydaTia.Game
 
         public int baseHP
         {
-            get { return (int)m_BaseHP; }
+            get { return m_BaseHP; }
         }
 
         public int atkTime
         {
-            get { return (int)m_AtkTime; }
+            get { return m_AtkTime; }
         }
 
         public int baseGoldRewardTime
         {
-            get { return (int)m_BaseGoldRewardTime; }
+            get { return m_BaseGoldRewardTime; }
         }
         public string diamondReward
         {
@@ -141,7 +141,7 @@ namespace SydaTia.Game
 
         public int monsterStayTime
         {
-            get { return (int)m_MonsterStayTime; }
+            get { return m_MonsterStayTime; }
         }
         public string appearInterval
         {
@@ -150,12 +150,12 @@ namespace SydaTia.Game
 
         public int aDLeftHP
         {
-            get { return (int)m_ADLeftHP; }
+            get { return m_ADLeftHP; }
         }
 
         public int extraTime
         {
-            get { return (int)m_ExtraTime; }
+            get { return m_ExtraTime; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)

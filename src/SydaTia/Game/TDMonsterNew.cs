@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪物ID
         /// </summary>
-        private EInt m_MonsterID = (EInt)0;
+        private EInt m_MonsterID = 0;
 
         /// <summary>
         /// 怪物类型名
@@ -24,12 +24,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 船总体攻击力
         /// </summary>
-        private EInt m_ShipAtk = (EInt)0;
+        private EInt m_ShipAtk = 0;
 
         /// <summary>
         /// 点击次数
         /// </summary>
-        private EInt m_ClickCount = (EInt)0;
+        private EInt m_ClickCount = 0;
 
         /// <summary>
         /// 每次点击衰减
@@ -39,7 +39,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪多少秒未被击杀攻击船
         /// </summary>
-        private EInt m_AtkTime = (EInt)0;
+        private EInt m_AtkTime = 0;
 
         /// <summary>
         /// 怪物刷新间隔
@@ -49,22 +49,22 @@ namespace SydaTia.Game
         /// <summary>
         /// 怪物停留时间
         /// </summary>
-        private EInt m_MonsterStayTime = (EInt)0;
+        private EInt m_MonsterStayTime = 0;
 
         /// <summary>
         /// 广告可击杀比例
         /// </summary>
-        private EInt m_ADLeftHP = (EInt)0;
+        private EInt m_ADLeftHP = 0;
 
         /// <summary>
         /// 广告给予奖励
         /// </summary>
-        private EInt m_ExtraTime = (EInt)0;
+        private EInt m_ExtraTime = 0;
 
         /// <summary>
         /// 金币奖励时间
         /// </summary>
-        private EInt m_BaseGoldRewardTime = (EInt)0;
+        private EInt m_BaseGoldRewardTime = 0;
 
         /// <summary>
         /// 钻石奖励
@@ -92,7 +92,7 @@ namespace SydaTia.Game
 
         public int monsterID
         {
-            get { return (int)m_MonsterID; }
+            get { return m_MonsterID; }
         }
 
         public string monsterType
@@ -102,12 +102,12 @@ namespace SydaTia.Game
 
         public int shipAtk
         {
-            get { return (int)m_ShipAtk; }
+            get { return m_ShipAtk; }
         }
 
         public int clickCount
         {
-            get { return (int)m_ClickCount; }
+            get { return m_ClickCount; }
         }
 
         public string deltaClick
@@ -117,12 +117,12 @@ namespace SydaTia.Game
 
         public int atkTime
         {
-            get { return (int)m_AtkTime; }
+            get { return m_AtkTime; }
         }
 
         public int baseGoldRewardTime
         {
-            get { return (int)m_BaseGoldRewardTime; }
+            get { return m_BaseGoldRewardTime; }
         }
 
         public string diamondReward
@@ -131,7 +131,7 @@ namespace SydaTia.Game
         }
         public int monsterStayTime
         {
-            get { return (int)m_MonsterStayTime; }
+            get { return m_MonsterStayTime; }
         }
 
         public string appearInterval
@@ -141,12 +141,12 @@ namespace SydaTia.Game
 
         public int aDLeftHP
         {
-            get { return (int)m_ADLeftHP; }
+            get { return m_ADLeftHP; }
         }
 
         public int extraTime
         {
-            get { return (int)m_ExtraTime; }
+            get { return m_ExtraTime; }
         }
 
         public void ReadRow(DataStreamReader dataR, int[] filedIndex)

@@ -13,7 +13,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 编号
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 
         /// <summary>
         /// 项目
@@ -23,7 +23,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 类别
         /// </summary>
-        private EInt m_ItemType = (EInt)0;
+        private EInt m_ItemType = 0;
 
         /// <summary>
         /// 数值
@@ -33,7 +33,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 概率
         /// </summary>
-        private EInt m_Rate = (EInt)0;
+        private EInt m_Rate = 0;
 
         public TDRareSelling ()
         {
@@ -45,7 +45,7 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
         public string itemTab
@@ -55,7 +55,7 @@ namespace SydaTia.Game
 
         public int itemType
         {
-            get { return (int)m_ItemType; }
+            get { return m_ItemType; }
         }
 
         public string value
@@ -65,7 +65,7 @@ namespace SydaTia.Game
 
         public int rate
         {
-            get { return (int)m_Rate; }
+            get { return m_Rate; }
         }
 
         /// <summary>

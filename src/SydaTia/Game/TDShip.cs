@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 船ID
         /// </summary>
-        private EInt m_ShipID = (EInt)0;
+        private EInt m_ShipID = 0;
 
         /// <summary>
         /// 船名的文本键
@@ -29,17 +29,17 @@ namespace SydaTia.Game
         /// <summary>
         /// 钻石购买价格
         /// </summary>
-        private EInt m_CostDiamond = (EInt)0;
+        private EInt m_CostDiamond = 0;
 
         /// <summary>
         /// 收益条显示的百分比
         /// </summary>
-        private EInt m_IncomeDisplayPercent = (EInt)0;
+        private EInt m_IncomeDisplayPercent = 0;
 
         /// <summary>
         /// 速度条显示的百分比
         /// </summary>
-        private EInt m_SpeedDisplayPercent = (EInt)0;
+        private EInt m_SpeedDisplayPercent = 0;
 
         /// <summary>
         /// 各世界中每秒的收益，| 分隔，第 1 个是世界 1
@@ -70,7 +70,7 @@ namespace SydaTia.Game
 
         public int shipID
         {
-            get { return (int)m_ShipID; }
+            get { return m_ShipID; }
         }
 
         public string shipName
@@ -85,17 +85,17 @@ namespace SydaTia.Game
 
         public int costDiamond
         {
-            get { return (int)m_CostDiamond; }
+            get { return m_CostDiamond; }
         }
 
         public int incomeDisplayPercent
         {
-            get { return (int)m_IncomeDisplayPercent; }
+            get { return m_IncomeDisplayPercent; }
         }
 
         public int speedDisplayPercent
         {
-            get { return (int)m_SpeedDisplayPercent; }
+            get { return m_SpeedDisplayPercent; }
         }
 
         /// <summary>

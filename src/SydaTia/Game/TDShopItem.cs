@@ -14,7 +14,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 编号
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 
         /// <summary>
         /// 数值
@@ -32,7 +32,7 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
         public string value

@@ -14,12 +14,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 天赋ID
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 
         /// <summary>
         /// 最大等级
         /// </summary>
-        private EInt m_TalentMaxLv = (EInt)0;
+        private EInt m_TalentMaxLv = 0;
 
         /// <summary>
         /// 每级升级花费的TP，| 分隔
@@ -57,12 +57,12 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
         public int talentMaxLv
         {
-            get { return (int)m_TalentMaxLv; }
+            get { return m_TalentMaxLv; }
         }
 
         public int[] talentCost

@@ -14,12 +14,12 @@ namespace SydaTia.Game
         /// <summary>
         /// 编号
         /// </summary>
-        private EInt m_Id = (EInt)0;
+        private EInt m_Id = 0;
 
         /// <summary>
         /// 宝箱类型：0 小宝箱，1 大宝箱
         /// </summary>
-        private EInt m_BoxType = (EInt)0;
+        private EInt m_BoxType = 0;
 
         /// <summary>
         /// 钻石奖励范围：最小|最大
@@ -54,12 +54,12 @@ namespace SydaTia.Game
 
         public int id
         {
-            get { return (int)m_Id; }
+            get { return m_Id; }
         }
 
         public int boxType
         {
-            get { return (int)m_BoxType; }
+            get { return m_BoxType; }
         }
 
         public string diamondReward
