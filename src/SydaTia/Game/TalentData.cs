@@ -113,8 +113,7 @@ namespace SydaTia.Game
 		private int GetTalentMaxLevel(int talentId)
 		{
 			var data=TDTalentTable.GetData(talentId);
-			int level = data.talentMaxLv;
-			return level;
+			return data.talentMaxLv;
 		}
 		public float GetShipSpeedScale()
 		{
@@ -135,8 +134,7 @@ namespace SydaTia.Game
 			}
             // The effect array is indexed by level - 1, so level 3 reads talentEffect[2]. The
             // array needs at least maxLevel entries.
-            float val = TDTalentTable.GetTalentData(TalentType.FindTresureBox).talentEffect[level - 1];
-			return val;
+            return TDTalentTable.GetTalentData(TalentType.FindTresureBox).talentEffect[level - 1];
 		}
 
 		/// <summary>
@@ -149,74 +147,62 @@ namespace SydaTia.Game
 			{
 				return -1;
 			}
-			float tp = TDTalentTable.GetTalentData(TalentType.OnlineTP).talentEffect[level - 1];
-			return tp;
+			return TDTalentTable.GetTalentData(TalentType.OnlineTP).talentEffect[level - 1];
 		}
 
 		public float GetBoatIncomeScale()
 		{
-			float result =GetDeltaScale(TalentType.BoatIncome);
-			return result;
+			return GetDeltaScale(TalentType.BoatIncome);
 		}
 
 		public float GetBoatDiscountScale()
 		{
-			float result =GetDeltaScale(TalentType.BoatDiscount);
-			return result;
+			return GetDeltaScale(TalentType.BoatDiscount);
 		}
 
 		public float GetMergeExpScale()
 		{
-			float result =GetDeltaScale(TalentType.MergeExp);
-			return result;
+			return GetDeltaScale(TalentType.MergeExp);
 		}
 
 		public float GetMergeNoBoatScale()
 		{
-			float result =GetDeltaScale(TalentType.MergeNoBoat);
-			return result;
+			return GetDeltaScale(TalentType.MergeNoBoat);
 		}
 
 		public float GetAllProfitScale()
 		{
-			float result =GetDeltaScale(TalentType.AllProfit);
-			return result;
+			return GetDeltaScale(TalentType.AllProfit);
 		}
 
 		public float GetMonsterDmgScale()
 		{
-			float result =GetDeltaScale(TalentType.MonsterDmg);
-			return result;
+			return GetDeltaScale(TalentType.MonsterDmg);
 		}
 
 		public float GetMonsterDropScale()
 		{
-			float result =GetDeltaScale(TalentType.MonsterDrop);
-			return result;
+			return GetDeltaScale(TalentType.MonsterDrop);
 		}
 
 		public float GetBigMonsterScale()
 		{
-			float result =GetDeltaScale(TalentType.BigMonster);
-			return result;
+			return GetDeltaScale(TalentType.BigMonster);
 		}
 
 		public float GetIslandUnlockDiscountScale()
 		{
-			float result =GetDeltaScale(TalentType.IslandDiscount);
-			return result;
+			return GetDeltaScale(TalentType.IslandDiscount);
 		}
 
 		public float GetIslandTPScale()
 		{
-			float result =GetDeltaScale(TalentType.IslandTP);
-			return result;
+			return GetDeltaScale(TalentType.IslandTP);
 		}
 
 		public float GetNewGameTPScale()
 		{
-			float result =GetDeltaScale(TalentType.NewGameTP);
-			return result;
+			return GetDeltaScale(TalentType.NewGameTP);
 		}
 
 		/// <summary>
@@ -231,8 +217,7 @@ namespace SydaTia.Game
 			}
 
 			// Reads normalOfflineEffect, not talentEffect.
-			float val = TDTalentTable.GetTalentData(TalentType.OfflineProfit).normalOfflineEffect[level - 1];
-			return val;
+			return TDTalentTable.GetTalentData(TalentType.OfflineProfit).normalOfflineEffect[level - 1];
 		}
 
 		/// <summary>
@@ -246,8 +231,7 @@ namespace SydaTia.Game
 			{
 				return 0;
 			}
-			float val = TDTalentTable.GetTalentData(talentType).talentEffect[level - 1];
-			return val;
+			return TDTalentTable.GetTalentData(talentType).talentEffect[level - 1];
 		}
 	}
 }
