@@ -376,11 +376,11 @@ public static class TDMonsterTable
 	/// </summary>
 	static int[] ParseDiamondReward(string reward)
 	{
-		string[] temp = reward.Split('|');
-		int[] numbers = new int[temp.Length];
-		for (int i = 0; i < temp.Length; i++) 
+		string[] parts = reward.Split('|');
+		int[] numbers = new int[parts.Length];
+		for (int i = 0; i < parts.Length; i++) 
 		{
-			int num = int.Parse(temp[i]);
+			int num = int.Parse(parts[i]);
 			numbers [i] = num;
 		}
 		return numbers;
@@ -388,11 +388,11 @@ public static class TDMonsterTable
 
 	static int[] ParseSpawnInterval(string spawnInterval)
 	{
-		string[] temp = spawnInterval.Split('|');
-		int[] numbers = new int[temp.Length];
-		for (int i = 0; i < temp.Length; i++) 
+		string[] parts = spawnInterval.Split('|');
+		int[] numbers = new int[parts.Length];
+		for (int i = 0; i < parts.Length; i++) 
 		{
-			int num = int.Parse(temp[i]);
+			int num = int.Parse(parts[i]);
 			numbers [i] = num;
 		}
 		return numbers;
