@@ -287,7 +287,7 @@ public static class TDMonsterTable
 		for (int i = 0; i < totalMonsterCount; i++)
 		{
 			int monsterId = monsterStartId + i;
-			TDMonster monsterData = GetData(monsterId) as TDMonster;
+			TDMonster monsterData = GetData(monsterId);
 			MonsterData md = new MonsterData();
 			md.atkTime = monsterData.atkTime;
 			md.baseGoldRewardRatio = float.Parse(monsterData.baseGoldRewordRatio, CultureInfo.InvariantCulture);
