@@ -380,8 +380,7 @@ public static class TDMonsterTable
 		int[] numbers = new int[parts.Length];
 		for (int i = 0; i < parts.Length; i++) 
 		{
-			int num = int.Parse(parts[i]);
-			numbers [i] = num;
+			numbers [i] = int.Parse(parts[i]);
 		}
 		return numbers;
 	}
@@ -392,8 +391,7 @@ public static class TDMonsterTable
 		int[] numbers = new int[parts.Length];
 		for (int i = 0; i < parts.Length; i++) 
 		{
-			int num = int.Parse(parts[i]);
-			numbers [i] = num;
+			numbers [i] = int.Parse(parts[i]);
 		}
 		return numbers;
 	}
