@@ -192,24 +192,24 @@ public static class TDLuckyWheelTable
     }
 
 	/// <summary>
-	/// Maps a roll num to a row by cumulative weight and returns position plus 1001, so wheel ids
-	/// must run 1001, 1002, ... in row order. For example, rates 10, 30, 60 give: num 5 returns
-	/// 1001, num 10 returns 1002, and num 45 returns 1003. A roll outside 0 to the total also
+	/// Maps a roll to a row by cumulative weight and returns position plus 1001, so wheel ids
+	/// must run 1001, 1002, ... in row order. For example, rates 10, 30, 60 give: roll 5 returns
+	/// 1001, roll 10 returns 1002, and roll 45 returns 1003. A roll outside 0 to the total also
 	/// returns 1001.
 	/// </summary>
-	public static int CalcReward(int num)
+	public static int CalcReward(int roll)
 	{
-		Log.w ("======random num======" + num);
+		Log.w ("======random num======" + roll);
 		for (int i = 0; i < count; ++i) 
 		{
 			if (i == 0) 
 			{
-				if (num < rates [i])
+				if (roll < rates [i])
 				{
 					return i+1001;
 				}
 			}
-			else if (num >= rates [i-1] && num < rates [i])
+			else if (roll >= rates [i-1] && roll < rates [i])
 			{
 				return i+1001;
 			}
