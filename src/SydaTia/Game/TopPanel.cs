@@ -72,7 +72,7 @@ namespace SydaTia.Game
         {
             PlayerInfoData player = GameDataMgr.S.GetPlayerInfoData();
             m_GoldText.text = TSingleton<DigitMgr>.S.GetShowFormatDigitSumSign(player.GetGoldCount());
-            m_DiamondText.text = ((int)player.m_DiamondCount).ToString();
+            m_DiamondText.text = player.m_DiamondCount.ToString();
             m_LevelText.text = "Lv." + player.Level;
             m_TPText.text = GameDataMgr.S.GetTalentData().m_TPCount.ToString();
             m_ExpBar.fillAmount = (float)player.m_CurExp / player.GetUpgradeExp(player.Level);
