@@ -104,9 +104,9 @@ namespace SydaTia.Game
                 // an empty world.
                 WorldController.S.Clear();
 
-                int templeIndex = GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex;
+                int worldIndex = GameDataMgr.S.GetAreaUnlockedData().m_NewGameIndex;
 
-                TSingleton<EventSystem>.S.Send(EventID.OnNewWorldUnlocked, templeIndex);
+                TSingleton<EventSystem>.S.Send(EventID.OnNewWorldUnlocked, worldIndex);
 
                 TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.WorldUnlockPanel);
             }
@@ -115,9 +115,9 @@ namespace SydaTia.Game
 
         private void SetText()
         {
-            int templeIndex = m_NewGameIndex;
+            int worldIndex = m_NewGameIndex;
             // Only index 1 has its own text; every later world shows the bronze-to-viking text.
-            switch (templeIndex)
+            switch (worldIndex)
             {
                 case 1:                
                     m_TextDesc.text = TDLanguageTable.Get("Evolve_StoneToBronze");
