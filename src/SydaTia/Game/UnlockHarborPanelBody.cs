@@ -132,7 +132,7 @@ namespace SydaTia.Game
             int unlockRatio = GameDataMgr.S.GetAreaUnlockedData().m_UnlockAddRatio;
             m_TxtLeftRatio.text = unlockRatio.ToString() + "%";
             // The right label shows the unlock ratio plus 5 points, e.g. 20% becomes 25%.
-            m_TxtRightRatio.text = (unlockRatio + 5).ToString() + "%";
+            m_TxtRightRatio.text = (unlockRatio + AreaUnlockData.UNLOCK_ADD_RATIO).ToString() + "%";
         }
 
         void SetWidget()
