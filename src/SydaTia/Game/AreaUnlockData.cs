@@ -11,14 +11,14 @@ namespace SydaTia.Game
         /// <summary>
         /// The harbor that the unlock guide leads to.
         /// </summary>
-        private const int GUIDE_HARBOR_ID = 1003;
+        public const int GUIDE_HARBOR_ID = 1003;
 
         /// <summary>
         /// Each unlocked harbor adds this many percent to the ships' income.
         /// </summary>
         public const int UNLOCK_ADD_RATIO = 5;
 
-        private const int WORLD_COUNT = 4;
+        public const int WORLD_COUNT = 4;
 
         public int m_NewGameIndex = 1;
         public int m_UnlockAddRatio;

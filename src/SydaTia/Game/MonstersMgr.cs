@@ -73,7 +73,7 @@ namespace SydaTia.Game
             {
                 int harborID = (int)args[0];
 
-                if (harborID == 1003)
+                if (harborID == AreaUnlockData.GUIDE_HARBOR_ID)
                 {
                     // Puts the counter five seconds short of the interval, so a monster comes
                     // about five ticks after this harbor unlocks, provided the guide is done and a
