@@ -9,7 +9,7 @@ namespace SydaTia.Game
     /// </summary>
     public class ShipBoughtData : DataDirtyHandler
     {
-        public int[] m_ShipUnlockedIndexInWorld = new int[4];
+        public int[] m_ShipUnlockedIndexInWorld = new int[AreaUnlockData.WORLD_COUNT];
 
         public List<ShipBoughtDataItem> m_ShipBoughtByGoldItems = new List<ShipBoughtDataItem>();
 
@@ -22,7 +22,7 @@ namespace SydaTia.Game
 
         public void SetDefaultValue()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < AreaUnlockData.WORLD_COUNT; i++)
             {
                 m_ShipUnlockedIndexInWorld[i] = TDShipTable.GetFirstShipIdInWorld(i + 1);
             }
@@ -37,11 +37,11 @@ namespace SydaTia.Game
         {
             int length = m_ShipUnlockedIndexInWorld.Length;
 
-            if (length < 4)
+            if (length < AreaUnlockData.WORLD_COUNT)
             {
-                int[] newUnlockedIndexArray = new int[4];
+                int[] newUnlockedIndexArray = new int[AreaUnlockData.WORLD_COUNT];
 
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < AreaUnlockData.WORLD_COUNT; i++)
                 {
                     if (i < length) //老数据增加X4时
                     {
