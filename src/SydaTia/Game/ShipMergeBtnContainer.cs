@@ -352,7 +352,7 @@ namespace SydaTia.Game
         {
             if(m_ShipMergeEff!=null)
             {
-                m_ShipMergeEff.m_delegate -= CreatShip;
+                m_ShipMergeEff.m_OnMerged -= CreatShip;
                 m_ShipMergeEff = null;
             }
             ShipMergeBtn _shipBtn = TMonoSingleton<ShipMergeBtnContainerMgr>.S.SpawnMergedBtn(shipID);
@@ -364,7 +364,7 @@ namespace SydaTia.Game
         public void ShipMergeLevelDect(int _newMergeShipID,bool isFirstMergeNewShip)
         {
             m_ShipMergeEff = TSingleton<UILoader>.S.SpawShipMergeEff().GetComponent<ShipMergeEff>();
-            m_ShipMergeEff.m_delegate += CreatShip;
+            m_ShipMergeEff.m_OnMerged += CreatShip;
             if (isFirstMergeNewShip)
             {
                 // The effect is given the pre-merge id, which is one less than the new ship.

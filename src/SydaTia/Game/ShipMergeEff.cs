@@ -15,7 +15,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Called with the id of the ship the merge makes.
         /// </summary>
-        public Action<int> m_delegate;
+        public Action<int> m_OnMerged;
 
         /// <summary>
         /// shipId is the id of the two ships merged; a first merge of a new ship plays longer,
@@ -33,9 +33,9 @@ namespace SydaTia.Game
             this.CallWithDelay(() =>
             {
                 GetComponent<ParticleSystem>().Stop();
-                if (m_delegate != null)
+                if (m_OnMerged != null)
                 {
-                    m_delegate(shipId + 1);
+                    m_OnMerged(shipId + 1);
                 }
                 TSingleton<UILoader>.S.RecycleObj(gameObject);
             }, isFirst ? FIRST_MERGE_TIME : MERGE_TIME);
