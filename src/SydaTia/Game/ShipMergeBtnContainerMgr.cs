@@ -60,7 +60,7 @@ namespace SydaTia.Game
                 }
                 if (m_ShipMergeBtnContainerDic[containerIndex].IsFilled)
                 {
-                    Log.w("TempKey =" + containerIndex + " 已经填充了按钮");
+                    Log.w("containerIndex =" + containerIndex + " 已经填充了按钮");
                     continue;
                 }
                 ShipMergeBtn shimMergeBtn = SpawnMergedBtn(shipInUseData.m_ShipInMergeContainerList[i].m_ShipId);
@@ -168,7 +168,7 @@ namespace SydaTia.Game
             m_MergeBtnObj = TSingleton<UILoader>.S.SpawnMergeBtn();
             if( m_MergeBtnObj == null)
             {
-                Log.w( "m_obj ==null  shipIndex  = " + shipId );
+                Log.w( "m_MergeBtnObj ==null  shipIndex  = " + shipId );
             }
             ShipMergeBtn shipMergeBtn = m_MergeBtnObj.GetComponent<ShipMergeBtn>();
             if( shipMergeBtn == null)
