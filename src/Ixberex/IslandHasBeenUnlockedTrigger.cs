@@ -22,9 +22,7 @@ namespace Ixberex
                 // Reads saved area data on every query. The stored listener is never called here,
                 // so callers only learn the state by polling isReady.
                 var unLockedData = SydaTia.Game.GameDataMgr.S.GetAreaUnlockedData();
-                var isShowed = unLockedData.IsHarborInGuideUnlocked();
-
-                return isShowed;
+                return unLockedData.IsHarborInGuideUnlocked();
             }
         }
 

@@ -20,9 +20,7 @@ namespace Ixberex
                 // A missing key defaults to "false". bool.Parse throws on any stored text other
                 // than true or false, ignoring case and surrounding whitespace.
                 var showed = PlayerPrefs.GetString("MonsterGuideShowed", "false");
-                var isShowed = bool.Parse(showed);
-
-                return isShowed;
+                return bool.Parse(showed);
             }
         }
 

@@ -20,9 +20,7 @@ namespace Ixberex
                 // Defaults to "false" when the key is absent; any stored value other than true or
                 // false makes bool.Parse throw. The listener is never invoked.
                 var showed = PlayerPrefs.GetString("TPGuideShowed", "false");
-                var isShowed = bool.Parse(showed);
-
-                return isShowed;
+                return bool.Parse(showed);
             }
         }
 
