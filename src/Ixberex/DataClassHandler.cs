@@ -104,7 +104,7 @@ namespace Ixberex
 
             public override void Write(Utf8JsonWriter writer, EInt value, JsonSerializerOptions options)
             {
-                writer.WriteNumberValue((int)value);
+                writer.WriteNumberValue(value);
             }
         }
     }
