@@ -61,10 +61,10 @@ public class BuyShipListUIItem :UListItemView
         m_ShipIcon.material.SetTexture("_MainTex", texture);
         m_ShipIcon.material.SetColor("_SilhouetteColor", m_ImageSilhouetteColor);
         // The level is the ship ID modulo 1000; for example ID 2015 shows "Level:15".
-        m_Level.text = "Level:" + ((int)m_ShipItemData.ID % 1000).ToString();
+        m_Level.text = "Level:" + (m_ShipItemData.ID % 1000).ToString();
 
         // The highest ship ID in the table overrides the numeric level with "MAX".
-        if ((int)m_ShipItemData.ID == TDShipTable.GetMaxShipId())
+        if (m_ShipItemData.ID == TDShipTable.GetMaxShipId())
         {
             m_Level.text = "MAX";
         }
@@ -87,7 +87,7 @@ public class BuyShipListUIItem :UListItemView
     public void SetADButton()
     {
         Log.w("ad=======\\==" + TMonoSingleton<BuyShipDataHandler>.S.AdShipId);
-        if (TMonoSingleton<BuyShipDataHandler>.S.AdShipId == (int)m_ShipItemData.ID)
+        if (TMonoSingleton<BuyShipDataHandler>.S.AdShipId == m_ShipItemData.ID)
         {
             SetButtonByType(ButtonType.Ad);
         }
@@ -156,7 +156,7 @@ public class BuyShipListUIItem :UListItemView
                     m_BuyButton.onClick.AddListener(() =>
                     {
                         TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
-                        if (TMonoSingleton<BuyShipDataHandler>.S.OnGoldBuyClick((int)m_ShipItemData.ID))
+                        if (TMonoSingleton<BuyShipDataHandler>.S.OnGoldBuyClick(m_ShipItemData.ID))
                         {
                             Log.i($"====gold buy ship====");
                         }
@@ -182,7 +182,7 @@ public class BuyShipListUIItem :UListItemView
                     m_BuyButton.onClick.AddListener(() =>
                     {
                         TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
-                        if (TMonoSingleton<BuyShipDataHandler>.S.OnDiamondBuyClick((int)m_ShipItemData.ID))
+                        if (TMonoSingleton<BuyShipDataHandler>.S.OnDiamondBuyClick(m_ShipItemData.ID))
                         {
                             Log.i($"====diamond buy ship====");
                         }
@@ -204,7 +204,7 @@ public class BuyShipListUIItem :UListItemView
 
                     // On a successful ad purchase the ad slot is cleared with -1 so SetADButton no
                     // longer forces ad mode, and the row is redrawn.
-                    if (TMonoSingleton<BuyShipDataHandler>.S.OnAdBuyClick((int)m_ShipItemData.ID))
+                    if (TMonoSingleton<BuyShipDataHandler>.S.OnAdBuyClick(m_ShipItemData.ID))
                     {
                         TMonoSingleton<BuyShipDataHandler>.S.AdShipId = -1;
                         UpdateUI();
