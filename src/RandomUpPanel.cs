@@ -50,7 +50,7 @@ public class RandomUpPanel : AbstractPanel {
 
     private bool CheckButtonEnable()
     {
-        if(m_FreeUpDiamondCost > (int)GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
+        if(m_FreeUpDiamondCost > GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
         {
             return false;
         }

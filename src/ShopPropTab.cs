@@ -369,7 +369,7 @@ public class ShopPropTab : TabBase
             {
                 // A cost equal to the current diamonds is allowed; only a strictly higher cost is
                 // rejected.
-                if (costDiamondCount > (int)GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
+                if (costDiamondCount > GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
                 {
                     TSingleton<FloatMessage>.S.ShowMsg(TDLanguageTable.Get("ShopPanel_DiamondLack"));
                 }

@@ -240,7 +240,7 @@ public class WheelBody : MonoBehaviour
 
     private void UpdateUI()
     {
-        if (m_CostDiamondCount > (int)GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
+        if (m_CostDiamondCount > GameDataMgr.S.GetPlayerInfoData().m_DiamondCount)
         {
             m_DiamondBtn.interactable = false;
             m_DisableDiamondBg.enabled = true;
