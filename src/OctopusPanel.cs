@@ -40,8 +40,7 @@ public class OctopusPanel : AbstractPanel
     {
         get
         {
-            int time = TDMonsterNewTable.GetExtraAtkTime(1001);
-            return time;
+            return TDMonsterNewTable.GetExtraAtkTime(1001);
         }
     }
 
