@@ -40,7 +40,7 @@ public class OctopusPanel : AbstractPanel
     {
         get
         {
-            return TDMonsterNewTable.GetExtraAtkTime(1001);
+            return TDMonsterNewTable.GetExtraAtkTime((int)MonsterController.MonsterType.Octopus);
         }
     }
 
@@ -208,7 +208,7 @@ public class OctopusPanel : AbstractPanel
         // Hiding this root leaves only the reward animations visible until they complete.
         m_HideRoot.gameObject.SetActive(false);
         AddReward(scale);
-        int curCount = GameDataMgr.S.GetPlayerInfoData().GetMonsterKilledCount(1001, 1);
+        int curCount = GameDataMgr.S.GetPlayerInfoData().GetMonsterKilledCount((int)MonsterController.MonsterType.Octopus, 1);
     }
     void CalcuteData()
     {
