@@ -117,8 +117,7 @@ public class BuyShipPanel : AbstractPanel
         }
 
         UnityEngine.Object obj = m_resLoader.LoadSync(_strIconName);
-        Texture temp = obj as Texture;
-        return temp;
+        return obj as Texture;
     }
     public Sprite GetSpriteByName(string _strIconName)
     {
@@ -130,8 +129,7 @@ public class BuyShipPanel : AbstractPanel
         UnityEngine.Object obj = m_resLoader.LoadSync(_strIconName);
         Texture2D temp = obj as Texture2D;
         // A new sprite is created on each call, using the whole texture with a centered pivot.
-        Sprite sprite = Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
-        return sprite;
+        return Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
