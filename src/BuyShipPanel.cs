@@ -127,9 +127,9 @@ public class BuyShipPanel : AbstractPanel
         }
 
         UnityEngine.Object obj = m_resLoader.LoadSync(_strIconName);
-        Texture2D temp = obj as Texture2D;
+        Texture2D texture = obj as Texture2D;
         // A new sprite is created on each call, using the whole texture with a centered pivot.
-        return Sprite.Create(temp, new Rect(0, 0, temp.width, temp.height), new Vector2(0.5f, 0.5f));
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
     }
 
     /// <summary>
