@@ -207,13 +207,13 @@ public class RandomUpPanel : AbstractPanel {
     //获取下一个船图标的函数
     public Sprite GetSpriteByName(string _strIconName)
     {
-        ResLoader mRes = ResLoader.Allocate("ShipItemResLoader");
-        UnityEngine.Object obj = mRes.LoadSync(_strIconName);
-        Texture2D tempTexture = obj as Texture2D;
-        Sprite newSprite = Sprite.Create(tempTexture,
-            new Rect(0, 0, tempTexture.width, tempTexture.height),
+        ResLoader loader = ResLoader.Allocate("ShipItemResLoader");
+        UnityEngine.Object obj = loader.LoadSync(_strIconName);
+        Texture2D texture = obj as Texture2D;
+        Sprite newSprite = Sprite.Create(texture,
+            new Rect(0, 0, texture.width, texture.height),
             new Vector2(0.5f, 0.5f));
-        mRes.Recycle2Cache();
+        loader.Recycle2Cache();
 
         return newSprite;
     }
