@@ -122,7 +122,7 @@ public class RandomBonusMergePanel : AbstractPanel
                 // The result is revealed on the Spine "texiao" event inside "attack", not when the
                 // animation finishes, so effect and icon line up with the hit frame.
                 var trackEntry = m_SpineAnim.AnimationState.SetAnimation(0, "attack", false);
-                trackEntry.Event += (entry2, e) =>
+                trackEntry.Event += (entry, e) =>
                 {
                     if (e.data.name == "texiao")
                     {
@@ -158,7 +158,7 @@ public class RandomBonusMergePanel : AbstractPanel
         }
     }
 
-    private void HandleAttackEvent(Spine.TrackEntry entry2, Spine.Event e)
+    private void HandleAttackEvent(Spine.TrackEntry entry, Spine.Event e)
     {
         
     }
