@@ -17,14 +17,14 @@ public class LPWaterCreat : TSingleton<LPWaterCreat>
             loader.Recycle2Cache();
             return;
         }
-        GameObject assetTextItem = assetItemRes.asset as GameObject;
-        if(assetTextItem == null)
+        GameObject waterPrefab = assetItemRes.asset as GameObject;
+        if(waterPrefab == null)
         {
             loader.Recycle2Cache();
             return;
         }
 
-        GameObject go = GameObject.Instantiate(assetTextItem);
+        GameObject go = GameObject.Instantiate(waterPrefab);
         go.name = "Water_plan_b";
         go.transform.SetParent(parent.transform);
         go.transform.localPosition = Vector3.zero;
