@@ -63,8 +63,8 @@ public class ShopPropTab : TabBase
         m_AdButton.onClick.AddListener(() =>
         {
             Debug.Log("ad button clicked");
-            var reward = TSingleton<AdsMgrExtend>.S.AdsIsReadyByName("PropTab");
-            if (reward)
+            var isReady = TSingleton<AdsMgrExtend>.S.AdsIsReadyByName("PropTab");
+            if (isReady)
             {
                 Ixberex.AdDisplayer.Builder()
                     .SetOnAdShowResultCallback(OnAdFinishedEvent)
@@ -75,7 +75,7 @@ public class ShopPropTab : TabBase
             }
             else
             {
-                Log.w("Reward0 =" + reward);
+                Log.w("Reward0 =" + isReady);
             }
         });
         
