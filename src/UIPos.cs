@@ -10,11 +10,11 @@ public class UIPos : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        Vector2 _tempPos;
+        Vector2 localPos;
         // Maps the target's world position to screen space with the main camera, then into
         // canvas-local coordinates using the canvas camera.
-        RectTransformUtility.ScreenPointToLocalPointInRectangle (m_Canvas.transform as RectTransform, Camera.main.WorldToScreenPoint (m_TargetObj.transform.position), m_Canvas.worldCamera, out _tempPos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle (m_Canvas.transform as RectTransform, Camera.main.WorldToScreenPoint (m_TargetObj.transform.position), m_Canvas.worldCamera, out localPos);
 
-        m_Image.GetComponent<RectTransform> ().anchoredPosition = _tempPos;
+        m_Image.GetComponent<RectTransform> ().anchoredPosition = localPos;
     }
 }
