@@ -29,12 +29,12 @@ public class Test : MonoBehaviour
     int[] StringTo2Array(string s)
     {
         int[] result = new int[2];
-        string[] sArray = s.Split('|');
+        string[] parts = s.Split('|');
 
-        result[0] = Int32.Parse(sArray[0]);
-        if (sArray.Length > 1)
+        result[0] = Int32.Parse(parts[0]);
+        if (parts.Length > 1)
         {
-            result[1] = Int32.Parse(sArray[1]);
+            result[1] = Int32.Parse(parts[1]);
         }
         else
         {
