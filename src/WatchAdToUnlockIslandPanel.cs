@@ -67,10 +67,10 @@ public class WatchAdToUnlockIslandPanel : AbstractPanel
         {
             // Rotates the camera toward the unlock tip when one exists in the scene, before the
             // unlock runs.
-            var targetComponent = FindObjectOfType<HarborUnlockTip>();
-            if (targetComponent != null)
+            var harborUnlockTip = FindObjectOfType<HarborUnlockTip>();
+            if (harborUnlockTip != null)
             {
-                this.SendEvent(EventID.OnRotateToTargetPos, targetComponent.transform.position);
+                this.SendEvent(EventID.OnRotateToTargetPos, harborUnlockTip.transform.position);
             }
             HandleUnlock();
             this.CloseSelfPanel();
