@@ -31,11 +31,11 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     #endregion
 
     #region timer
-    private int ItemTimeId = -1;
+    private int m_MonsterTimerId = -1;
     private int m_CountDown;
     private float m_EndTime;
 
-    private int MysteryItemTimeId = -1;
+    private int m_MysteryTimerId = -1;
     private int m_MysteryCountDown;
     private float m_MysteryEndTime;
     #endregion
@@ -59,11 +59,11 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
         m_GuaiWuBtn.onClick.AddListener(OnClickGuaiWuBtn);
         m_MysteryShopBtn.onClick.AddListener(OnClickMysteryShopBtn);
         m_LuckyButton.onClick.AddListener(OnLuckyBtnClick);
-        if (ItemTimeId != -1 && m_EndTime > Timer.S.currentScaleTime)
+        if (m_MonsterTimerId != -1 && m_EndTime > Timer.S.currentScaleTime)
         {
             SetShowTime(Mathf.CeilToInt(m_EndTime - Timer.S.currentScaleTime));
         }
-        if (MysteryItemTimeId != -1)
+        if (m_MysteryTimerId != -1)
         {
             if (m_MysteryEndTime > Timer.S.currentScaleTime)
             {
@@ -86,8 +86,8 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     {
         UIMgr.S.OpenPanel(UIID.MysteryShopPanel);
         // The shop button is hidden as soon as it is clicked, and its countdown stops.
-        Timer.S.Cancel(MysteryItemTimeId);
-        MysteryItemTimeId = -1;
+        Timer.S.Cancel(m_MysteryTimerId);
+        m_MysteryTimerId = -1;
         SetMysteryBtnActive(false);
     }
     private void Start()
@@ -115,13 +115,13 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     void OnDisable()
     {
         // A timer id of -1 means no timer was posted, and then Cancel is skipped.
-        if ((null != Timer.S) && (ItemTimeId != -1))
+        if ((null != Timer.S) && (m_MonsterTimerId != -1))
         {
-            Timer.S.Cancel(ItemTimeId);
+            Timer.S.Cancel(m_MonsterTimerId);
         }
-        if ((null != Timer.S) && (MysteryItemTimeId != -1))
+        if ((null != Timer.S) && (m_MysteryTimerId != -1))
         {
-            Timer.S.Cancel(MysteryItemTimeId);
+            Timer.S.Cancel(m_MysteryTimerId);
         }
 
         m_GuaiWuBtn.onClick.RemoveAllListeners();
@@ -174,8 +174,8 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
                 break;
             case EventID.OnMonsterKilled:
             case EventID.OnMonsterLeave:
-                Timer.S.Cancel(ItemTimeId);
-                ItemTimeId = -1;
+                Timer.S.Cancel(m_MonsterTimerId);
+                m_MonsterTimerId = -1;
                 SetGuaiWuBtnActive(false);
                 break;
             case EventID.OnOpenAtkSeaMonsterPanel:
@@ -200,11 +200,11 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     /// </summary>
     public void SetShowTime(int times)
     {
-        Timer.S.Cancel(ItemTimeId);
+        Timer.S.Cancel(m_MonsterTimerId);
         m_CountDown = times;
         m_EndTime = Timer.S.currentScaleTime + times;
         SetGuaiWuTxtShow(0);
-        ItemTimeId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, times);
+        m_MonsterTimerId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, times);
     }
 
     /// <summary>
@@ -219,11 +219,11 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     #region show mystery shop
     public void SetMysteryShowTime(int times)
     {
-        Timer.S.Cancel(MysteryItemTimeId);
+        Timer.S.Cancel(m_MysteryTimerId);
         m_MysteryCountDown = times;
         m_MysteryEndTime = Timer.S.currentScaleTime + times;
         SetMysteryTxtShow(0);
-        MysteryItemTimeId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, times);
+        m_MysteryTimerId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, times);
     }
 
     private void SetMysteryTxtShow(int sum)
