@@ -198,13 +198,13 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     /// <summary>
     /// Each call replaces the previous countdown, so a second spawn's timer alone writes the label.
     /// </summary>
-    public void SetShowTime(int times)
+    public void SetShowTime(int seconds)
     {
         Timer.S.Cancel(m_MonsterTimerId);
-        m_CountDown = times;
-        m_EndTime = Timer.S.currentScaleTime + times;
+        m_CountDown = seconds;
+        m_EndTime = Timer.S.currentScaleTime + seconds;
         SetGuaiWuTxtShow(0);
-        m_MonsterTimerId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, times);
+        m_MonsterTimerId = Timer.S.Post2Scale(SetGuaiWuTxtShow, 1, seconds);
     }
 
     /// <summary>
@@ -217,13 +217,13 @@ public class GamePanelLeftBtnMgr : MonoBehaviour
     }
 
     #region show mystery shop
-    public void SetMysteryShowTime(int times)
+    public void SetMysteryShowTime(int seconds)
     {
         Timer.S.Cancel(m_MysteryTimerId);
-        m_MysteryCountDown = times;
-        m_MysteryEndTime = Timer.S.currentScaleTime + times;
+        m_MysteryCountDown = seconds;
+        m_MysteryEndTime = Timer.S.currentScaleTime + seconds;
         SetMysteryTxtShow(0);
-        m_MysteryTimerId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, times);
+        m_MysteryTimerId = Timer.S.Post2Scale(SetMysteryTxtShow, 1, seconds);
     }
 
     private void SetMysteryTxtShow(int sum)
