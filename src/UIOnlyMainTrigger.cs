@@ -21,7 +21,7 @@ public class UIOnlyMainTrigger : ITrigger
         }
     }
 
-    private void GetReady()
+    private void ReportReadyLater()
     {
         // Evaluated in a deferred callback that rereads the listener, so a Stop before it runs
         // sends nothing.
@@ -67,6 +67,6 @@ public class UIOnlyMainTrigger : ITrigger
     #endregion
     private void OnPanelUpadte(int key, params object[] args)
     {
-        GetReady();
+        ReportReadyLater();
     }
 }
