@@ -41,10 +41,10 @@ public class BuyShipPanel : AbstractPanel
         try
         {
             TMonoSingleton<AudioMgr>.S.PlaySoundShoot(TDConstTable.QueryString(ConstType.SOUND_BUTTONCLICK));
-            var toBuilder = TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
-            if (toBuilder != null)
+            var builder = TSingleton<AdsHelper>.S.GetInterDisplayBuilder();
+            if (builder != null)
             {
-                toBuilder
+                builder
                     .SetOnAdShowResultCallback(OnCallBackResult)
                     .SetPlacementID("MainInter")
                     .Show("BuyShipPanelBack");
