@@ -85,7 +85,7 @@ using SydaTia.Game;
 							item.ShowUnlocked(0);
 							continue;
 						}
-						item.ShowUnlocked((int)data.shipBoughtCount);
+						item.ShowUnlocked(data.shipBoughtCount);
 					}
 					else
 					{
