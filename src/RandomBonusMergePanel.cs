@@ -122,7 +122,7 @@ public class RandomBonusMergePanel : AbstractPanel
                 // The result is revealed on the Spine "texiao" event inside "attack", not when the
                 // animation finishes, so effect and icon line up with the hit frame.
                 var trackEntry = m_SpineAnim.AnimationState.SetAnimation(0, "attack", false);
-                trackEntry.Event += (entry2, e) =>
+                trackEntry.Event += (entry, e) =>
                 {
                     if (e.data.name == "texiao")
                     {
@@ -158,7 +158,7 @@ public class RandomBonusMergePanel : AbstractPanel
         }
     }
 
-    private void HandleAttackEvent(Spine.TrackEntry entry2, Spine.Event e)
+    private void HandleAttackEvent(Spine.TrackEntry entry, Spine.Event e)
     {
         
     }
@@ -306,13 +306,13 @@ public class RandomBonusMergePanel : AbstractPanel
     //获取船图标的函数
     public Sprite GetSpriteByName(string _strIconName)
     {
-        ResLoader mRes = ResLoader.Allocate("ShipItemResLoader");
-        UnityEngine.Object obj = mRes.LoadSync(_strIconName);
-        Texture2D tempTexture = obj as Texture2D;
-        Sprite newSprite = Sprite.Create(tempTexture,
-            new Rect(0, 0, tempTexture.width, tempTexture.height),
+        ResLoader loader = ResLoader.Allocate("ShipItemResLoader");
+        UnityEngine.Object obj = loader.LoadSync(_strIconName);
+        Texture2D texture = obj as Texture2D;
+        Sprite newSprite = Sprite.Create(texture,
+            new Rect(0, 0, texture.width, texture.height),
             new Vector2(0.5f, 0.5f));
-        mRes.Recycle2Cache();
+        loader.Recycle2Cache();
 
         return newSprite;
     }
