@@ -90,7 +90,7 @@ public class ToUnlockIslandTrigger : ITrigger
     private bool CheckReady()
     {
         long goldCount = GameDataMgr.S.GetPlayerInfoData().GetGoldCount();
-        long unlockCost = TDHarborTable.GetHarborUnlockCost(1003);
+        long unlockCost = TDHarborTable.GetHarborUnlockCost(AreaUnlockData.GUIDE_HARBOR_ID);
         return goldCount >= unlockCost;
     }
 }
