@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// Base of every test: a fresh scene, fresh singletons, its own save folder, and the log lines
+    /// Base of every test: a fresh scene, fresh singletons, Unity's random from one seed, its own save folder, and the log lines
     /// the game writes.
     /// </summary>
     public abstract class GameTest : IDisposable
@@ -25,6 +25,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_DataPath);
             EngineLoop.Reset();
             ResetSingletons();
+            UnityEngine.Random.InitState(0);
             Application.logMessageReceived += OnLog;
         }
 

@@ -137,7 +137,6 @@ namespace Game.Tests
             EngineLoop.Run(118);
             Assert.Null(Object.FindObjectOfType<TreasureBoxController>());
             RandomHelper.seed = 3;
-            UnityEngine.Random.InitState(3);
             EngineLoop.Run(3);
             TreasureBoxController box = Object.FindObjectOfType<TreasureBoxController>();
 
